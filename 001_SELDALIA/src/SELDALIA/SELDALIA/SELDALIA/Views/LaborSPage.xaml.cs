@@ -1,0 +1,105 @@
+using SELDALIA.ViewModels;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+using Xamarin.Forms;
+using Xamarin.Essentials;
+namespace SELDALIA.Views
+{
+    public partial class LaborSPage : ContentPage
+    {
+        private void IBchangePassword_Clicked(object sender, EventArgs e)
+        {
+            ChageWebViewURL(App.AppWebURL + "/ChangePwdlabor/index?Type=" + Preferences.Get("RoleTypes", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+            (FindByName("logout") as ContentView).IsVisible = false;
+            VerticalMenu.IsVisible = false;
+        }
+            private async void ALLReadBtn2_Clicked(object sender, EventArgs e)
+        {
+            (FindByName("overlayALLReadSure") as ContentView).IsVisible = false;
+            (FindByName("logout") as ContentView).IsVisible = false;
+            await Task.Run(() => { CalculateDamageDone(); });
+        }
+        private void CalculateDamageDone()
+        {
+            if (Preferences.Get("RoleTypes", "") == "2")
+            {
+                GetAPIRESULT(App.AppWebURL, "5");
+            }
+            else
+            {
+                GetAPIRESULT(App.AppWebURL, "6", App.AccessToken);
+            }
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                VerticalMenu.IsVisible = false;
+            });
+        }
+        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType)
+        {
+            APIRESULT rt = new APIRESULT();
+            try
+            {
+                string httpUrl = App.AppWebURL + "/Api/API";
+                string ContentT = "application/json";
+                JObject jsonput = new JObject();
+                jsonput.Add("AppCallURL", App.AppCallURL);
+                jsonput.Add("AccessToken", App.AccessToken);
+                jsonput.Add("MenuType", MenuType);
+
+                string sPu = jsonput.ToString();
+                var handler = new HttpClientHandler();
+                var client = new HttpClient(handler);
+                var contentput = new StringContent(sPu, Encoding.UTF8, ContentT);
+
+                var message = client.PostAsync(httpUrl, contentput).Result;
+
+                if (message.IsSuccessStatusCode)
+                {
+                    rt = JsonConvert.DeserializeObject<APIRESULT>(message.Content.ReadAsStringAsync().Result);
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+
+            return rt;
+        }
+        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken)
+        {
+            APIRESULT rt = new APIRESULT();
+            try
+            {
+                string httpUrl = App.AppWebURL + "/Api/API";
+                string ContentT = "application/json";
+                JObject jsonput = new JObject();
+                jsonput.Add("AppCallURL", App.AppCallURL);
+                jsonput.Add("AccessToken", AccessToken);
+                jsonput.Add("MenuType", MenuType);
+
+                string sPu = jsonput.ToString();
+                var handler = new HttpClientHandler();
+                var client = new HttpClient(handler);
+                var contentput = new StringContent(sPu, Encoding.UTF8, ContentT);
+
+                var message = client.PostAsync(httpUrl, contentput).Result;
+
+                if (message.IsSuccessStatusCode)
+                {
+                    rt = JsonConvert.DeserializeObject<APIRESULT>(message.Content.ReadAsStringAsync().Result);
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+
+            return rt;
+        }
+    }
+}

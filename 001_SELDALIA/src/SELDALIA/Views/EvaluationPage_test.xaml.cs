@@ -1,0 +1,126 @@
+using SELDALIA.TeacherDTO.DTO;
+using Sharpnado.Presentation.Forms.RenderedViews;
+using System;
+using System.Collections.Generic;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Essentials;
+using SELDALIA.TeacherDTO.Repository;
+using SELDALIA.TeacherDTO.Services;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using System.IO;
+using System.Reflection;
+using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
+using System.Runtime.CompilerServices;
+
+namespace SELDALIA.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class EvaluationPage_test : ContentPage
+    {
+        static public double HeightRequest;
+        public EvaluationPage_test()
+        {
+            InitializeComponent();
+
+            
+
+            switch (Device.RuntimePlatform)
+            {
+                case Device.iOS:
+                    var savedToken = App.iosToken;
+                    break;
+                case Device.Android:
+                    if (App.AndroidToken == "" && Preferences.Get("AndroidToken","") != "")
+                    {
+                        App.AndroidToken = Preferences.Get("AndroidToken","");
+                    }
+                    var savedToken2 = App.AndroidToken;
+                    break;
+                case Device.UWP:
+                    break;
+            }
+            List<renderedViewsitem> data = new List<renderedViewsitem> { };
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "學生點名", Clicked= "ImageButton_Clicked" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "親師聯絡" });
+            data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
+            renderedViews.ItemsSource = data;
+            renderedViews.HeightRequest = 80;
+            HeightRequest = 800;
+            ChageWebViewURL("https://www.google.com/");
+        }
+        private void ChageWebViewURL(String URL) {
+            try
+            {
+                Device.BeginInvokeOnMainThread(() => {
+                    var assembly = typeof(LoadResourceText).GetTypeInfo().Assembly;
+                    Stream stream = assembly.GetManifestResourceStream("SELDALIA.LoadingBefore.html");
+                    string text = "";
+                    using (var reader = new System.IO.StreamReader(stream))
+                    {
+                        text = reader.ReadToEnd();
+                    }
+                    var source = text;
+                    new HtmlWebViewSource()
+                    {
+                        Html = source
+                    };
+                });
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+        private async void ImageButton_Clicked(object sender, EventArgs e)
+        {
+            var type = ((ImageButton)sender).Source;
+            string output = type.ToString();
+            await DisplayAlert("測試點擊按鈕","點到學生點名", "確定");
+        }
+        private void Button_Clicked(object sender, EventArgs e)
+        {
+            if (renderedViews.HeightRequest == 800)
+            {
+                renderedViews.HeightRequest = 80;
+            }
+            else {
+                renderedViews.HeightRequest = HeightRequest;
+            }
+        }
+    }
+}

@@ -1,0 +1,465 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Security.Cryptography;
+using System.Text;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using SELDALIA.ViewModels;
+using Xamarin.Essentials;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xamarin.Forms.Internals;
+using SELDALIA.CustomEntry;
+using SELDALIA.Controls;
+
+namespace SELDALIA.Views
+{
+    public partial class StudentPage : ContentPage
+    {
+        Dictionary<string, string> shcool;
+        void OnUnfocused(object sender, FocusEventArgs e)
+        {
+            OnSelectedIndexChanged(sender, e);
+        }
+        private C00701result GetC00701()
+        {
+            try
+            {
+                C00701result oResult = new C00701result();
+                var url = App.AppCallURL;
+                var contentType = "application/json";
+                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
+                myd.Add("SV", "C00701");
+                myd.Add("Ver", "2");
+                DateTime time = DateTime.UtcNow;
+                time = time.AddHours(8);
+                TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
+                var UNIX = Convert.ToInt32(span.TotalSeconds);
+                var strUNIX = UNIX.ToString();
+                myd.Add("TimeUtc", strUNIX);
+                SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
+                byte[] data = Encoding.Default.GetBytes("2C00701" + strUNIX + (App.PCODE1));
+                byte[] sha1Data = sha1.ComputeHash(data);
+                StringBuilder sb = new StringBuilder();
+                foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
+                var CodeSHA = sb.ToString();
+                myd.Add("Code", CodeSHA);
+
+                HttpClientHandler handler = new HttpClientHandler();
+                HttpClient client = new HttpClient(handler);
+
+                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                if (response.IsSuccessStatusCode)
+                {
+                    String responseCode = response.Content.ReadAsStringAsync().Result;
+                    string base64String = responseCode;
+                    byte[] base64data = Convert.FromBase64String(@base64String);
+                    oResult = JsonConvert.DeserializeObject<C00701result>(Encoding.UTF8.GetString(base64data));
+                }
+                return oResult;
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+
+        }
+
+
+        private S01301 GetS01301(string AccessToken)
+        {
+            try
+            {
+                S01301 oResult = new S01301();
+                var url = App.AppCallURL;
+                var contentType = "application/json";
+                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
+                myd.Add("SV", "S01301");
+                myd.Add("Ver", "2");
+                myd.Add("WeChatId", AccessToken);
+                DateTime time = DateTime.UtcNow;
+                time = time.AddHours(8);
+                TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
+                var UNIX = Convert.ToInt32(span.TotalSeconds);
+                var strUNIX = UNIX.ToString();
+                myd.Add("TimeUtc", strUNIX);
+                SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
+                byte[] data = Encoding.Default.GetBytes(AccessToken + "2S01301" + strUNIX + (App.PCODE1));
+                byte[] sha1Data = sha1.ComputeHash(data);
+                StringBuilder sb = new StringBuilder();
+                foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
+                var CodeSHA = sb.ToString();
+                myd.Add("Code", CodeSHA);
+
+                HttpClientHandler handler = new HttpClientHandler();
+                HttpClient client = new HttpClient(handler);
+
+                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                if (response.IsSuccessStatusCode)
+                {
+                    String responseCode = response.Content.ReadAsStringAsync().Result;
+                    string base64String = responseCode;
+                    byte[] base64data = Convert.FromBase64String(@base64String);
+                    oResult = JsonConvert.DeserializeObject<S01301>(Encoding.UTF8.GetString(base64data));
+                }
+                return oResult;
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+
+        }
+
+        
+
+        private T01401 GetT01401(string AccessToken)
+        {
+            try
+            {
+                T01401 oResult = new T01401();
+                var url = App.AppCallURL;
+                var contentType = "application/json";
+                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
+                myd.Add("SV", "T01401");
+                myd.Add("Ver", "2");
+                myd.Add("WeChatId", AccessToken);
+                DateTime time = DateTime.UtcNow;
+                time = time.AddHours(8);
+                TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
+                var UNIX = Convert.ToInt32(span.TotalSeconds);
+                var strUNIX = UNIX.ToString();
+                myd.Add("TimeUtc", strUNIX);
+                SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
+                byte[] data = Encoding.Default.GetBytes(AccessToken + "2T01401" + strUNIX + (App.PCODE1));
+                byte[] sha1Data = sha1.ComputeHash(data);
+                StringBuilder sb = new StringBuilder();
+                foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
+                var CodeSHA = sb.ToString();
+                myd.Add("Code", CodeSHA);
+
+                HttpClientHandler handler = new HttpClientHandler();
+                HttpClient client = new HttpClient(handler);
+
+                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                if (response.IsSuccessStatusCode)
+                {
+                    String responseCode = response.Content.ReadAsStringAsync().Result;
+                    string base64String = responseCode;
+                    byte[] base64data = Convert.FromBase64String(@base64String);
+                    oResult = JsonConvert.DeserializeObject<T01401>(Encoding.UTF8.GetString(base64data));
+                }
+                return oResult;
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+
+        }
+
+
+        private S01001 GetS01001(string AccessToken)
+        {
+            try
+            {
+                S01001 oResult = new S01001();
+                var url = App.AppCallURL;
+                var contentType = "application/json";
+                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
+                myd.Add("SV", "S01001");
+                myd.Add("Ver", "2");
+                myd.Add("WeChatId", AccessToken);
+                DateTime time = DateTime.UtcNow;
+                time = time.AddHours(8);
+                TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
+                var UNIX = Convert.ToInt32(span.TotalSeconds);
+                var strUNIX = UNIX.ToString();
+                myd.Add("TimeUtc", strUNIX);
+                SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
+                byte[] data = Encoding.Default.GetBytes(AccessToken + "2S01001" + strUNIX + (App.PCODE1));
+                byte[] sha1Data = sha1.ComputeHash(data);
+                StringBuilder sb = new StringBuilder();
+                foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
+                var CodeSHA = sb.ToString();
+                myd.Add("Code", CodeSHA);
+
+                HttpClientHandler handler = new HttpClientHandler();
+                HttpClient client = new HttpClient(handler);
+
+                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                if (response.IsSuccessStatusCode)
+                {
+                    String responseCode = response.Content.ReadAsStringAsync().Result;
+                    string base64String = responseCode;
+                    byte[] base64data = Convert.FromBase64String(@base64String);
+                    oResult = JsonConvert.DeserializeObject<S01001>(Encoding.UTF8.GetString(base64data));
+                }
+                return oResult;
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+
+        }
+
+        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType) // 這是第一個
+        {
+            APIRESULT APIRESULT = new APIRESULT();
+            try
+            {
+                var url = App.AppWebURL + "/Api/API";
+                var contentType = "application/json";
+                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
+                myd.Add("AppCallURL", App.AppCallURL);
+                myd.Add("AccessToken", App.AccessToken);
+                myd.Add("MenuType", MenuType);
+                var APIRESULTPageJsonString = myd.ToString();
+                HttpClientHandler handler = new HttpClientHandler();
+                HttpClient client = new HttpClient(handler);
+                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                if (response.IsSuccessStatusCode)
+                {
+                    APIRESULT = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            return APIRESULT;
+        }
+        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken) // 這是第二個
+        {
+            APIRESULT APIRESULT = new APIRESULT();
+            try
+            {
+                var url = App.AppWebURL + "/Api/API";
+                var contentType = "application/json";
+                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
+                myd.Add("AppCallURL", App.AppCallURL);
+                myd.Add("AccessToken", AccessToken);
+                myd.Add("MenuType", MenuType);
+                var APIRESULTPageJsonString = myd.ToString();
+
+                HttpClientHandler handler = new HttpClientHandler();
+                HttpClient client = new HttpClient(handler);
+
+                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                if (response.IsSuccessStatusCode)
+                {
+                    APIRESULT = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            return APIRESULT;
+        }
+        
+
+        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken, string stuSno) //這是第三個
+        {
+            APIRESULT APIRESULT = new APIRESULT();
+            HttpClientHandler handler = new HttpClientHandler();
+            HttpClient client = new HttpClient(handler);
+            try
+            {
+                var url = App.AppWebURL + "/Api/API";
+                var contentType = "application/json";
+                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
+                myd.Add("AppCallURL", App.AppCallURL);
+                myd.Add("AccessToken", AccessToken);
+                myd.Add("MenuType", MenuType);
+                myd.Add("stuSno", stuSno);
+                CustomPicker Picker = (CustomPicker)this.FindByName("schoolddl");
+                var schSno = shcool[Picker.SelectedItem.ToString()];
+                myd.Add("SchSNo", schSno);
+
+                var APIRESULTPageJsonString = myd.ToString();
+                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                if (response.IsSuccessStatusCode)
+                {
+                    APIRESULT = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            finally
+            {
+                client.Dispose();
+            }
+            return APIRESULT;
+        }
+        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken, string stuSno, string LoginQR, string PF) // 這是第四個
+        {
+            APIRESULT APIRESULT = new APIRESULT();
+            try
+            {
+                var url = App.AppWebURL + "/Api/API";
+                var contentType = "application/json";
+                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
+                myd.Add("AppCallURL", App.AppCallURL);
+                myd.Add("AccessToken", AccessToken);
+                myd.Add("MenuType", MenuType);
+                myd.Add("stuSno", stuSno);
+                CustomPicker Picker = (CustomPicker)this.FindByName("schoolddl");
+                var schSno = shcool[Picker.SelectedItem.ToString()];
+                myd.Add("SchSNo", schSno);
+                myd.Add("LoginQR", LoginQR);
+
+                var APIRESULTPageJsonString = myd.ToString();
+                HttpClientHandler handler = new HttpClientHandler();
+                HttpClient client = new HttpClient(handler);
+
+                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                if (response.IsSuccessStatusCode)
+                {
+                    APIRESULT = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            return APIRESULT;
+        }
+
+        public APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken, string JRIF_DT_Type, string iosToken) // 這是第五個
+        {
+            APIRESULT APIRESULT = new APIRESULT();
+            try
+            {
+                var url = App.AppWebURL + "/Api/API";
+                var contentType = "application/json";
+                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
+                myd.Add("AppCallURL", App.AppCallURL);
+                myd.Add("AccessToken", AccessToken);
+                myd.Add("MenuType", MenuType);
+
+                myd.Add("JRIF_DT_Type", JRIF_DT_Type);
+                myd.Add("iosToken", iosToken);
+                var APIRESULTPageJsonString = myd.ToString();
+                HttpClientHandler handler = new HttpClientHandler();
+                HttpClient client = new HttpClient(handler);
+                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                if (response.IsSuccessStatusCode)
+                {
+                    APIRESULT = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+            return APIRESULT;
+        }
+
+
+        private void DatePickerDate_DateSelected(object sender, DateChangedEventArgs e)
+        {
+            CustomPicker Picker = (CustomPicker)this.FindByName("schoolddl");
+            var schSno = shcool[Picker.SelectedItem.ToString()];
+        }
+        private void Out_Cancel(object sender, EventArgs e)
+        {
+            ContentView ContentView11111 = (ContentView)this.FindByName("overlayOut");
+            ContentView11111.IsVisible = false;
+        }
+
+        private void ImageButton_Clicked_2(object sender, EventArgs e)
+        {
+            ContentView ContentViewLogout = (ContentView)this.FindByName("logout");
+            var lologout = Preferences.Get("showlogout", "");
+            if (lologout != "true")
+            {
+                Preferences.Set("showlogout", "true");
+                ContentViewLogout.IsVisible = true;
+            }
+            else
+            {
+                Preferences.Set("showlogout", "false");
+                ContentViewLogout.IsVisible = false;
+            }
+        }
+
+        private void ImageButton_Clicked_logOut(object sender, EventArgs e)
+        {
+            ContentView overlayOutSure = (ContentView)this.FindByName("overlayOutSure");
+            overlayOutSure.IsVisible = true;
+        }
+        private void logOut_Cancel(object sender, EventArgs e)
+        {
+            ContentView overlayOutSure = (ContentView)this.FindByName("overlayOutSure");
+            overlayOutSure.IsVisible = false;
+            ContentView ContentViewLogout = (ContentView)this.FindByName("logout");
+            ContentViewLogout.IsVisible = false;
+
+        }
+        private void logOut_OK(object sender, EventArgs e)
+        {
+            App.clearPF();
+            GetP00302();
+            System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+        }
+
+
+        private S01001 GetP00302()
+        {
+            S01001 oResult = new S01001();
+            var url = App.AppCallURL;
+            var contentType = "application/json";
+            Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
+            myd.Add("SV", "P00302");
+            myd.Add("Ver", "2");
+            myd.Add("WeChatId", App.AccessToken);
+            if (App.iosToken != "")
+            {
+                myd.Add("DeviceToken", App.iosToken);
+            }
+            else
+            {
+                myd.Add("DeviceToken", App.AndroidToken);
+            }
+            DateTime time = DateTime.UtcNow;
+            time = time.AddHours(8);
+            TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
+            var UNIX = Convert.ToInt32(span.TotalSeconds);
+            var strUNIX = UNIX.ToString();
+            myd.Add("TimeUtc", strUNIX);
+            SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
+            if (App.iosToken != "")
+            {
+                App.AndroidToken = App.iosToken;
+            }
+            byte[] data = Encoding.Default.GetBytes(App.AccessToken + App.AndroidToken + "2P00302" + strUNIX + (App.PCODE1));
+            byte[] sha1Data = sha1.ComputeHash(data);
+            StringBuilder sb = new StringBuilder();
+            foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
+            var CodeSHA = sb.ToString();
+            myd.Add("Code", CodeSHA);
+
+            HttpClientHandler handler = new HttpClientHandler();
+            HttpClient client = new HttpClient(handler);
+
+            var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+            if (response.IsSuccessStatusCode)
+            {
+                String responseCode = response.Content.ReadAsStringAsync().Result;
+                string base64String = responseCode;
+                byte[] base64data = Convert.FromBase64String(@base64String);
+                oResult = JsonConvert.DeserializeObject<S01001>(Encoding.UTF8.GetString(base64data));
+            }
+            return oResult;
+
+        }
+
+
+    }
+}
