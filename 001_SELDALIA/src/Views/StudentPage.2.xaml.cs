@@ -11,14 +11,12 @@ using Xamarin.Essentials;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms.Internals;
-using SELDALIA.CustomEntry;
 using SELDALIA.Controls;
 
 namespace SELDALIA.Views
 {
     public partial class StudentPage : ContentPage
     {
-        Dictionary<string, string> shcool;
         void OnUnfocused(object sender, FocusEventArgs e)
         {
             OnSelectedIndexChanged(sender, e);

@@ -5,9 +5,6 @@
 
 namespace SELDALIA.Views {
     using SELDALIA.Controls;
-    using Prism.Events;
-    using Prism.Ioc;
-    using Sharpnado.Presentation.Forms.CustomViews;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -1,16 +1,12 @@
-using SELDALIA.TeacherDTO.DTO;
 using Sharpnado.Presentation.Forms.RenderedViews;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
-using SELDALIA.TeacherDTO.Repository;
-using SELDALIA.TeacherDTO.Services;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using System.IO;
 using System.Reflection;
-using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using System.Runtime.CompilerServices;
 
 namespace SELDALIA.Views

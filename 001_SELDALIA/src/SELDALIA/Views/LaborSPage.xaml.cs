@@ -2,7 +2,6 @@ using SELDALIA.Infrastructure;
 using SELDALIA.ViewModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Prism.Navigation;
 using Sharpnado.Presentation.Forms.RenderedViews;
 using System;
 using System.Collections;

@@ -1,9 +1,5 @@
 using SELDALIA.Controls;
-using SELDALIA.Models;
-using SELDALIA.Views.Controls;
 using Newtonsoft.Json;
-using Prism.Navigation;
-using Sharpnado.Presentation.Forms;
 using System;
 using System.Dynamic;
 using Xamarin.Forms;

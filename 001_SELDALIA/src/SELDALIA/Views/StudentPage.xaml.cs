@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SELDALIA.Interactor;
 using SELDALIA.ViewModels;
 using Newtonsoft.Json;
 using Xamarin.Forms;

@@ -1,7 +1,3 @@
-using SELDALIA.TSupports;
-using Prism.Navigation;
-using SendMsg;
-using Sharpnado.Presentation.Forms.CustomViews;
 using Sharpnado.Presentation.Forms.RenderedViews;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,4 @@
 using System;
-using Prism.Navigation;
-using SELDALIA.Servicereference;
-using Prism;
 using Xamarin.Forms;
 using System.Net.Http;
 using Xamarin.Forms.Xaml;

@@ -10,9 +10,7 @@ using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using Plugin.SimpleAudioPlayer;
 using SELDALIA.Controls;
-using SELDALIA.Model;
 using Xamarin.Forms.Internals;
-using Sharpnado.Presentation.Forms.CustomViews;
 
 namespace SELDALIA.Views
 {

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace SELDALIA.Controls
+{
+    public class CustomPicker : Picker
+    {
+    }
+}

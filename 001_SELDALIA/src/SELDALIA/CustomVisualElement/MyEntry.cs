@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace SELDALIA.CustomVisualElement
+{
+    public class MyEntry : Entry
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace SELDALIA
+{
+    public static class Global
+    {
+        public static Color MainColor = Color.FromHex("#1397FB");
+    }
+}

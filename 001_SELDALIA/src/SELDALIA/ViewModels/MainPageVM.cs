@@ -1,0 +1,23 @@
+using System.Windows.Input;
+using Xamarin.Forms;
+
+namespace SELDALIA.ViewModels
+{
+    /* 頁面的 BindingContext：下拉重新整理時重新載入網頁 */
+    public class MainPageVM
+    {
+        public MainPageVM(WebView webView, Page page)
+        {
+            RefreshCommand = new Command(() => webView.Source = webView.Source);
+        }
+
+        public ICommand RefreshCommand { get; }
+    }
+
+    public class MainPageVM1 : MainPageVM
+    {
+        public MainPageVM1(WebView webView, Page page) : base(webView, page)
+        {
+        }
+    }
+}
