@@ -108,6 +108,7 @@ namespace Xamarin.Forms.Platform.Android
 
         protected void LoadApplication(Application application)
         {
+            Screen.Reset();
             Application.Current = application;
             application.OnStart();
             Screen.ShowPage();

@@ -118,7 +118,7 @@ namespace ConsoleScreen
                 Do(line);
                 Settle();
             }
-            Settle();
+            Settle(6000);
             Post(() => quit = true);
         }
 
@@ -275,6 +275,14 @@ namespace ConsoleScreen
                     }
                     break;
             }
+        }
+
+        /// <summary>A new application: the dialogs and the camera of the one before are gone.</summary>
+        public static void Reset()
+        {
+            alert = null;
+            camera = null;
+            heldCodes.Clear();
         }
 
         public static void PageChanged(Page page)

@@ -233,7 +233,11 @@ namespace SELDALIA
                             Preferences.Set("Relatives", P00301result.Relatives);
                             Preferences.Set("AndroidToken", App.AndroidToken);
                             Preferences.Set("showHomePage", "true");
-                            if (App.NewWeb == true)
+                            if (App.IsLabor == true)
+                            {
+                                Application.Current.MainPage = new Views.LaborSPage();
+                            }
+                            else if (App.NewWeb == true)
                             {
                                 Application.Current.MainPage = new Views.StudentPageWeb();
                             }

@@ -392,7 +392,7 @@ namespace SELDALIA.Views
             WebViewContent.Eval(executeScript);
         }
 
-        private void WebViewContent_CallAction1(object sender, EventArgs e)
+        private async void WebViewContent_CallAction1(object sender, EventArgs e)
         {
             if (((MyEventArgs)e).KeyChar == "111")
             {
@@ -423,7 +423,7 @@ namespace SELDALIA.Views
 
                         var filename = System.IO.Path.Combine(FileSystem.CacheDirectory, stringPath);
 
-                        _ = wc.DownloadFileTaskAsync(new Uri(((MyEventArgs)e).KeyChar.Replace("#downOGFILE#", "http://mobile.campus.example")), filename);
+                        await wc.DownloadFileTaskAsync(new Uri(((MyEventArgs)e).KeyChar.Replace("#downOGFILE#", "http://mobile.campus.example")), filename);
 
                         var file = new ReadOnlyFile(filename);
                         file.ContentType = "image/jpeg";

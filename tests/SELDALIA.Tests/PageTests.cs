@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
+using ConsoleScreen;
+using SELDALIA.Views;
+using Sharpnado.Presentation.Forms.RenderedViews;
+using Xamarin.Forms;
+using Xunit;
+
+namespace SELDALIA.Tests
+{
+    [Collection("portal")]
+    public class PageTests
+    {
+        readonly Portal portal;
+
+        public PageTests(Portal portal)
+        {
+            this.portal = portal;
+        }
+
+        [Fact]
+        public void Native_menu_lists_the_schools_and_keeps_the_allowed_functions()
+        {
+            portal.Start(() => App.NewWeb = false);
+            Portal.Expect("[page] StudentPage", portal.Login("teacher01", "t1234"));
+            var page = (StudentPage)Application.Current.MainPage;
+            var schools = page.FindByName<Picker>("schoolddl");
+            Assert.Equal(new[] { "陽光國小", "星光國中" }, schools.Items);
+            var first = page.FindByName<StackLayout>("FunContain").Children.OfType<Button>().Select(b => b.AutomationId);
+            Assert.Equal(new[] { "1", "2", "3", "8", "16", "34" }, first);
+            var icons = (List<renderedViewsitem>)page.FindByName<HorizontalListView>("renderedViewsT_1").ItemsSource;
+            Assert.Equal("2", icons.Single(i => i.Source == "T01_1.png").UnRead);
+            Screen.Do("tap thirdFUN");
+            Assert.Equal("3", App.FUNNOW);
+            Portal.Shows("[web WebViewContent] " + portal.Url + "/Score/index?SchSNo=101");
+            Screen.Do("pick schoolddl 1");
+            Portal.Shows("/Score/index?SchSNo=102");
+        }
+
+        [Fact]
+        public void Native_menu_of_a_parent_opens_functions_with_the_childs_token()
+        {
+            portal.Start(() => App.NewWeb = false);
+            Portal.Expect("[page] StudentPage", portal.Login("0912345678", "p1234"));
+            var page = (StudentPage)Application.Current.MainPage;
+            Assert.Equal(new[] { "林小明", "林小華" }, page.FindByName<Picker>("schoolddl").Items);
+            Screen.Do("tap menuButton");
+            Screen.Do("item renderedViews 0");
+            Portal.Shows("AccessToken=" + App.OtherstuActoken);
+            Assert.NotEqual(App.AccessToken, App.OtherstuActoken);
+        }
+
+        [Fact]
+        public void Labor_flavor_opens_the_labor_menu()
+        {
+            portal.Start(() => App.IsLabor = true);
+            var from = portal.Login("labor01", "l1234");
+            Portal.Expect("[page] LaborSPage", from);
+            Portal.Shows("/labor/FrontPage.aspx?AccessToken=" + App.AccessToken);
+            var menu = (List<renderedViewsitem>)Application.Current.MainPage.FindByName<HorizontalListView>("renderedViews").ItemsSource;
+            Assert.Equal(new[] { "勞工首頁", "公告通知", "薪資查詢" }, menu.Select(i => i.Value));
+            Screen.Do("tap menu");
+            Screen.Do("item renderedViews 1");
+            Portal.Shows("[web WebViewContent] " + portal.Url + "/LaborNotice/index?AccessToken=" + App.AccessToken);
+        }
+
+        [Fact]
+        public void Evaluation_test_page_shows_its_grid_and_answers_a_tap()
+        {
+            var from = portal.Start(() => App.IsEvaluationTest = true);
+            var grid = Application.Current.MainPage.FindByName<HorizontalListView>("renderedViews");
+            Assert.Equal(37, grid.ItemViews.Count);
+            Assert.Equal(80, grid.HeightRequest);
+            Screen.Do("item renderedViews 0");
+            Portal.Expect("[alert] 測試點擊按鈕", from);
+        }
+    }
+}
