@@ -85,6 +85,7 @@ namespace SELDALIA.Tests
             var from = portal.Login("0933000222", "n1234");
             Portal.Expect("此帳號無任何功能權限", from);
             Screen.Do("1");
+            Screen.Invoke(() => { });
             Assert.Equal("", Preferences.Get("ISLOGIN", ""));
         }
     }
