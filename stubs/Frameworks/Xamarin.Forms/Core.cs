@@ -202,12 +202,19 @@ namespace Xamarin.Forms
             return (T)FindByName(name);
         }
 
-        protected void Adopt(Element child)
+        /// <summary>Keeps a single child (Content, View, MainPage) and makes this element its parent.</summary>
+        protected void SetChild(Element child, [CallerMemberName] string name = null)
         {
+            Set(child, name);
             if (child != null)
             {
                 child.Parent = this;
             }
+        }
+
+        protected static IEnumerable<Element> Only(Element child)
+        {
+            return child == null ? Enumerable.Empty<Element>() : new[] { child };
         }
     }
 

@@ -30,8 +30,7 @@ namespace Xamarin.Forms
             get => Get<Page>();
             set
             {
-                Set(value);
-                Adopt(value);
+                SetChild(value);
                 Screen.PageChanged(value);
             }
         }
@@ -77,19 +76,11 @@ namespace Xamarin.Forms
 
     public class ContentPage : Page
     {
-        public View Content
-        {
-            get => Get<View>();
-            set
-            {
-                Set(value);
-                Adopt(value);
-            }
-        }
+        public View Content { get => Get<View>(); set => SetChild(value); }
 
         public override IEnumerable<Element> LogicalChildren()
         {
-            return Content == null ? Enumerable.Empty<Element>() : new Element[] { Content };
+            return Only(Content);
         }
     }
 

@@ -492,19 +492,11 @@ namespace Xamarin.Forms
     {
         public static readonly BindableProperty ContentProperty = BindableProperty.Create(nameof(Content), typeof(View), typeof(ContentView));
 
-        public View Content
-        {
-            get => Get<View>();
-            set
-            {
-                Set(value);
-                Adopt(value);
-            }
-        }
+        public View Content { get => Get<View>(); set => SetChild(value); }
 
         public override IEnumerable<Element> LogicalChildren()
         {
-            return Content == null ? Enumerable.Empty<Element>() : new Element[] { Content };
+            return Only(Content);
         }
     }
 
@@ -530,19 +522,11 @@ namespace Xamarin.Forms
         public double ScrollX { get => Get(0d); private set => Set(value); }
         public double ScrollY { get => Get(0d); private set => Set(value); }
 
-        public View Content
-        {
-            get => Get<View>();
-            set
-            {
-                Set(value);
-                Adopt(value);
-            }
-        }
+        public View Content { get => Get<View>(); set => SetChild(value); }
 
         public override IEnumerable<Element> LogicalChildren()
         {
-            return Content == null ? Enumerable.Empty<Element>() : new Element[] { Content };
+            return Only(Content);
         }
 
         public Task ScrollToAsync(double x, double y, bool animated)
@@ -581,19 +565,11 @@ namespace Xamarin.Forms
 
     public class ViewCell : Cell
     {
-        public View View
-        {
-            get => Get<View>();
-            set
-            {
-                Set(value);
-                Adopt(value);
-            }
-        }
+        public View View { get => Get<View>(); set => SetChild(value); }
 
         public override IEnumerable<Element> LogicalChildren()
         {
-            return View == null ? Enumerable.Empty<Element>() : new Element[] { View };
+            return Only(View);
         }
     }
 }
