@@ -62,6 +62,13 @@ namespace SELDALIA.Tests
             Screen.Do("tap menu");
             Screen.Do("item renderedViews 1");
             Portal.Shows("[web WebViewContent] " + portal.Url + "/LaborNotice/index?AccessToken=" + App.AccessToken);
+            Screen.Do("tap menu");
+            Screen.Do("item renderedViews 2");
+            Portal.Expect("[toast] 功能開發中，尚無法點選", from);
+            Screen.Do("tap more");
+            Screen.Do("tap logOutButton");
+            Screen.Do("tap logOutOK");
+            Assert.Equal("", Xamarin.Essentials.Preferences.Get("ISLOGIN", ""));
         }
 
         [Fact]

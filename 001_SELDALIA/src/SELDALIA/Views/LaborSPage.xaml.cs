@@ -60,7 +60,7 @@ namespace SELDALIA.Views
             SELDALIA.ViewModels.APIRESULT aPIRESULT = this.GETlaborMenu();
             foreach (var laborMenu in aPIRESULT.laborMenu)
             {
-                if(laborMenu.Menu_URL.IndexOf("FrontPage.aspx") != -1)
+                if(laborMenu.Menu_URL != null && laborMenu.Menu_URL.IndexOf("FrontPage.aspx") != -1)
                 {                    
                     string testURL = laborMenu.Menu_URL.Replace("#AccessToken#", App.AccessToken);
 
