@@ -78,6 +78,10 @@ namespace SELDALIA.Tests
             var grid = Application.Current.MainPage.FindByName<HorizontalListView>("renderedViews");
             Assert.Equal(37, grid.ItemViews.Count);
             Assert.Equal(80, grid.HeightRequest);
+            Screen.Do("tap #0");
+            Assert.Equal(800, grid.HeightRequest);
+            Screen.Do("tap #0");
+            Assert.Equal(80, grid.HeightRequest);
             Screen.Do("item renderedViews 0");
             Portal.Expect("[alert] 測試點擊按鈕", from);
         }

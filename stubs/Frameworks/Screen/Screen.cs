@@ -26,7 +26,7 @@ namespace ConsoleScreen
 
         public static TextWriter Out { get; set; } = Console.Out;
 
-        public const string Help = "commands: show | type NAME TEXT | tap NAME | pick NAME INDEX | toggle NAME | item LIST INDEX | js TEXT | nav NAME URL | scan TEXT | quit | help";
+        public const string Help = "commands: show | type NAME TEXT | tap NAME (or #N, the Nth unnamed button) | pick NAME INDEX | toggle NAME | item LIST INDEX | js TEXT | nav NAME URL | scan TEXT | quit | help";
 
         /// <summary>Everything the screen has shown, in order.</summary>
         public static string[] Shown
@@ -208,7 +208,7 @@ namespace ConsoleScreen
                     bridge.GetType().GetMethod("InvokeAction").Invoke(bridge, new object[] { command.Substring(3) });
                     return;
                 default:
-                    var target = page?.FindByName(name) as VisualElement;
+                    var target = (name.StartsWith("#") ? UnnamedButtons(page).ElementAtOrDefault(int.Parse(name.Substring(1))) : page?.FindByName(name)) as VisualElement;
                     if (target == null || !target.IsShown())
                     {
                         Show(name + " is not on the screen");
@@ -346,7 +346,7 @@ namespace ConsoleScreen
                     yield return "[entry" + name + "] " + (string.IsNullOrEmpty(entry.Text) ? "(" + entry.Placeholder + ")" : entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text);
                     break;
                 case Button button:
-                    yield return "[button" + name + "] " + button.Text;
+                    yield return "[button" + (name == "" ? " #" + UnnamedButtons(Application.Current.MainPage).IndexOf(button) : name) + "] " + button.Text;
                     break;
                 case ImageButton imageButton when name != "":
                     yield return "[imagebutton" + name + "] " + imageButton.Source;
@@ -375,6 +375,12 @@ namespace ConsoleScreen
                     yield return line;
                 }
             }
+        }
+
+        /// <summary>The shown buttons without a name, in page order: `tap #N` taps the Nth.</summary>
+        static List<Button> UnnamedButtons(Element page)
+        {
+            return Find<Button>(page, null).Where(b => string.IsNullOrEmpty(b.StyleId)).ToList();
         }
 
         static IEnumerable<T> Find<T>(Element element, Element parent) where T : VisualElement
