@@ -72,6 +72,22 @@ namespace SELDALIA.Tests
         }
 
         [Fact]
+        public void Labor_page_downloads_photos_only_from_the_portal_host()
+        {
+            portal.Start(() => App.IsLabor = true);
+            Portal.Expect("[page] LaborSPage", portal.Login("labor01", "l1234"));
+            var refused = Screen.Shown.Length;
+            Screen.Do("js #downOGFILE#@elsewhere.example/photos/class01.jpg");
+            var from = Screen.Shown.Length;
+            Screen.Do("js #downOGFILE#/photos/class01.jpg");
+            Portal.Expect("class01.jpg (image/jpeg, 134 bytes)", from);
+            Assert.Single(Screen.Shown.Skip(refused), l => l.StartsWith("[open]"));
+            var page = (LaborSPage)Application.Current.MainPage;
+            Screen.Do("nav WebViewContent " + portal.Url + "/Notice/index");
+            Assert.Contains("target=blank", page.FindByName<WebView>("WebViewContent").EvaluatedScripts.Last());
+        }
+
+        [Fact]
         public void Evaluation_test_page_shows_its_grid_and_answers_a_tap()
         {
             var from = portal.Start(() => App.IsEvaluationTest = true);
