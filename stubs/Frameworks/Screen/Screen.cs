@@ -117,6 +117,14 @@ namespace ConsoleScreen
             {
                 Do(line);
                 Settle();
+                if (line.StartsWith("scan ") && line.Trim().Length > 4)
+                {
+                    // a scanning page opens the camera again after a pause: typed-ahead codes wait for it
+                    for (var waited = 0; camera == null && waited < 6000; waited += 100)
+                    {
+                        Thread.Sleep(100);
+                    }
+                }
             }
             Settle(6000);
             Post(() => quit = true);
@@ -141,7 +149,14 @@ namespace ConsoleScreen
         {
             var before = Shown.Length;
             Show("> " + command);
-            Invoke(() => Execute(command.Trim()));
+            try
+            {
+                Invoke(() => Execute(command.Trim()));
+            }
+            catch (Exception ex)
+            {
+                Show("[error] " + ex.GetBaseException().Message);
+            }
             return Shown.Skip(before).ToArray();
         }
 

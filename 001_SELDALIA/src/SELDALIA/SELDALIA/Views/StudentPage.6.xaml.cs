@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using SELDALIA.Controls;
 using SELDALIA.ViewModels;
 using Sharpnado.Presentation.Forms.RenderedViews;
@@ -40,6 +41,7 @@ namespace SELDALIA.Views
         public StudentPage()
         {
             InitializeComponent();
+            App.NowURL = "";
             shcool = new Dictionary<string, string>();
             renderedViewsT_1.ItemTemplate = new DataTemplate(new bg { root = this }.LoadDataTemplate);
             renderedViewsT_2.ItemTemplate = new DataTemplate(new bh { root = this }.LoadDataTemplate);
@@ -66,7 +68,9 @@ namespace SELDALIA.Views
             }
 
             //只留下此身分可用的功能
-            var useFUN = (GetAPIRESULT(App.AppWebURL, IsTeacher ? "3" : "4").useFUN ?? "").Split(',');
+            var menu = GetAPIRESULT(App.AppWebURL, IsTeacher ? "3" : "4");
+            App.HomeURL = menu.HomeUrl;
+            var useFUN = (menu.useFUN ?? "").Split(',');
             foreach (var row in FunRows())
             {
                 foreach (var button in row.Children.OfType<Button>().ToList())
@@ -108,6 +112,8 @@ namespace SELDALIA.Views
                 row.Height = App.ScreenWidth * 0.2 + 35;
             }
 
+            App.BGIMAGE = Preferences.Get("BGIMAGE", "") != "" ? Preferences.Get("BGIMAGE", "") : App.IsValreVex ? "backgroundpic08.jpg" : "backgroundpic01.jpg";
+            backimage1.Source = App.BGIMAGE;
             passHPage.IsToggled = Preferences.Get("showHomePage", "") == "true";
             if (App.PushFun != "")
             {
@@ -121,7 +127,7 @@ namespace SELDALIA.Views
             return new[] { FunContain, FunContain2, FunContain3, FunContain4, FunContain5, FunContain6, FunContain7, FunContain8 };
         }
 
-        /* 下拉選單改變：重新取得未讀數，重新開啟目前的功能(沒有功能時開首頁) */
+        /* 下拉選單改變：重新取得未讀數，目前的頁面改帶新選的學校(老師)或學生的 AccessToken(家長) */
         void OnSelectedIndexChanged(object sender, EventArgs e)
         {
             if (schoolddl.SelectedItem == null)
@@ -129,22 +135,26 @@ namespace SELDALIA.Views
                 return;
             }
             App.schoolddl = schoolddl.SelectedIndex;
+            var selected = schoolddl.SelectedItem.ToString();
+            var url = App.NowURL == "" ? null : App.NowURL;
+            url = url == null ? null : Regex.Replace(url, "SchSNo=[^&]*", "SchSNo=" + shcool[selected]);
             if (IsTeacher)
             {
                 GetTReadICONNUM(App.AccessToken);
             }
             else
             {
-                GetReadICONNUM(studet[schoolddl.SelectedItem.ToString()]);
+                GetReadICONNUM(studet[selected]);
+                url = url == null || App.OtherstuActoken == "" ? url : url.Replace("AccessToken=" + App.OtherstuActoken, "AccessToken=" + studet[selected]);
+                App.OtherstuActoken = studet[selected];
             }
-            var current = FunRows().SelectMany(r => r.Children).OfType<Button>().FirstOrDefault(b => b.AutomationId == App.FUNNOW);
-            if (current != null)
+            if (url == null)
             {
-                current.SendClicked();
+                ImageButton_Clicked_7(null, null);
             }
             else
             {
-                ImageButton_Clicked_7(null, null);
+                ChageWebViewURL(url);
             }
         }
 
@@ -602,6 +612,7 @@ namespace SELDALIA.Views
 
         public void ChageWebViewURL(String URL)
         {
+            App.NowURL = URL;
             Device.BeginInvokeOnMainThread(() =>
             {
                 /*HomeChange第一次開啟載入APP時等待動畫*/
@@ -619,7 +630,6 @@ namespace SELDALIA.Views
                 if (Device.RuntimePlatform == Device.iOS)
                 {
                     this.WebViewStackLayout.HeightRequest = App.ScreenHeight - 105;
-                    App.NowURL = URL;
                 }
                 else
                 {
