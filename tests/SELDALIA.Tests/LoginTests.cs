@@ -31,6 +31,15 @@ namespace SELDALIA.Tests
         }
 
         [Fact]
+        public void A_pushed_function_goes_to_the_menu_page_once()
+        {
+            portal.Start(() => Preferences.Set("PushFun", "28"));
+            Portal.Expect("[page] StudentPageWeb", portal.Login("teacher01", "t1234"));
+            Portal.Shows("/home/MenuPages?PushFun=28&RoleTypes=1");
+            Assert.Equal("", Preferences.Get("PushFun", ""));
+        }
+
+        [Fact]
         public void Login_mistakes_are_told_and_close_the_loading_overlay()
         {
             portal.Start();

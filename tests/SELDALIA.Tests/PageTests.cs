@@ -51,6 +51,53 @@ namespace SELDALIA.Tests
         }
 
         [Fact]
+        public void Native_menu_hides_empty_categories_expands_grids_and_saves_the_icon_order()
+        {
+            portal.Start(() => App.NewWeb = false);
+            Portal.Expect("[page] StudentPage", portal.Login("teacher01", "t1234"));
+            var page = (StudentPage)Application.Current.MainPage;
+            Screen.Do("tap menuButton");
+            Assert.Equal(new[] { true, true, true, false, false, false }, new[] { 1, 2, 3, 4, 5, 6 }.Select(i => page.FindByName<Button>("FUNV" + i).IsVisible));
+            var grid = page.FindByName<HorizontalListView>("renderedViewsT_1");
+            var collapsed = grid.HeightRequest;
+            Screen.Do("tap LineT1");
+            Screen.Invoke(() => { });
+            Assert.True(grid.HeightRequest > collapsed);
+            Screen.Do("item renderedViewsT_1 2");
+            Assert.Equal("3", App.FUNNOW);
+            Assert.Equal("T01_1.png,T01_2.png,T01_3.png,T01_4.png,T01_5.png,", Xamarin.Essentials.Preferences.Get("TSortStr1", ""));
+            Assert.False(page.FindByName<ContentView>("VerticalMenu").IsVisible);
+        }
+
+        [Fact]
+        public void Native_menu_roll_call_button_opens_the_students_school()
+        {
+            portal.Start(() => App.NewWeb = false);
+            Portal.Expect("[page] StudentPage", portal.Login("teacher01", "t1234"));
+            var from = Screen.Shown.Length;
+            Screen.Do("tap QrCodebtton");
+            from = Portal.Scan("CARD-S002", from);
+            Portal.Expect("[toast] 點名成功林小華", from);
+            Assert.Equal("星光國中", Application.Current.MainPage.FindByName<Picker>("schoolddl").SelectedItem);
+            Portal.Shows("/TeacherName/index?SchSNo=102");
+            Portal.Scan("", from);
+        }
+
+        [Fact]
+        public void Native_menu_logout_confirmation_ends_the_token()
+        {
+            portal.Start(() => App.NewWeb = false);
+            Portal.Expect("[page] StudentPage", portal.Login("0912345678", "p1234"));
+            Screen.Do("tap moreButton");
+            Screen.Do("tap logOutButton");
+            Screen.Do("tap logOutOK");
+            Assert.Equal("", Xamarin.Essentials.Preferences.Get("ISLOGIN", ""));
+            var from = Screen.Shown.Length;
+            Screen.Invoke(() => Application.Current.MainPage = new StudentPageWeb());
+            Portal.Expect("此帳號無任何功能權限", from);
+        }
+
+        [Fact]
         public void Labor_flavor_opens_the_labor_menu()
         {
             portal.Start(() => App.IsLabor = true);

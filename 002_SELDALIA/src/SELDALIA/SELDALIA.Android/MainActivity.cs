@@ -43,7 +43,8 @@ namespace SELDALIA.Droid
                         App.AppCallURL = App.AppWebURL + "/AppCall";
                         break;
                     case "PushFun":
-                        App.PushFun = value;
+                        /* 點選推播通知時帶入的功能編號 */
+                        Xamarin.Essentials.Preferences.Set("PushFun", value);
                         break;
                     case "PushToken":
                         PushToken = value;

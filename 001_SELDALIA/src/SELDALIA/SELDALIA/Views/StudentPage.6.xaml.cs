@@ -115,7 +115,7 @@ namespace SELDALIA.Views
             App.BGIMAGE = Preferences.Get("BGIMAGE", "") != "" ? Preferences.Get("BGIMAGE", "") : App.IsValreVex ? "backgroundpic08.jpg" : "backgroundpic01.jpg";
             backimage1.Source = App.BGIMAGE;
             passHPage.IsToggled = Preferences.Get("showHomePage", "") == "true";
-            if (App.PushFun != "")
+            if (App.PushFun != "" || Preferences.Get("PushFun", "") != "")
             {
                 FUNV1_Clicked(null, null);
             }
