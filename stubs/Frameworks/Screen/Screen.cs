@@ -26,7 +26,7 @@ namespace ConsoleScreen
 
         public static TextWriter Out { get; set; } = Console.Out;
 
-        public const string Help = "commands: show | type NAME TEXT | tap NAME (or #N, the Nth unnamed button) | pick NAME INDEX | toggle NAME | item LIST INDEX | js TEXT | nav NAME URL | scan TEXT | quit | help";
+        public const string Help = "commands: show | type NAME TEXT | tap NAME (or #N, the Nth unnamed button or image) | pick NAME INDEX | toggle NAME | item LIST INDEX | js TEXT | nav NAME URL | scan TEXT | quit | help";
 
         /// <summary>Everything the screen has shown, in order.</summary>
         public static string[] Shown
@@ -223,7 +223,7 @@ namespace ConsoleScreen
                     bridge.GetType().GetMethod("InvokeAction").Invoke(bridge, new object[] { command.Substring(3) });
                     return;
                 default:
-                    var target = (name.StartsWith("#") ? UnnamedButtons(page).ElementAtOrDefault(int.Parse(name.Substring(1))) : page?.FindByName(name)) as VisualElement;
+                    var target = (name.StartsWith("#") ? Unnamed(page).ElementAtOrDefault(int.Parse(name.Substring(1))) : page?.FindByName(name)) as VisualElement;
                     if (target == null || !target.IsShown())
                     {
                         Show(name + " is not on the screen");
@@ -361,7 +361,10 @@ namespace ConsoleScreen
                     yield return "[entry" + name + "] " + (string.IsNullOrEmpty(entry.Text) ? "(" + entry.Placeholder + ")" : entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text);
                     break;
                 case Button button:
-                    yield return "[button" + (name == "" ? " #" + UnnamedButtons(Application.Current.MainPage).IndexOf(button) : name) + "] " + button.Text;
+                    yield return "[button" + (name == "" ? " #" + Unnamed(Application.Current.MainPage).IndexOf(button) : name) + "] " + button.Text;
+                    break;
+                case Image image when name == "" && image.GestureRecognizers.Count > 0:
+                    yield return "[image #" + Unnamed(Application.Current.MainPage).IndexOf(image) + "] " + image.Source;
                     break;
                 case ImageButton imageButton when name != "":
                     yield return "[imagebutton" + name + "] " + imageButton.Source;
@@ -392,10 +395,10 @@ namespace ConsoleScreen
             }
         }
 
-        /// <summary>The shown buttons without a name, in page order: `tap #N` taps the Nth.</summary>
-        static List<Button> UnnamedButtons(Element page)
+        /// <summary>The shown buttons and tappable images without a name, in page order: `tap #N` taps the Nth.</summary>
+        static List<View> Unnamed(Element page)
         {
-            return Find<Button>(page, null).Where(b => string.IsNullOrEmpty(b.StyleId)).ToList();
+            return Find<View>(page, null).Where(v => string.IsNullOrEmpty(v.StyleId) && (v is Button || v is Image && v.GestureRecognizers.Count > 0)).ToList();
         }
 
         static IEnumerable<T> Find<T>(Element element, Element parent) where T : VisualElement

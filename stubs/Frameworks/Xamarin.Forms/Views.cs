@@ -462,8 +462,8 @@ namespace Xamarin.Forms
         public static readonly BindableProperty RowSpacingProperty = BindableProperty.Create(nameof(RowSpacing), typeof(double), typeof(Grid));
         public static readonly BindableProperty ColumnSpacingProperty = BindableProperty.Create(nameof(ColumnSpacing), typeof(double), typeof(Grid));
 
-        public List<RowDefinition> RowDefinitions { get; set; } = new List<RowDefinition>();
-        public List<ColumnDefinition> ColumnDefinitions { get; set; } = new List<ColumnDefinition>();
+        public List<RowDefinition> RowDefinitions { get; } = new List<RowDefinition>();
+        public List<ColumnDefinition> ColumnDefinitions { get; } = new List<ColumnDefinition>();
         public double RowSpacing { get => Get(6d); set => Set(value); }
         public double ColumnSpacing { get => Get(6d); set => Set(value); }
 

@@ -89,7 +89,7 @@ namespace Xamarin.Forms.Xaml
                     var member = local.Substring(local.IndexOf('.') + 1);
                     var values = child.Elements().Select(c => Create(c, root, scope)).ToList();
                     var property = obj.GetType().GetProperty(member);
-                    if (property != null && typeof(IList).IsAssignableFrom(property.PropertyType) && property.GetValue(obj) is IList list && !(obj is ResourceDictionary))
+                    if (property != null && !property.CanWrite && property.GetValue(obj) is IList list)
                     {
                         values.ForEach(v => list.Add(v));
                     }
