@@ -1,6 +1,7 @@
 // Stand-in for the school portal server: the app's API on loopback, with its own data file (portal-data.json:
-// accounts, schools, students with their card codes, teachers' codes, the labor menu, photos). It keeps its
-// state (tokens, roll calls, pick-up notices, read marks) while it runs.
+// accounts, schools, students with their card codes, teachers' codes, the labor menu, photos). What it stores
+// (tokens, roll calls, pick-up notices, read marks, device tokens) goes to a state file, read at start and
+// written after each change: PORTAL_STATE, by default seldalia-portal-state.json in the temp folder.
 //   POST /AppCall   (App.AppCallURL): JSON with SV, answered with base64 of UTF-8 JSON.
 //   POST /Api/API   (App.AppWebURL + "/Api/API"): JSON with MenuType, answered with plain JSON.
 //   GET  a photo path on the photo hosts (reached through http_proxy).
@@ -15,7 +16,8 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 
 var dataPath = Environment.GetEnvironmentVariable("PORTAL_DATA") ?? Path.Combine(AppContext.BaseDirectory, "portal-data.json");
-var portal = new Portal(JsonNode.Parse(File.ReadAllText(dataPath)));
+var statePath = Environment.GetEnvironmentVariable("PORTAL_STATE") ?? Path.Combine(Path.GetTempPath(), "seldalia-portal-state.json");
+var portal = new Portal(JsonNode.Parse(File.ReadAllText(dataPath)), statePath);
 var app = WebApplication.CreateBuilder(args).Build();
 
 app.MapPost("/AppCall", async (HttpRequest request) =>
@@ -40,14 +42,32 @@ class Portal
 {
     readonly JsonNode data;
     readonly object gate = new object();
-    /* token → account id, or "student:" + student number for a child's token */
-    readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
-    /* what was scanned today: "11:" + student (once per mark), "13:" + student, "15:" + teacher */
-    readonly Dictionary<string, int> marks = new Dictionary<string, int>();
+    readonly string statePath;
+    /* Tokens: token → account id, or "student:" + student number for a child's token;
+       Marks: what was scanned on a day: date + ":11:" + student (once per mark), ":13:" + student, ":15:" + teacher;
+       UnRead: owner (as in Tokens) → function → unread count, once it differs from the data file;
+       DeviceTokens: account id → the device token it logged in with */
+    readonly JsonObject state;
 
-    public Portal(JsonNode data)
+    public Portal(JsonNode data, string statePath)
     {
         this.data = data;
+        this.statePath = statePath;
+        state = File.Exists(statePath) ? JsonNode.Parse(File.ReadAllText(statePath)).AsObject() : new JsonObject();
+        foreach (var table in new[] { "Tokens", "Marks", "UnRead", "DeviceTokens" })
+        {
+            state[table] ??= new JsonObject();
+        }
+    }
+
+    JsonObject Table(string name)
+    {
+        return state[name].AsObject();
+    }
+
+    void Save()
+    {
+        File.WriteAllText(statePath, state.ToJsonString());
     }
 
     static string S(JsonNode node, string key)
@@ -75,14 +95,26 @@ class Portal
         return List("Students").FirstOrDefault(s => S(s, key) == value);
     }
 
+    /* who the token stands for, as in Tokens, or null */
+    string OwnerId(string token)
+    {
+        return token != null && Table("Tokens").TryGetPropertyValue(token, out var owner) ? owner.ToString() : null;
+    }
+
     /* what the token stands for: an account, a child (its student record), or nothing */
     JsonNode Owner(string token)
     {
-        if (token == null || !tokens.TryGetValue(token, out var owner))
+        var owner = OwnerId(token);
+        if (owner == null)
         {
             return null;
         }
         return owner.StartsWith("student:") ? Student("StuSno", owner.Substring(8)) : Account(owner);
+    }
+
+    JsonObject UnRead(string token)
+    {
+        return (Table("UnRead")[OwnerId(token)] ?? Owner(token)["UnRead"] ?? new JsonObject()).AsObject();
     }
 
     bool CodeIs(JsonNode body, string prefix, string svSuffix)
@@ -118,15 +150,17 @@ class Portal
                         return Error("00060");
                     }
                     var issued = Guid.NewGuid().ToString("N");
-                    tokens[issued] = id;
-                    account["DeviceToken"] = S(body, "DeviceToken");
+                    Table("Tokens")[issued] = id;
+                    Table("DeviceTokens")[id] = S(body, "DeviceToken");
+                    Save();
                     return new JsonObject { ["Result"] = "0", ["AccessToken"] = issued, ["RoleTypes"] = S(account, "RoleTypes"), ["Relatives"] = S(account, "Relatives"), ["ErrorMsg"] = "" };
                 case "P00302":
                     if (Owner(token) == null || !CodeIs(body, token + S(body, "DeviceToken"), "2P00302"))
                     {
                         return Error("00070");
                     }
-                    tokens.Remove(token);
+                    Table("Tokens").Remove(token);
+                    Save();
                     return new JsonObject { ["Result"] = "0" };
                 case "C00701":
                     if (!CodeIs(body, "", "2C00701"))
@@ -145,9 +179,10 @@ class Portal
                     {
                         var child = Student("StuSno", stuSno.ToString());
                         var childToken = Guid.NewGuid().ToString("N");
-                        tokens[childToken] = "student:" + S(child, "StuSno");
+                        Table("Tokens")[childToken] = "student:" + S(child, "StuSno");
                         students.Add(new JsonObject { ["StuName"] = S(child, "Name"), ["SchSNo"] = S(child, "SchSNo"), ["AccessToken"] = childToken });
                     }
+                    Save();
                     return new JsonObject { ["Result"] = "0", ["Students"] = students };
                 case "S01301":
                 case "T01401":
@@ -157,7 +192,7 @@ class Portal
                         return Error("00070");
                     }
                     var unReads = new JsonArray();
-                    foreach (var pair in owner["UnRead"]?.AsObject() ?? new JsonObject())
+                    foreach (var pair in UnRead(token))
                     {
                         unReads.Add(new JsonObject { ["FUN"] = pair.Key, ["UnRead"] = pair.Value.ToString() });
                     }
@@ -172,7 +207,8 @@ class Portal
     {
         lock (gate)
         {
-            var owner = Owner(S(body, "AccessToken"));
+            var token = S(body, "AccessToken");
+            var owner = Owner(token);
             var today = DateTime.Today.ToString("yyyyMMdd") + ":";
             switch (S(body, "MenuType"))
             {
@@ -183,7 +219,8 @@ class Portal
                 case "6":
                     if (owner != null)
                     {
-                        owner["UnRead"] = new JsonObject();
+                        Table("UnRead")[OwnerId(token)] = new JsonObject();
+                        Save();
                     }
                     return new JsonObject();
                 case "11":
@@ -208,13 +245,18 @@ class Portal
                     }
                     return new JsonObject { ["NameStudentMSG"] = S(teacher, "Name") + (Mark(today + "15:" + S(teacher, "Code")) == 1 ? " 到班" : " 離班") };
                 case "21":
-                    foreach (var account in List("Accounts").Where(a => S(a, "DeviceToken") != "" && S(a, "DeviceToken") == S(body, "DeviceToken")))
+                    foreach (var account in Table("DeviceTokens").Where(a => S(body, "DeviceToken") != "" && a.Value.ToString() == S(body, "DeviceToken")).Select(a => a.Key).ToList())
                     {
-                        account["DeviceToken"] = "";
+                        Table("DeviceTokens")[account] = "";
                     }
+                    Save();
                     return new JsonObject();
                 case "22":
-                    var menu = owner == null ? new JsonArray() : JsonNode.Parse(data["LaborMenu"].ToJsonString());
+                    var menu = owner == null ? new JsonArray() : JsonNode.Parse(data["LaborMenu"].ToJsonString()).AsArray();
+                    foreach (var item in menu)
+                    {
+                        item["UnRead"] = S(UnRead(token), S(item, "FUN"));
+                    }
                     return new JsonObject { ["laborMenu"] = menu };
                 default:
                     return new JsonObject();
@@ -224,8 +266,10 @@ class Portal
 
     int Mark(string key)
     {
-        marks[key] = marks.TryGetValue(key, out var n) ? n + 1 : 1;
-        return marks[key];
+        var n = (Table("Marks")[key]?.GetValue<int>() ?? 0) + 1;
+        Table("Marks")[key] = n;
+        Save();
+        return n;
     }
 
     public byte[] Photo(string host, string path)

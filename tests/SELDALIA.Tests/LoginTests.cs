@@ -65,9 +65,12 @@ namespace SELDALIA.Tests
         {
             portal.Start();
             Portal.Expect("[page] StudentPageWeb", portal.Login("0912345678", "p1234"));
+            portal.Restart();
             var again = Screen.Shown.Length;
             Screen.Invoke(() => new SELDALIA.Droid.MainActivity().Start());
             Portal.Expect("[page] StudentPageWeb", again);
+            Portal.Shows("/home/MenuPages?PushFun=&RoleTypes=3");
+            Assert.DoesNotContain(Screen.Shown.Skip(again), l => l.Contains("[alert]"));
             Screen.Invoke(App.clearPF);
             again = Screen.Shown.Length;
             Screen.Invoke(() => new SELDALIA.Droid.MainActivity().Start());

@@ -112,6 +112,18 @@ namespace SELDALIA.Tests
             Screen.Do("tap menu");
             Screen.Do("item renderedViews 2");
             Portal.Expect("[toast] 功能開發中，尚無法點選", from);
+            Assert.Equal("2", menu[1].UnRead);
+            Screen.Do("tap more");
+            Screen.Do("tap SetALLRead");
+            Screen.Do("tap ALLReadBtn2");
+            for (var i = 0; i < 50 && Application.Current.MainPage.FindByName<View>("VerticalMenu").IsVisible; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            Screen.Do("tap menu");
+            Portal.Shows("[list renderedViews] 0:勞工首頁  1:公告通知  2:薪資查詢");
+            // mark-all-read hid the panel but left showlogout "true": the first tap only resets it
+            Screen.Do("tap more");
             Screen.Do("tap more");
             Screen.Do("tap logOutButton");
             Screen.Do("tap logOutOK");

@@ -18,7 +18,8 @@ namespace SELDALIA.Tests
     /// <summary>The portal stand-in on a free loopback port, and the app's UI loop on the console screen.</summary>
     public sealed class Portal : IDisposable
     {
-        readonly Process server;
+        Process server;
+        string state;
         public readonly string Url;
 
         public Portal()
@@ -30,8 +31,22 @@ namespace SELDALIA.Tests
             Environment.SetEnvironmentVariable("SELDALIA_DATA", Path.Combine(Path.GetTempPath(), "seldalia-tests-" + Guid.NewGuid().ToString("N")));
             Environment.SetEnvironmentVariable("http_proxy", Url);
             Environment.SetEnvironmentVariable("no_proxy", "127.0.0.1,localhost");
+            Screen.Out = TextWriter.Null;
+            Screen.StartLoop();
+        }
+
+        /// <summary>Starts the portal stand-in again on the same address, with the state it kept in its file.</summary>
+        public void Restart()
+        {
+            if (server != null)
+            {
+                server.Kill(true);
+                server.WaitForExit();
+            }
             var root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
-            server = Process.Start(new ProcessStartInfo("dotnet", $"{root}/stubs/PortalServer/bin/Debug/net10.0/PortalServer.dll --urls {Url}") { RedirectStandardOutput = true, RedirectStandardError = true });
+            var start = new ProcessStartInfo("dotnet", $"{root}/stubs/PortalServer/bin/Debug/net10.0/PortalServer.dll --urls {Url}") { RedirectStandardOutput = true, RedirectStandardError = true };
+            start.Environment["PORTAL_STATE"] = state;
+            server = Process.Start(start);
             server.OutputDataReceived += (s, e) => { };
             server.BeginOutputReadLine();
             using (var client = new HttpClient())
@@ -49,13 +64,14 @@ namespace SELDALIA.Tests
                     }
                 }
             }
-            Screen.Out = TextWriter.Null;
-            Screen.StartLoop();
         }
 
-        /// <summary>Starts the app as the phone does, with a clean slate of preferences and the default flavor.</summary>
+        /// <summary>Starts the app as the phone does, with a clean slate of preferences and the default flavor,
+        /// against the portal stand-in with a fresh state file.</summary>
         public int Start(Action flavor = null)
         {
+            state = Path.Combine(Path.GetTempPath(), "seldalia-tests-state-" + Guid.NewGuid().ToString("N") + ".json");
+            Restart();
             Screen.Invoke(() =>
             {
                 Preferences.Clear();
