@@ -245,7 +245,8 @@ class Portal
                     }
                     return new JsonObject { ["NameStudentMSG"] = S(teacher, "Name") + (Mark(today + "15:" + S(teacher, "Code")) == 1 ? " 到班" : " 離班") };
                 case "21":
-                    foreach (var account in Table("DeviceTokens").Where(a => S(body, "DeviceToken") != "" && a.Value.ToString() == S(body, "DeviceToken")).Select(a => a.Key).ToList())
+                    var device = S(body, "DeviceToken");
+                    foreach (var account in Table("DeviceTokens").Where(a => device != "" && a.Value.ToString() == device).Select(a => a.Key).ToList())
                     {
                         Table("DeviceTokens")[account] = "";
                     }
@@ -253,9 +254,10 @@ class Portal
                     return new JsonObject();
                 case "22":
                     var menu = owner == null ? new JsonArray() : JsonNode.Parse(data["LaborMenu"].ToJsonString()).AsArray();
+                    var unRead = owner == null ? null : UnRead(token);
                     foreach (var item in menu)
                     {
-                        item["UnRead"] = S(UnRead(token), S(item, "FUN"));
+                        item["UnRead"] = S(unRead, S(item, "FUN"));
                     }
                     return new JsonObject { ["laborMenu"] = menu };
                 default:
