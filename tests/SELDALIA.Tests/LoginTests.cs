@@ -71,6 +71,10 @@ namespace SELDALIA.Tests
             Portal.Expect("[page] StudentPageWeb", again);
             Portal.Shows("/home/MenuPages?PushFun=&RoleTypes=3");
             Assert.DoesNotContain(Screen.Shown.Skip(again), l => l.Contains("[alert]"));
+            App.AppWebURL = "http://127.0.0.1:1";
+            again = Screen.Shown.Length;
+            Screen.Invoke(() => new SELDALIA.Droid.MainActivity().Start());
+            Portal.Expect("[toast] 偵測不到網路,請檢查網路環境", again);
             Screen.Invoke(App.clearPF);
             again = Screen.Shown.Length;
             Screen.Invoke(() => new SELDALIA.Droid.MainActivity().Start());
@@ -85,6 +89,7 @@ namespace SELDALIA.Tests
             var token = App.AccessToken;
             Screen.Do("js #logoutSystem#");
             Assert.Equal("", Preferences.Get("ISLOGIN", ""));
+            Assert.IsType<MainPage>(Application.Current.MainPage);
             var from = Screen.Shown.Length;
             Screen.Invoke(() => Application.Current.MainPage = new StudentPageWeb());
             Portal.Expect("此帳號無任何功能權限", from);

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using ConsoleScreen;
 using SELDALIA.Views;
 using Sharpnado.Presentation.Forms.RenderedViews;
@@ -70,6 +73,24 @@ namespace SELDALIA.Tests
         }
 
         [Fact]
+        public void English_native_menu_shows_the_chosen_row_and_sizes_each_grid_to_its_rows()
+        {
+            portal.Start(() => { App.NewWeb = false; App.IsForEn = true; });
+            Portal.Expect("[page] StudentPage", portal.Login("teacher02", "t5678"));
+            var page = (StudentPage)Application.Current.MainPage;
+            Screen.Do("tap Seventy9ENFUN");
+            Assert.True(page.FindByName<ScrollView>("FunScroll").IsVisible);
+            Portal.Shows("/TeacherContact/index?SchSNo=101&languageType=EN");
+            Screen.Do("tap menuButton");
+            foreach (var i in new[] { 2, 3, 7, 8 })
+            {
+                Screen.Do("tap LineT" + i);
+                Screen.Invoke(() => { });
+                Assert.Equal(page.FindByName<RowDefinition>("TGridT_" + i).Height.Value, page.FindByName<HorizontalListView>("renderedViewsT_" + i).HeightRequest);
+            }
+        }
+
+        [Fact]
         public void Native_menu_roll_call_button_opens_the_students_school()
         {
             portal.Start(() => App.NewWeb = false);
@@ -80,7 +101,9 @@ namespace SELDALIA.Tests
             Portal.Expect("[toast] 點名成功林小華", from);
             Assert.Equal("星光國中", Application.Current.MainPage.FindByName<Picker>("schoolddl").SelectedItem);
             Portal.Shows("/TeacherName/index?SchSNo=102");
-            Portal.Scan("", from);
+            App.AppWebURL = "http://127.0.0.1:1";
+            from = Portal.Scan("CARD-S002", from);
+            Portal.Expect("[toast] 點名失敗", from);
         }
 
         [Fact]
@@ -107,12 +130,18 @@ namespace SELDALIA.Tests
             var menu = (List<renderedViewsitem>)Application.Current.MainPage.FindByName<HorizontalListView>("renderedViews").ItemsSource;
             Assert.Equal(new[] { "勞工首頁", "公告通知", "薪資查詢" }, menu.Select(i => i.Value));
             Screen.Do("tap menu");
+            Portal.Shows("[list renderedViews]");
             Screen.Do("item renderedViews 1");
             Portal.Shows("[web WebViewContent] " + portal.Url + "/LaborNotice/index?AccessToken=" + App.AccessToken);
             Screen.Do("tap menu");
+            Portal.Shows("[list renderedViews]");
             Screen.Do("item renderedViews 2");
             Portal.Expect("[toast] 功能開發中，尚無法點選", from);
             Assert.Equal("2", menu[1].UnRead);
+            var web = Application.Current.MainPage.FindByName<WebView>("WebViewContent");
+            var loads = web.EvaluatedScripts.Count;
+            Screen.Invoke(() => Application.Current.MainPage.FindByName<RefreshView>("WebViewRefreshView").Command.Execute(null));
+            Assert.Equal(loads + 1, web.EvaluatedScripts.Count);
             Screen.Do("tap more");
             Screen.Do("tap SetALLRead");
             Screen.Do("tap ALLReadBtn2");
@@ -125,9 +154,33 @@ namespace SELDALIA.Tests
             // mark-all-read hid the panel but left showlogout "true": the first tap only resets it
             Screen.Do("tap more");
             Screen.Do("tap more");
+            App.AppWebURL = "http://127.0.0.1:1";
+            from = Screen.Shown.Length;
+            Screen.Do("tap SetALLRead");
+            Screen.Do("tap ALLReadBtn2");
+            Portal.Expect("[toast] 偵測不到網路,請檢查網路環境", from);
+            App.AppWebURL = portal.Url;
+            Screen.Do("tap more");
+            Screen.Do("tap more");
             Screen.Do("tap logOutButton");
             Screen.Do("tap logOutOK");
             Assert.Equal("", Xamarin.Essentials.Preferences.Get("ISLOGIN", ""));
+            Assert.IsType<MainPage>(Application.Current.MainPage);
+        }
+
+        [Fact]
+        public void Labor_menu_loads_without_holding_the_screen_and_warns_when_the_portal_fails()
+        {
+            portal.Start(() => App.IsLabor = true);
+            Portal.Expect("[page] LaborSPage", portal.Login("labor01", "l1234"));
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            App.AppWebURL = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port;
+            var from = Screen.Shown.Length;
+            Assert.True(Task.Run(() => Screen.Do("tap menu")).Wait(5000));
+            Assert.True(Task.Run(() => Screen.Do("show")).Wait(5000));
+            silent.Stop();
+            Portal.Expect("[toast] 偵測不到網路,請檢查網路環境", from);
         }
 
         [Fact]
@@ -141,6 +194,8 @@ namespace SELDALIA.Tests
             Screen.Do("js #downOGFILE#/photos/class01.jpg");
             Portal.Expect("class01.jpg (image/jpeg, 134 bytes)", from);
             Assert.Single(Screen.Shown.Skip(refused), l => l.StartsWith("[open]"));
+            Screen.Do("js #downOGFILE#/photos/missing.jpg");
+            Portal.Expect("[toast] 開啟失敗", from);
             var page = (LaborSPage)Application.Current.MainPage;
             Screen.Do("nav WebViewContent " + portal.Url + "/Notice/index");
             Assert.Contains("target=blank", page.FindByName<WebView>("WebViewContent").EvaluatedScripts.Last());

@@ -47,7 +47,9 @@ namespace SELDALIA.Tests
             from = Portal.Scan("CARD-S002", from);
             Portal.Expect("[toast] 該學生本日已傳送過掃瞄接送通知", from);
             Portal.Expect("[sound] failure.mp3", from);
-            Portal.Scan("", from);
+            App.AppWebURL = "http://127.0.0.1:1";
+            from = Portal.Scan("CARD-S001", from);
+            Portal.Expect("[toast] 接送通知掃瞄失敗", from);
         }
 
         [Fact]
@@ -69,6 +71,8 @@ namespace SELDALIA.Tests
             var from = Screen.Shown.Length;
             Screen.Do("js #downOGFILE#/photos/class01.jpg");
             Portal.Expect("class01.jpg (image/jpeg, 134 bytes)", from);
+            Screen.Do("js #downOGFILE#/photos/missing.jpg");
+            Portal.Expect("[toast] 開啟失敗", from);
         }
     }
 }

@@ -404,7 +404,7 @@ namespace SELDALIA.Views
         {
             App.clearPF();
             GetP00302();
-            System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+            Application.Current.MainPage = new MainPage();
         }
 
 

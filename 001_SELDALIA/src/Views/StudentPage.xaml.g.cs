@@ -19,64 +19,78 @@ namespace SELDALIA.Views {
         
         private async void CMouseL06Right_Clicked(object sender, EventArgs e)
         {
-            App.QrCodeForB = "B";
-            App.QrCodeTopText = "接送通知";
-            var player = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current;
-
-            var scanner = DependencyService.Get<service.IQrCodeScanningService>();
-            var result = await scanner.ScanAsync();
-
-            if (!string.IsNullOrEmpty(result))
+            try
             {
-                ViewModels.APIRESULT Model = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result);
+                App.QrCodeForB = "B";
+                App.QrCodeTopText = "接送通知";
+                var player = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current;
 
-                if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
+                var scanner = DependencyService.Get<service.IQrCodeScanningService>();
+                var result = await scanner.ScanAsync();
+
+                if (!string.IsNullOrEmpty(result))
                 {
-                    if(Model.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
+                    ViewModels.APIRESULT Model = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result);
+
+                    if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
                     {
-                        player.Load("failure.mp3");
-                        player.Play();
+                        if(Model.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
+                        {
+                            player.Load("failure.mp3");
+                            player.Play();
+                        }
+                        else
+                        {
+                            player.Load("success.wav");
+                            player.Play();
+                        }
+                    
+                        DependencyService.Get<Infrastructure.Toast>().Show(Model.NameStudentMSG);
                     }
                     else
                     {
-                        player.Load("success.wav");
+                        player.Load("failure.mp3");
                         player.Play();
+                        DependencyService.Get<Infrastructure.Toast>().Show("接送通知掃瞄失敗");
                     }
-                    
-                    DependencyService.Get<Infrastructure.Toast>().Show(Model.NameStudentMSG);
+                    await Task.Delay(TimeSpan.FromMilliseconds(2000));
+                    Device.BeginInvokeOnMainThread(
+                        () => CMouseL06Right_Clicked(sender, e)
+                     );
                 }
-                else
-                {
-                    player.Load("failure.mp3");
-                    player.Play();
-                    DependencyService.Get<Infrastructure.Toast>().Show("接送通知掃瞄失敗");
-                }
-                await Task.Delay(TimeSpan.FromMilliseconds(2000));
-                Device.BeginInvokeOnMainThread(
-                    () => CMouseL06Right_Clicked(sender, e)
-                 );
+            }
+            catch (Exception exp)
+            {
+                DependencyService.Get<Infrastructure.Toast>().Show("接送通知掃瞄失敗" + exp.Message.ToString());
             }
         }
         
         private async void CMouseL07Right_Clicked(object sender, EventArgs e)
         {
-            App.QrCodeForB = "B";
-            App.QrCodeTopText = "老師 到離班考勤";
-            var scanner = DependencyService.Get<service.IQrCodeScanningService>();
-            var result = await scanner.ScanAsync();
-
-            if (!string.IsNullOrEmpty(result))
+            try
             {
-                ViewModels.APIRESULT Model = GetAPIRESULT(App.AppWebURL, "15", App.AccessToken, result, result, "");
+                App.QrCodeForB = "B";
+                App.QrCodeTopText = "老師 到離班考勤";
+                var scanner = DependencyService.Get<service.IQrCodeScanningService>();
+                var result = await scanner.ScanAsync();
 
-                if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
+                if (!string.IsNullOrEmpty(result))
                 {
-                    DependencyService.Get<Infrastructure.Toast>().Show(Model.NameStudentMSG);
+                    ViewModels.APIRESULT Model = GetAPIRESULT(App.AppWebURL, "15", App.AccessToken, result, result, "");
+
+                    if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
+                    {
+                        DependencyService.Get<Infrastructure.Toast>().Show(Model.NameStudentMSG);
+                    }
+                    else
+                    {
+                        DependencyService.Get<Infrastructure.Toast>().Show("老師 到離班考勤失敗");
+                    }
                 }
-                else
-                {
-                    DependencyService.Get<Infrastructure.Toast>().Show("老師 到離班考勤失敗");
-                }
+            }
+            catch (Exception exp)
+            {
+                DependencyService.Get<Infrastructure.Toast>().Show("老師 到離班考勤失敗" + exp.Message.ToString());
             }
         }
         
@@ -564,7 +578,7 @@ namespace SELDALIA.Views {
                     }
                     else
                     {
-                        renderedViewsT_2.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 20)) + 35;
+                        renderedViewsT_2.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                         TGridT_2.Height = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     LineT2.Source = "LineT1_1.png";
@@ -594,7 +608,7 @@ namespace SELDALIA.Views {
                     }
                     else
                     {
-                        renderedViewsT_3.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 20)) + 35;
+                        renderedViewsT_3.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                         TGridT_3.Height = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     LineT3.Source = "LineT1_1.png";
@@ -714,7 +728,7 @@ namespace SELDALIA.Views {
                     }
                     else
                     {
-                        renderedViewsT_7.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 20)) + 35;
+                        renderedViewsT_7.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                         TGridT_7.Height = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     LineT7.Source = "LineT1_1.png";

@@ -330,13 +330,14 @@ namespace Xamarin.Forms
         /// <summary>The scripts the page was asked to evaluate, newest last.</summary>
         public List<string> EvaluatedScripts { get; } = new List<string>();
 
-        /// <summary>Setting an address navigates: Navigating (which may cancel), then Navigated.</summary>
+        /// <summary>Setting an address navigates: Navigating (which may cancel), then Navigated; setting the
+        /// source it already has is no change, as for any bindable property.</summary>
         public WebViewSource Source
         {
             get => Get<WebViewSource>();
             set
             {
-                if (value is UrlWebViewSource url && !SendNavigating(url.Url))
+                if (value == Source || value is UrlWebViewSource url && !SendNavigating(url.Url))
                 {
                     return;
                 }
@@ -354,6 +355,15 @@ namespace Xamarin.Forms
             var args = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, Get<WebViewSource>(), url);
             Navigating?.Invoke(this, args);
             return !args.Cancel;
+        }
+
+        /// <summary>Loads the page again: Navigating, then Navigated as a refresh.</summary>
+        public void Reload()
+        {
+            if (Source is UrlWebViewSource url && SendNavigating(url.Url))
+            {
+                Navigated?.Invoke(this, new WebNavigatedEventArgs(WebNavigationEvent.Refresh, url, url.Url, WebNavigationResult.Success));
+            }
         }
 
         public void Eval(string script)

@@ -8,7 +8,7 @@ namespace SELDALIA.ViewModels
     {
         public MainPageVM(WebView webView, Page page)
         {
-            RefreshCommand = new Command(() => webView.Source = webView.Source);
+            RefreshCommand = new Command(() => webView.Reload());
         }
 
         public ICommand RefreshCommand { get; }

@@ -11,6 +11,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Reflection;
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -56,24 +57,27 @@ namespace SELDALIA.Views
 
             this.VerticalMenu.Margin = new Thickness(0, 0.13 * App.ScreenHeight, 0, 0);
 
-            List<renderedViewsitem> renderedViewsitemListT = new List<renderedViewsitem>();
-            SELDALIA.ViewModels.APIRESULT aPIRESULT = this.GETlaborMenu();
-            foreach (var laborMenu in aPIRESULT.laborMenu)
+            Device.BeginInvokeOnMainThread(async () =>
             {
-                if(laborMenu.Menu_URL != null && laborMenu.Menu_URL.IndexOf("FrontPage.aspx") != -1)
-                {                    
-                    string testURL = laborMenu.Menu_URL.Replace("#AccessToken#", App.AccessToken);
+                List<renderedViewsitem> renderedViewsitemListT = new List<renderedViewsitem>();
+                SELDALIA.ViewModels.APIRESULT aPIRESULT = await this.GETlaborMenu();
+                foreach (var laborMenu in aPIRESULT.laborMenu)
+                {
+                    if(laborMenu.Menu_URL != null && laborMenu.Menu_URL.IndexOf("FrontPage.aspx") != -1)
+                    {                    
+                        string testURL = laborMenu.Menu_URL.Replace("#AccessToken#", App.AccessToken);
 
-                    if (testURL.StartsWith("#web#"))
-                    {
-                        testURL = testURL.Replace("#web#", "");                        
-                        this.ChageWebViewURL(testURL);
+                        if (testURL.StartsWith("#web#"))
+                        {
+                            testURL = testURL.Replace("#web#", "");                        
+                            this.ChageWebViewURL(testURL);
+                        }
                     }
+                    this.hashtable.Add(laborMenu.Menu_Pic, laborMenu.Menu_URL);
+                    AddFunToMenu(renderedViewsitemListT, laborMenu.Menu_Pic, laborMenu.Menu_Show_Name,laborMenu.UnRead);
                 }
-                this.hashtable.Add(laborMenu.Menu_Pic, laborMenu.Menu_URL);
-                AddFunToMenu(renderedViewsitemListT, laborMenu.Menu_Pic, laborMenu.Menu_Show_Name,laborMenu.UnRead);
-            }
-            this.renderedViews.ItemsSource = renderedViewsitemListT;
+                this.renderedViews.ItemsSource = renderedViewsitemListT;
+            });
         }
 
 
@@ -144,12 +148,12 @@ namespace SELDALIA.Views
             }
         }
 
-        private void menu_Clicked(object sender, EventArgs e)
+        private async void menu_Clicked(object sender, EventArgs e)
         {
             if (!this.VerticalMenu.IsVisible)
             {
                 List<renderedViewsitem> renderedViewsitemListT = new List<renderedViewsitem>();
-                SELDALIA.ViewModels.APIRESULT aPIRESULT = this.GETlaborMenu();
+                SELDALIA.ViewModels.APIRESULT aPIRESULT = await this.GETlaborMenu();
                 foreach (var laborMenu in aPIRESULT.laborMenu)
                 {
                     AddFunToMenu(renderedViewsitemListT, laborMenu.Menu_Pic, laborMenu.Menu_Show_Name,laborMenu.UnRead);
@@ -177,11 +181,11 @@ namespace SELDALIA.Views
         {
             App.clearPF();
             this.DeleteDeviceToken();
-            Process.GetCurrentProcess().CloseMainWindow();
+            Application.Current.MainPage = new MainPage();
         }
 
         #region 取得menu
-        private SELDALIA.ViewModels.APIRESULT GETlaborMenu()
+        private async Task<SELDALIA.ViewModels.APIRESULT> GETlaborMenu()
         {
             SELDALIA.ViewModels.APIRESULT aPIRESULT1 = new SELDALIA.ViewModels.APIRESULT();
             var URL = App.AppWebURL + "/Api/API";
@@ -194,11 +198,18 @@ namespace SELDALIA.Views
             jsonObject.Add("Unum", Preferences.Get("Unum", ""));
             jsonObject.Add("AccessToken", Preferences.Get("AccessToken", App.AccessToken.Trim()));
 
-            HttpClient clientT = new HttpClient();
-            HttpResponseMessage resultT = clientT.PostAsync(URL, new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, contentType)).Result;
-            if (resultT.IsSuccessStatusCode)
+            try
             {
-                aPIRESULT1 = JsonConvert.DeserializeObject<SELDALIA.ViewModels.APIRESULT>(resultT.Content.ReadAsStringAsync().Result);
+                HttpClient clientT = new HttpClient();
+                HttpResponseMessage resultT = await clientT.PostAsync(URL, new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, contentType));
+                if (resultT.IsSuccessStatusCode)
+                {
+                    aPIRESULT1 = JsonConvert.DeserializeObject<SELDALIA.ViewModels.APIRESULT>(await resultT.Content.ReadAsStringAsync());
+                }
+            }
+            catch (Exception)
+            {
+                DependencyService.Get<Toast>().Show("偵測不到網路,請檢查網路環境");
             }
 
             return aPIRESULT1;
@@ -431,7 +442,7 @@ namespace SELDALIA.Views
                 }
                 catch (Exception UWPException)
                 {
-                    throw UWPException;
+                    DependencyService.Get<Toast>().Show("開啟失敗" + UWPException.Message);
                 }
             }
         }

@@ -115,8 +115,8 @@ namespace SELDALIA.Views
             try
             {
                 App.FUNNOW = "80";
-                FunScroll.IsVisible = false;
-                FunContain.IsVisible = false;
+                FunScroll.IsVisible = true;
+                FunContain.IsVisible = true;
                 FunScroll2.IsVisible = false;
                 FunContain2.IsVisible = false;
                 FunScroll3.IsVisible = false;

@@ -266,51 +266,58 @@ namespace SELDALIA.Views
 
         private async void QrCodebtton_Clicked(object sender, System.EventArgs e)
         {
-            var scanner = DependencyService.Get<IQrCodeScanningService>();
-            var result = await scanner.ScanAsync();
-            if (!string.IsNullOrEmpty(result))
+            try
             {
-                var OBCSRESULT = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result);
-
-                if (OBCSRESULT.NameStudentMSG != null && OBCSRESULT.NameStudentMSG != "")
+                var scanner = DependencyService.Get<IQrCodeScanningService>();
+                var result = await scanner.ScanAsync();
+                if (!string.IsNullOrEmpty(result))
                 {
-                    var player = CrossSimpleAudioPlayer.Current;
-                    player.Load("success.wav");
-                    player.Play();
+                    var OBCSRESULT = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result);
 
-                    DependencyService.Get<Toast>().Show("點名成功" + OBCSRESULT.NameStudentMSG);
-
-                    var schooll = this.FindByName<Controls.CustomPicker>("schoolddl");
-                    GetTReadICONNUM(App.AccessToken);
-                    var SELECTEDVALUE = "";
-                    if (OBCSRESULT.DefaultSchSNo != null)
+                    if (OBCSRESULT.NameStudentMSG != null && OBCSRESULT.NameStudentMSG != "")
                     {
-                        schooll.SelectedItem = shcoolName[OBCSRESULT.DefaultSchSNo];
-                        if (schooll.SelectedItem != null)
+                        var player = CrossSimpleAudioPlayer.Current;
+                        player.Load("success.wav");
+                        player.Play();
+
+                        DependencyService.Get<Toast>().Show("點名成功" + OBCSRESULT.NameStudentMSG);
+
+                        var schooll = this.FindByName<Controls.CustomPicker>("schoolddl");
+                        GetTReadICONNUM(App.AccessToken);
+                        var SELECTEDVALUE = "";
+                        if (OBCSRESULT.DefaultSchSNo != null)
                         {
-                            SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                            schooll.SelectedItem = shcoolName[OBCSRESULT.DefaultSchSNo];
+                            if (schooll.SelectedItem != null)
+                            {
+                                SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                            }
                         }
+                        else
+                        {
+                            schooll.SelectedIndex = 0;
+                            if (schooll.SelectedItem != null)
+                            {
+                                SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                            }
+                        }
+
+                        ChageWebViewURL(App.AppWebURL + "/TeacherName/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                     }
                     else
                     {
-                        schooll.SelectedIndex = 0;
-                        if (schooll.SelectedItem != null)
-                        {
-                            SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
-                        }
+                        var player = CrossSimpleAudioPlayer.Current;
+                        player.Load("failure.mp3");
+                        player.Play();
+                        DependencyService.Get<Toast>().Show("點名失敗,此條碼學生本日已完成到離班");
                     }
-
-                    ChageWebViewURL(App.AppWebURL + "/TeacherName/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                    await Task.Delay(2000);
+                    QrCodebtton_Clicked(sender, e);
                 }
-                else
-                {
-                    var player = CrossSimpleAudioPlayer.Current;
-                    player.Load("failure.mp3");
-                    player.Play();
-                    DependencyService.Get<Toast>().Show("點名失敗,此條碼學生本日已完成到離班");
-                }
-                await Task.Delay(2000);
-                QrCodebtton_Clicked(sender, e);
+            }
+            catch (Exception exp)
+            {
+                DependencyService.Get<Toast>().Show("點名失敗" + exp.Message.ToString());
             }
         }
         private void ImageButton_Clicked_6(object sender, EventArgs e)
@@ -477,34 +484,41 @@ namespace SELDALIA.Views
         }
         private async void CMouseL02Right_Clicked(object sender, EventArgs e)
         {
-            App.QrCodeForB = "F";
-            App.QrCodeTopText = "學生 到離班點名";
-
-            var player = CrossSimpleAudioPlayer.Current;
-            var scanner = DependencyService.Get<IQrCodeScanningService>();
-            var result = await scanner.ScanAsync();
-            if (!string.IsNullOrEmpty(result))
+            try
             {
-                var OBCSRESULT = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result);
+                App.QrCodeForB = "F";
+                App.QrCodeTopText = "學生 到離班點名";
 
-                if (OBCSRESULT.NameStudentMSG != null && OBCSRESULT.NameStudentMSG != "")
+                var player = CrossSimpleAudioPlayer.Current;
+                var scanner = DependencyService.Get<IQrCodeScanningService>();
+                var result = await scanner.ScanAsync();
+                if (!string.IsNullOrEmpty(result))
                 {
-                    player.Load("success.wav");
-                    player.Play();
+                    var OBCSRESULT = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result);
 
-                    DependencyService.Get<Toast>().Show("點名成功" + OBCSRESULT.NameStudentMSG);
+                    if (OBCSRESULT.NameStudentMSG != null && OBCSRESULT.NameStudentMSG != "")
+                    {
+                        player.Load("success.wav");
+                        player.Play();
+
+                        DependencyService.Get<Toast>().Show("點名成功" + OBCSRESULT.NameStudentMSG);
+                    }
+                    else
+                    {
+                        player.Load("failure.mp3");
+                        player.Play();
+                        DependencyService.Get<Toast>().Show("點名失敗,此條碼學生本日已完成到離班");
+                    }
+                    await Task.Delay(2000);
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        CMouseL02Right_Clicked(sender, e);
+                    });
                 }
-                else
-                {
-                    player.Load("failure.mp3");
-                    player.Play();
-                    DependencyService.Get<Toast>().Show("點名失敗,此條碼學生本日已完成到離班");
-                }
-                await Task.Delay(2000);
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    CMouseL02Right_Clicked(sender, e);
-                });
+            }
+            catch (Exception exp)
+            {
+                DependencyService.Get<Toast>().Show("點名失敗" + exp.Message.ToString());
             }
         }
         private async void CMouseL03Right_Clicked(object sender, EventArgs e)
@@ -552,42 +566,49 @@ namespace SELDALIA.Views
 
         private async void CMouseL05Right_Clicked(object sender, EventArgs e)
         {
-            App.QrCodeForB = "F";
-            App.QrCodeTopText = "接送通知";
-
-            var player = CrossSimpleAudioPlayer.Current;
-            var scanner = DependencyService.Get<IQrCodeScanningService>();
-            var result = await scanner.ScanAsync();
-            if (!string.IsNullOrEmpty(result))
+            try
             {
-                var OBCSRESULT = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result);
+                App.QrCodeForB = "F";
+                App.QrCodeTopText = "接送通知";
 
-                if (OBCSRESULT.NameStudentMSG != null && OBCSRESULT.NameStudentMSG != "")
+                var player = CrossSimpleAudioPlayer.Current;
+                var scanner = DependencyService.Get<IQrCodeScanningService>();
+                var result = await scanner.ScanAsync();
+                if (!string.IsNullOrEmpty(result))
                 {
-                    if(OBCSRESULT.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
+                    var OBCSRESULT = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result);
+
+                    if (OBCSRESULT.NameStudentMSG != null && OBCSRESULT.NameStudentMSG != "")
                     {
-                        player.Load("failure.mp3");
-                        player.Play();
+                        if(OBCSRESULT.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
+                        {
+                            player.Load("failure.mp3");
+                            player.Play();
+                        }
+                        else
+                        {
+                            player.Load("success.wav");
+                            player.Play();
+                        }
+
+                        DependencyService.Get<Toast>().Show(OBCSRESULT.NameStudentMSG);
                     }
                     else
                     {
-                        player.Load("success.wav");
+                        player.Load("failure.mp3");
                         player.Play();
+                        DependencyService.Get<Toast>().Show("接送通知掃瞄失敗");
                     }
-
-                    DependencyService.Get<Toast>().Show(OBCSRESULT.NameStudentMSG);
+                    await Task.Delay(2000);
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        CMouseL05Right_Clicked(sender, e);
+                    });
                 }
-                else
-                {
-                    player.Load("failure.mp3");
-                    player.Play();
-                    DependencyService.Get<Toast>().Show("接送通知掃瞄失敗");
-                }
-                await Task.Delay(2000);
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    CMouseL05Right_Clicked(sender, e);
-                });
+            }
+            catch (Exception exp)
+            {
+                DependencyService.Get<Toast>().Show("接送通知掃瞄失敗" + exp.Message.ToString());
             }
         }
     }

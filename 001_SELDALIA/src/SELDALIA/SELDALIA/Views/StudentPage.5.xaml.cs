@@ -32,7 +32,7 @@ namespace SELDALIA.Views
                     else
                     {
 
-                        renderedViewsT_8.HeightRequest = ((renderedViewsitemList.Count / 4) + 1) * (App.ScreenWidth * 0.2 + 20) + (35);
+                        renderedViewsT_8.HeightRequest = ((renderedViewsitemList.Count / 4) + 1) * (App.ScreenWidth * 0.2 + 35) + (35);
                         TGridT_8.Height = ((renderedViewsitemList.Count / 4) + 1) * (App.ScreenWidth * 0.2 + 35) + (35);
                     }
                     LineT8.Source = "LineT1_1.png";

@@ -153,7 +153,7 @@ namespace SELDALIA.Views
                     {
                         App.clearPF();
                         GetP00302();
-                        System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+                        Application.Current.MainPage = new MainPage();
                     }
                 });
             }
@@ -235,9 +235,12 @@ namespace SELDALIA.Views
                     APIRESULT = JsonConvert.DeserializeObject<APIRESULT>(httpResponseMessage.Content.ReadAsStringAsync().Result);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw ex;
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    DependencyService.Get<Toast>().Show("偵測不到網路,請檢查網路環境");
+                });
             }
             return APIRESULT;
         }
@@ -493,7 +496,7 @@ namespace SELDALIA.Views
                         GetP00302();
 
                         Preferences.Set("BGIMAGE", "");
-                        System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+                        Application.Current.MainPage = new MainPage();
                     }
                     else
                     {
@@ -527,7 +530,7 @@ namespace SELDALIA.Views
                 }
                 catch (Exception ex)
                 {
-                    throw ex;
+                    DependencyService.Get<Toast>().Show("開啟失敗" + ex.Message);
                 }
             }
         }
@@ -581,76 +584,90 @@ namespace SELDALIA.Views
 
         async void NameT(string SchSno)
         {
-            App.QrCodeForB = "B";
-            App.QrCodeTopText = "考勤QRCode";
-
-            var scanner = DependencyService.Get<IQrCodeScanningService>();
-
-            var result = await scanner.ScanAsync();
-
-            if (!string.IsNullOrEmpty(result))
+            try
             {
-                APIRESULT aa = GetAPIRESULT(App.AppWebURL, "15", App.AccessToken, result, result, "", SchSno);
+                App.QrCodeForB = "B";
+                App.QrCodeTopText = "考勤QRCode";
 
-                if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
+                var scanner = DependencyService.Get<IQrCodeScanningService>();
+
+                var result = await scanner.ScanAsync();
+
+                if (!string.IsNullOrEmpty(result))
                 {
-                    Device.BeginInvokeOnMainThread(() =>
+                    APIRESULT aa = GetAPIRESULT(App.AppWebURL, "15", App.AccessToken, result, result, "", SchSno);
+
+                    if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
                     {
-                        DependencyService.Get<Toast>().Show(aa.NameStudentMSG);
-                    });
-                }
-                else
-                {
-                    Device.BeginInvokeOnMainThread(() =>
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            DependencyService.Get<Toast>().Show(aa.NameStudentMSG);
+                        });
+                    }
+                    else
                     {
-                        DependencyService.Get<Toast>().Show("考勤QRCode掃瞄失敗");
-                    });
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            DependencyService.Get<Toast>().Show("考勤QRCode掃瞄失敗");
+                        });
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                DependencyService.Get<Toast>().Show("考勤QRCode掃瞄失敗" + ex.Message.ToString());
             }
         }
 
         async void NameF(string SchSNo)
         {
-            App.QrCodeForB = "F";
-            App.QrCodeTopText = "掃瞄點名";
-
-            var scanner = DependencyService.Get<IQrCodeScanningService>();
-
-            var result = await scanner.ScanAsync();
-
-            if (!string.IsNullOrEmpty(result))
+            try
             {
-                APIRESULT aa = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result, SchSNo);
+                App.QrCodeForB = "F";
+                App.QrCodeTopText = "掃瞄點名";
 
-                if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
+                var scanner = DependencyService.Get<IQrCodeScanningService>();
+
+                var result = await scanner.ScanAsync();
+
+                if (!string.IsNullOrEmpty(result))
                 {
-                    var audio = CrossSimpleAudioPlayer.Current;
-                    audio.Load("success.wav");
-                    audio.Play();
+                    APIRESULT aa = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result, SchSNo);
+
+                    if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
+                    {
+                        var audio = CrossSimpleAudioPlayer.Current;
+                        audio.Load("success.wav");
+                        audio.Play();
+
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            DependencyService.Get<Toast>().Show("點名成功" + aa.NameStudentMSG);
+                        });
+                    }
+                    else
+                    {
+                        var audio = CrossSimpleAudioPlayer.Current;
+                        audio.Load("failure.mp3");
+                        audio.Play();
+
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            DependencyService.Get<Toast>().Show("點名失敗,此條碼學生本日已完成到離班");
+                        });
+                    }
+
+                    await Task.Delay(2000);
 
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        DependencyService.Get<Toast>().Show("點名成功" + aa.NameStudentMSG);
+                        NameF(SchSNo);
                     });
                 }
-                else
-                {
-                    var audio = CrossSimpleAudioPlayer.Current;
-                    audio.Load("failure.mp3");
-                    audio.Play();
-
-                    Device.BeginInvokeOnMainThread(() =>
-                    {
-                        DependencyService.Get<Toast>().Show("點名失敗,此條碼學生本日已完成到離班");
-                    });
-                }
-
-                await Task.Delay(2000);
-
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    NameF(SchSNo);
-                });
+            }
+            catch (Exception ex)
+            {
+                DependencyService.Get<Toast>().Show("點名失敗" + ex.Message.ToString());
             }
         }
 
@@ -769,107 +786,121 @@ namespace SELDALIA.Views
 
         async void NoticeF(string SchSNo)
         {
-            App.QrCodeForB = "F";
-            App.QrCodeTopText = "接送通知";
-
-            var scanner = DependencyService.Get<IQrCodeScanningService>();
-
-            var result = await scanner.ScanAsync();
-
-            if (!string.IsNullOrEmpty(result))
+            try
             {
-                APIRESULT aa = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result, SchSNo);
+                App.QrCodeForB = "F";
+                App.QrCodeTopText = "接送通知";
 
-                if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
+                var scanner = DependencyService.Get<IQrCodeScanningService>();
+
+                var result = await scanner.ScanAsync();
+
+                if (!string.IsNullOrEmpty(result))
                 {
-                    if (aa.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
+                    APIRESULT aa = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result, SchSNo);
+
+                    if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
                     {
-                        var audio = CrossSimpleAudioPlayer.Current;
-                        audio.Load("failure.mp3");
-                        audio.Play();
+                        if (aa.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
+                        {
+                            var audio = CrossSimpleAudioPlayer.Current;
+                            audio.Load("failure.mp3");
+                            audio.Play();
+                        }
+                        else
+                        {
+                            var audio = CrossSimpleAudioPlayer.Current;
+                            audio.Load("success.wav");
+                            audio.Play();
+                        }
+
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            DependencyService.Get<Toast>().Show(aa.NameStudentMSG);
+                        });
                     }
                     else
                     {
                         var audio = CrossSimpleAudioPlayer.Current;
-                        audio.Load("success.wav");
+                        audio.Load("failure.mp3");
                         audio.Play();
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            DependencyService.Get<Toast>().Show("接送通知掃瞄失敗");
+                        });
                     }
 
+                    await Task.Delay(5000);
+
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        DependencyService.Get<Toast>().Show(aa.NameStudentMSG);
+                        NoticeF(SchSNo);
                     });
                 }
-                else
-                {
-                    var audio = CrossSimpleAudioPlayer.Current;
-                    audio.Load("failure.mp3");
-                    audio.Play();
-                    Device.BeginInvokeOnMainThread(() =>
-                    {
-                        DependencyService.Get<Toast>().Show("接送通知掃瞄失敗");
-                    });
-                }
-
-                await Task.Delay(5000);
-
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    NoticeF(SchSNo);
-                });
+            }
+            catch (Exception ex)
+            {
+                DependencyService.Get<Toast>().Show("接送通知掃瞄失敗" + ex.Message.ToString());
             }
         }
 
         async void NoticeB(string SchSNo)
         {
-            App.QrCodeForB = "B";
-            App.QrCodeTopText = "接送通知";
-
-            var scanner = DependencyService.Get<IQrCodeScanningService>();
-
-            var result = await scanner.ScanAsync();
-
-            if (!string.IsNullOrEmpty(result))
+            try
             {
-                APIRESULT aa = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result, SchSNo);
+                App.QrCodeForB = "B";
+                App.QrCodeTopText = "接送通知";
 
-                if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
+                var scanner = DependencyService.Get<IQrCodeScanningService>();
+
+                var result = await scanner.ScanAsync();
+
+                if (!string.IsNullOrEmpty(result))
                 {
-                    if (aa.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
+                    APIRESULT aa = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result, SchSNo);
+
+                    if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
                     {
-                        var audio = CrossSimpleAudioPlayer.Current;
-                        audio.Load("failure.mp3");
-                        audio.Play();
+                        if (aa.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
+                        {
+                            var audio = CrossSimpleAudioPlayer.Current;
+                            audio.Load("failure.mp3");
+                            audio.Play();
+                        }
+                        else
+                        {
+                            var audio = CrossSimpleAudioPlayer.Current;
+                            audio.Load("success.wav");
+                            audio.Play();
+                        }
+
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            DependencyService.Get<Toast>().Show(aa.NameStudentMSG);
+                        });
                     }
                     else
                     {
                         var audio = CrossSimpleAudioPlayer.Current;
-                        audio.Load("success.wav");
+                        audio.Load("failure.mp3");
                         audio.Play();
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            DependencyService.Get<Toast>().Show("接送通知掃瞄失敗");
+                        });
                     }
 
+                    await Task.Delay(5000);
+
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        DependencyService.Get<Toast>().Show(aa.NameStudentMSG);
+                        NoticeB(SchSNo);
                     });
                 }
-                else
-                {
-                    var audio = CrossSimpleAudioPlayer.Current;
-                    audio.Load("failure.mp3");
-                    audio.Play();
-                    Device.BeginInvokeOnMainThread(() =>
-                    {
-                        DependencyService.Get<Toast>().Show("接送通知掃瞄失敗");
-                    });
-                }
-
-                await Task.Delay(5000);
-
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    NoticeB(SchSNo);
-                });
+            }
+            catch (Exception ex)
+            {
+                DependencyService.Get<Toast>().Show("接送通知掃瞄失敗" + ex.Message.ToString());
             }
         }
 

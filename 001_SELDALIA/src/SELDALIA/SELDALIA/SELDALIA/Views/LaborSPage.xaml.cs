@@ -1,3 +1,4 @@
+using SELDALIA.Infrastructure;
 using SELDALIA.ViewModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -63,9 +64,12 @@ namespace SELDALIA.Views
                     rt = JsonConvert.DeserializeObject<APIRESULT>(message.Content.ReadAsStringAsync().Result);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw ex;
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    DependencyService.Get<Toast>().Show("偵測不到網路,請檢查網路環境");
+                });
             }
 
             return rt;
@@ -94,9 +98,12 @@ namespace SELDALIA.Views
                     rt = JsonConvert.DeserializeObject<APIRESULT>(message.Content.ReadAsStringAsync().Result);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw ex;
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    DependencyService.Get<Toast>().Show("偵測不到網路,請檢查網路環境");
+                });
             }
 
             return rt;
