@@ -15,4 +15,4 @@ for _ in $(seq 1 100); do
     sleep 0.2
 done
 export http_proxy="$portal" no_proxy="127.0.0.1,localhost"
-dotnet 002_SELDALIA/src/SELDALIA/SELDALIA.Android/bin/Debug/net10.0/SELDALIA.Android.dll "portal=$portal" "$@"
+dotnet SELDALIA/SELDALIA.Android/bin/Debug/net10.0/SELDALIA.Android.dll "portal=$portal" "$@"

@@ -3,15 +3,6 @@
 namespace SELDALIA.Droid {
     public partial class Resource {
         
-        public partial class Attribute {
-            static Attribute() {
-                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
-            }
-
-            private Attribute() {
-            }
-        }
-        
         public class Boolean {
             
             public const int abc_action_bar_embed_tabs = 2130968576;
