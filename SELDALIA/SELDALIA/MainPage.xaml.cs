@@ -18,7 +18,6 @@ namespace SELDALIA
             Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.SetUseSafeArea(On<Xamarin.Forms.PlatformConfiguration.iOS>(), true);
             InitializeComponent();
 
-            Image backimage = (Image)this.FindByName("backimage");
             backimage.Margin = new Thickness(-0, -0, -0, -0);
 
             APPLoginTitle.Text = App.APPLoginTitle;
@@ -27,9 +26,7 @@ namespace SELDALIA
             APPLoginTitle.HeightRequest = 0.1 * App.ScreenHeight;
             APPLoginTitle.Margin = new Thickness(0, 0.025 * App.ScreenHeight, 0, 0);
 
-            Image jrlogo = (Image)this.FindByName("jrlogo");
             jrlogo.IsVisible = false;
-            ImageButton loginbutton = (ImageButton)this.FindByName("loginbutton");
 
             LogoHeight.Height = new GridLength(0.4 * App.ScreenHeight);
             if (App.IsWoWch == true)
@@ -102,7 +99,6 @@ namespace SELDALIA
 
             loginbutton.Clicked += async (sender, args) => await GetDataTaskAsync();
 
-            Label loginLabel= (Label)this.FindByName("loginLabel");
             if (App.Isobreren== true)
             {
              
@@ -161,8 +157,6 @@ namespace SELDALIA
                 activityIndicator.IsRunning = true;
                 App.DataItems.Clear();
                 App.schoolddl = 0;
-                Entry acc = (Entry)this.FindByName("acc");
-                Entry pwd = (Entry)this.FindByName("pwd");
                 var stracc = acc.Text;
                 var strpwd = pwd.Text;
                 string strurl = App.AppCallURL;

@@ -16,13 +16,13 @@ namespace SELDALIA.Views
         private void IBchangePassword_Clicked(object sender, EventArgs e)
         {
             ChageWebViewURL(App.AppWebURL + "/ChangePwdlabor/index?Type=" + Preferences.Get("RoleTypes", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
-            (FindByName("logout") as ContentView).IsVisible = false;
+            logout.IsVisible = false;
             VerticalMenu.IsVisible = false;
         }
             private async void ALLReadBtn2_Clicked(object sender, EventArgs e)
         {
-            (FindByName("overlayALLReadSure") as ContentView).IsVisible = false;
-            (FindByName("logout") as ContentView).IsVisible = false;
+            overlayALLReadSure.IsVisible = false;
+            logout.IsVisible = false;
             await Task.Run(() => { CalculateDamageDone(); });
         }
         private void CalculateDamageDone()

@@ -110,23 +110,23 @@ namespace SELDALIA.Views
             if (service != "true")
             {
                 Preferences.Set("showlogout", "true");
-                ((ContentView)this.FindByName("logout")).IsVisible = true;
+                logout.IsVisible = true;
             }
             else
             {
                 Preferences.Set("showlogout", "false");
-                ((ContentView)this.FindByName("logout")).IsVisible = false;
+                logout.IsVisible = false;
             }
         }
         private void ImageButton_Clicked_1(object sender, EventArgs e)
         {
-            ((ContentView)this.FindByName("overlayALLReadSure")).IsVisible = false;
-            ((ContentView)this.FindByName("logout")).IsVisible = false;
+            overlayALLReadSure.IsVisible = false;
+            logout.IsVisible = false;
         }
 
         private void SetALLRead_Clicked(object sender, EventArgs e)
         {            
-            ((ContentView)this.FindByName("overlayALLReadSure")).IsVisible = true;
+            overlayALLReadSure.IsVisible = true;
         }
         private void passHPage_Toggled(object sender, ToggledEventArgs e)
         {
@@ -168,13 +168,13 @@ namespace SELDALIA.Views
         }
         private void ImageButton_Clicked_logOut(object sender, EventArgs e)
         {
-            ((ContentView)FindByName("overlayOutSure")).IsVisible = true;
+            overlayOutSure.IsVisible = true;
         }
 
         private void logOut_Cancel(object sender, EventArgs e)
         {
-            ((ContentView)this.FindByName("overlayOutSure")).IsVisible = false;
-            ((ContentView)this.FindByName("logout")).IsVisible = false;
+            overlayOutSure.IsVisible = false;
+            logout.IsVisible = false;
         }
 
         private void logOut_OK(object sender, EventArgs e)

@@ -57,10 +57,9 @@ namespace SELDALIA.Views
 
 				Thirty3BG.IsVisible = true;
 
-				Controls.CustomPicker selectedPicker = (Controls.CustomPicker)FindByName("schoolddl") as Controls.CustomPicker;
 				string selectedIndexStr = "";
-				if (selectedPicker.SelectedItem != null) {
-					selectedIndexStr = shcool[selectedPicker.SelectedItem.ToString()];
+				if (schoolddl.SelectedItem != null) {
+					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
@@ -121,10 +120,9 @@ namespace SELDALIA.Views
 				});
 
 
-				Controls.CustomPicker selectedPicker = (Controls.CustomPicker)FindByName("schoolddl") as Controls.CustomPicker;
 				string selectedIndexStr = "";
-				if (selectedPicker.SelectedItem != null) {
-					selectedIndexStr = shcool[selectedPicker.SelectedItem.ToString()];
+				if (schoolddl.SelectedItem != null) {
+					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
@@ -184,10 +182,9 @@ namespace SELDALIA.Views
 
 				Thirty5BG.IsVisible = true;
 
-				Controls.CustomPicker selectedPicker = (Controls.CustomPicker)FindByName("schoolddl") as Controls.CustomPicker;
 				string selectedIndexStr = "";
-				if (selectedPicker.SelectedItem != null) {
-					selectedIndexStr = shcool[selectedPicker.SelectedItem.ToString()];
+				if (schoolddl.SelectedItem != null) {
+					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
@@ -247,10 +244,9 @@ namespace SELDALIA.Views
 
 				Thirty6BG.IsVisible = true;
 
-				Controls.CustomPicker selectedPicker = (Controls.CustomPicker)FindByName("schoolddl") as Controls.CustomPicker;
 				string selectedIndexStr = "";
-				if (selectedPicker.SelectedItem != null) {
-					selectedIndexStr = shcool[selectedPicker.SelectedItem.ToString()];
+				if (schoolddl.SelectedItem != null) {
+					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
@@ -311,10 +307,9 @@ namespace SELDALIA.Views
 
 				Thirty8BG.IsVisible = true;
 
-				Controls.CustomPicker selectedPicker = (Controls.CustomPicker)FindByName("schoolddl") as Controls.CustomPicker;
 				string selectedIndexStr = "";
-				if (selectedPicker.SelectedItem != null) {
-					selectedIndexStr = shcool[selectedPicker.SelectedItem.ToString()];
+				if (schoolddl.SelectedItem != null) {
+					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
@@ -374,13 +369,12 @@ namespace SELDALIA.Views
 
 				FortiethBG.IsVisible = true;
 
-				Controls.CustomPicker selectedPicker = (Controls.CustomPicker)FindByName("schoolddl") as Controls.CustomPicker;
-				selectedPicker.Items.Remove("全選");
+				schoolddl.Items.Remove("全選");
 				shcool.Remove("全選");
-				selectedPicker.Items.Insert(0, "全選");
+				schoolddl.Items.Insert(0, "全選");
 				shcool.Add("全選", "0");
-				selectedPicker.SelectedIndex = 0;
-				string selectedIndexStr = shcool[selectedPicker.SelectedItem.ToString()];
+				schoolddl.SelectedIndex = 0;
+				string selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
 				GetTReadICONNUM(App.AccessToken);
 
 				ChageWebViewURL(App.AppWebURL + "/Incomeanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
@@ -439,13 +433,12 @@ namespace SELDALIA.Views
 
 				Fortieth1BG.IsVisible = true;
 
-				Controls.CustomPicker selectedPicker = (Controls.CustomPicker)FindByName("schoolddl") as Controls.CustomPicker;
-				selectedPicker.Items.Remove("全選");
+				schoolddl.Items.Remove("全選");
 				shcool.Remove("全選");
-				selectedPicker.Items.Insert(0, "全選");
+				schoolddl.Items.Insert(0, "全選");
 				shcool.Add("全選", "0");
-				selectedPicker.SelectedIndex = 0;
-				string selectedIndexStr = shcool[selectedPicker.SelectedItem.ToString()];
+				schoolddl.SelectedIndex = 0;
+				string selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
 				GetTReadICONNUM(App.AccessToken);
 
 				ChageWebViewURL(App.AppWebURL + "/Expenseanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
@@ -504,14 +497,13 @@ namespace SELDALIA.Views
 
 				Fortieth2BG.IsVisible = true;
 
-				Controls.CustomPicker selectedPicker = (Controls.CustomPicker)FindByName("schoolddl") as Controls.CustomPicker;
 
-				selectedPicker.Items.Remove("全選");
+				schoolddl.Items.Remove("全選");
 				shcool.Remove("全選");
-				selectedPicker.Items.Insert(0, "全選");
+				schoolddl.Items.Insert(0, "全選");
 				shcool.Add("全選", "0");
-				selectedPicker.SelectedIndex = 0;
-				string selectedIndexStr = shcool[selectedPicker.SelectedItem.ToString()];
+				schoolddl.SelectedIndex = 0;
+				string selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
 				GetTReadICONNUM(App.AccessToken);
 
 				ChageWebViewURL(App.AppWebURL + "/Pettycashanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
@@ -571,12 +563,11 @@ namespace SELDALIA.Views
 				Fifty3BG.IsVisible = true;
 
 
-				Controls.CustomPicker selectedPicker = (Controls.CustomPicker)FindByName("schoolddl") as Controls.CustomPicker;
-				selectedPicker.Items.Remove("全選");
+				schoolddl.Items.Remove("全選");
 				shcool.Remove("全選");
 				string selectedIndexStr = "";
-				if (selectedPicker.SelectedItem != null) {
-					selectedIndexStr = shcool[selectedPicker.SelectedItem.ToString()];
+				if (schoolddl.SelectedItem != null) {
+					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
@@ -636,10 +627,9 @@ namespace SELDALIA.Views
 
 				Fifty4BG.IsVisible = true;
 
-				Controls.CustomPicker selectedPicker = (Controls.CustomPicker)FindByName("schoolddl") as Controls.CustomPicker;
 				string selectedIndexStr = "";
-				if (selectedPicker.SelectedItem != null) {
-					selectedIndexStr = shcool[selectedPicker.SelectedItem.ToString()];
+				if (schoolddl.SelectedItem != null) {
+					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
 				}
 
 				ChageWebViewURL(App.AppWebURL + "/Note_My/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
@@ -698,10 +688,9 @@ namespace SELDALIA.Views
 
 				Fifty5BG.IsVisible = true;
 
-				Controls.CustomPicker selectedPicker = (Controls.CustomPicker)FindByName("schoolddl") as Controls.CustomPicker;
 				string selectedIndexStr = "";
-				if (selectedPicker.SelectedItem != null) {
-					selectedIndexStr = shcool[selectedPicker.SelectedItem.ToString()];
+				if (schoolddl.SelectedItem != null) {
+					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
 				}
 
 				ChageWebViewURL(App.AppWebURL + "/StuRewardStock/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);

@@ -44,11 +44,10 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Eighty2BG.IsVisible = true;
-                Controls.CustomPicker RoomsDDl = (Controls.CustomPicker)this.FindByName("schoolddl");
                 var SchSNo = "";
-                if (RoomsDDl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[RoomsDDl.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL(App.AppWebURL + "/EmpAuditAuthority/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -93,11 +92,10 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Eighty3BG.IsVisible = true;
-                Controls.CustomPicker RoomsDDl = (Controls.CustomPicker)this.FindByName("schoolddl");
                 var SchSNo = "";
-                if (RoomsDDl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[RoomsDDl.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL(App.AppWebURL + "/TeacherAContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -142,11 +140,10 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Eighty8BG.IsVisible = true;
-                Controls.CustomPicker RoomsDDl = (Controls.CustomPicker)this.FindByName("schoolddl");
                 var SchSNo = "";
-                if (RoomsDDl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[RoomsDDl.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL(App.AppWebURL + "/TeacherPoint/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -191,11 +188,10 @@ namespace SELDALIA.Views
                     }
                 });
                 this.NinetiethBG.IsVisible = true;
-                Controls.CustomPicker RoomsDDl = (Controls.CustomPicker)this.FindByName("schoolddl");
                 var SchSNo = "";
-                if (RoomsDDl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[RoomsDDl.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL(App.AppWebURL + "/BabyForParent/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -240,11 +236,10 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth1BG.IsVisible = true;
-                Controls.CustomPicker RoomsDDl = (Controls.CustomPicker)this.FindByName("schoolddl");
                 var SchSNo = "";
-                if (RoomsDDl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[RoomsDDl.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL(App.AppWebURL + "/BabyAction/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -289,11 +284,10 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth3BG.IsVisible = true;
-                Controls.CustomPicker RoomsDDl = (Controls.CustomPicker)this.FindByName("schoolddl");
                 var SchSNo = "";
-                if (RoomsDDl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[RoomsDDl.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL(App.AppWebURL + "/BabyTmpAndObserve/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -338,11 +332,10 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth6BG.IsVisible = true;
-                Controls.CustomPicker RoomsDDl = (Controls.CustomPicker)this.FindByName("schoolddl");
                 var SchSNo = "";
-                if (RoomsDDl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[RoomsDDl.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL(App.AppWebURL + "/BabyContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -387,11 +380,10 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth8BG.IsVisible = true;
-                Controls.CustomPicker RoomsDDl = (Controls.CustomPicker)this.FindByName("schoolddl");
                 var SchSNo = "";
-                if (RoomsDDl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[RoomsDDl.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL(App.AppWebURL + "/Babycurve/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -436,11 +428,10 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth9BG.IsVisible = true;
-                Controls.CustomPicker RoomsDDl = (Controls.CustomPicker)this.FindByName("schoolddl");
                 var SchSNo = "";
-                if (RoomsDDl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[RoomsDDl.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL(App.AppWebURL + "/BabyClean/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -485,11 +476,10 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth2BG.IsVisible = true;
-                Controls.CustomPicker RoomsDDl = (Controls.CustomPicker)this.FindByName("schoolddl");
                 var SchSNo = "";
-                if (RoomsDDl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[RoomsDDl.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL(App.AppWebURL + "/BabyForTeacher/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -534,11 +524,10 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Eighty9BG.IsVisible = true;
-                Controls.CustomPicker RoomsDDl = (Controls.CustomPicker)this.FindByName("schoolddl");
                 var SchSNo = "";
-                if (RoomsDDl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[RoomsDDl.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL(App.AppWebURL + "/Babycare/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }

@@ -45,11 +45,10 @@ namespace SELDALIA.Views
                 });
                 Eighty6BG.IsVisible = true;
 
-                CustomPicker cp = (CustomPicker)FindByName("schoolddl");
                 String SchSNo = "";
-                if (cp.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[cp.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL("" + App.AppWebURL + "/TeacherMContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
@@ -95,11 +94,10 @@ namespace SELDALIA.Views
                 });
                 Eighty5BG.IsVisible = true;
 
-                CustomPicker cp = (CustomPicker)FindByName("schoolddl");
                 String SchSNo = "";
-                if (cp.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[cp.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL("" + App.AppWebURL + "/Audit/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
@@ -145,11 +143,10 @@ namespace SELDALIA.Views
                 });
                 Seventy9BG.IsVisible = true;
 
-                CustomPicker cp = (CustomPicker)FindByName("schoolddl");
                 String SchSNo = "";
-                if (cp.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[cp.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL("" + App.AppWebURL + "/TeacherContact/index?SchSNo=" + SchSNo + "&languageType=EN&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken );
 
@@ -195,11 +192,10 @@ namespace SELDALIA.Views
                 });
                 Seventy9BG.IsVisible = true;
 
-                CustomPicker cp = (CustomPicker)FindByName("schoolddl");
                 String SchSNo = "";
-                if (cp.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[cp.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL("" + App.AppWebURL + "/TeacherContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
@@ -245,11 +241,10 @@ namespace SELDALIA.Views
                 });
                 Sixtieth9BG.IsVisible = true;
 
-                CustomPicker cp = (CustomPicker)FindByName("schoolddl");
                 String SchSNo = "";
-                if (cp.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[cp.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL("" + App.AppWebURL + "/ToothRecord/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
@@ -295,11 +290,10 @@ namespace SELDALIA.Views
                 });
                 Sixtieth2BG.IsVisible = true;
 
-                CustomPicker cp = (CustomPicker)FindByName("schoolddl");
                 String SchSNo = "";
-                if (cp.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[cp.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL("" + App.AppWebURL + "/Contact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
@@ -345,11 +339,10 @@ namespace SELDALIA.Views
                 });
                 Sixtieth1BG.IsVisible = true;
 
-                CustomPicker cp = (CustomPicker)FindByName("schoolddl");
                 String SchSNo = "";
-                if (cp.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[cp.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL("" + App.AppWebURL + "/HealthyFood/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
@@ -395,11 +388,10 @@ namespace SELDALIA.Views
                 });
                 SixtiethBG.IsVisible = true;
 
-                CustomPicker cp = (CustomPicker)FindByName("schoolddl");
                 String SchSNo = "";
-                if (cp.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[cp.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL("" + App.AppWebURL + "/Physiological/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
@@ -445,11 +437,10 @@ namespace SELDALIA.Views
                 });
                 Fifty9BG.IsVisible = true;
 
-                CustomPicker cp = (CustomPicker)FindByName("schoolddl");
                 String SchSNo = "";
-                if (cp.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[cp.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL("" + App.AppWebURL + "/DietSleep/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
@@ -495,11 +486,10 @@ namespace SELDALIA.Views
                 });
                 Fifty7BG.IsVisible = true;
 
-                CustomPicker cp = (CustomPicker)FindByName("schoolddl");
                 String SchSNo = "";
-                if (cp.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[cp.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL("" + App.AppWebURL + "/PhotoUpload/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
@@ -545,11 +535,10 @@ namespace SELDALIA.Views
                 });
                 Fifty2BG.IsVisible = true;
 
-                CustomPicker cp = (CustomPicker)FindByName("schoolddl");
                 String SchSNo = "";
-                if (cp.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[cp.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
                 ChageWebViewURL("" + App.AppWebURL + "/AppEnabled/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 

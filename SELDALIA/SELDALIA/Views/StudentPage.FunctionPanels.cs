@@ -51,10 +51,9 @@ namespace SELDALIA.Views
                     }
                 });
                 seventeenthBG.IsVisible = true;
-                CustomPicker schoolddllist = (CustomPicker)FindByName("schoolddl");
-                schoolddllist.Items.Remove("全選");
+                schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                string ccc = shcool[schoolddllist.SelectedItem.ToString()];
+                string ccc = shcool[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
                 ChageWebViewURL(App.AppWebURL + "/Mealdetails/index?SchSNo=" + ccc + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -188,8 +187,7 @@ namespace SELDALIA.Views
 
 
             //移除select all
-            CustomPicker schoolddllist = (CustomPicker)FindByName("schoolddl");
-            schoolddllist.Items.Remove("全選");
+            schoolddl.Items.Remove("全選");
             shcool.Remove("全選");
 
         }
@@ -248,8 +246,7 @@ namespace SELDALIA.Views
 
                 }
             }
-            ContentView vvv = (ContentView)FindByName("logout");
-            vvv.IsVisible = false;
+            logout.IsVisible = false;
             VerticalMenu.IsVisible = false;
         }
         void EighteenthFUN_Clicked(System.Object sender, System.EventArgs e)
@@ -342,18 +339,17 @@ namespace SELDALIA.Views
                         FunScroll.ScrollToAsync(0, 0, true);
                     }
                 });
-                CustomPicker schoolddllist = (CustomPicker)FindByName("schoolddl");
                
                 if (Preferences.Get("RoleTypes", "") == "1" || Preferences.Get("RoleTypes", "") == "2")
                 {
-                    schoolddllist.Items.Remove("全選");
+                    schoolddl.Items.Remove("全選");
                     shcool.Remove("全選");
-                    string ccc = shcool[schoolddllist.SelectedItem.ToString()];
+                    string ccc = shcool[schoolddl.SelectedItem.ToString()];
                     ChageWebViewURL(App.AppWebURL + "/TeacherLeave/index?SchSNo=" + ccc + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
                 else
                 {
-                    string ddd = studet[schoolddllist.SelectedItem.ToString()];
+                    string ddd = studet[schoolddl.SelectedItem.ToString()];
                     GetReadICONNUM(ddd);
                     App.OtherstuActoken = ddd;
                     if (App.IsWoWch == true)
@@ -466,9 +462,8 @@ namespace SELDALIA.Views
                         FunScroll.ScrollToAsync(0, 0, true);
                     }
                 });
-                CustomPicker schoolddllist = (CustomPicker)FindByName("schoolddl");
 
-                string ddd = studet[schoolddllist.SelectedItem.ToString()];
+                string ddd = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(ddd);
                 App.OtherstuActoken = ddd;
                 if (App.IsWoWch == true)
@@ -523,10 +518,9 @@ namespace SELDALIA.Views
                     }
                 });
                 TwentyBG.IsVisible = true;
-                CustomPicker schoolddllist = (CustomPicker)FindByName("schoolddl");
-                schoolddllist.Items.Remove("全選");
+                schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                string ccc = shcool[schoolddllist.SelectedItem.ToString()];
+                string ccc = shcool[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
                 ChageWebViewURL(App.AppWebURL + "/AskClass_track_new/index?SchSNo=" + ccc + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -570,10 +564,9 @@ namespace SELDALIA.Views
                 });
                 CloseAllFUN();
                 TwentyfirstBG.IsVisible = true;
-                CustomPicker schoolddllist = (CustomPicker)FindByName("schoolddl");
-                schoolddllist.Items.Remove("全選");
+                schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                string ccc = shcool[schoolddllist.SelectedItem.ToString()];
+                string ccc = shcool[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
                 ChageWebViewURL(App.AppWebURL + "/ManPettycash/index?SchSNo=" + ccc + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }

@@ -115,24 +115,22 @@ namespace SELDALIA.Views {
 
             if(studet.Count() != 0)
             {
-                CustomPicker schl = (CustomPicker)FindByName("schoolddl");
-                accToken = studet[(schl.SelectedItem).ToString()];
+                accToken = studet[(schoolddl.SelectedItem).ToString()];
             }
 
             if (App.IsWoWch)
                 ChageWebViewURL(App.AppWebURL + "/HomeNew/index?IsWoWch=1&Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + accToken);
             else
                 ChageWebViewURL(App.AppWebURL + "/HomeNew/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + accToken);
-            FindByName<ContentView>("logout").IsVisible = false;
+            logout.IsVisible = false;
 
         }
         
         private void CMouseL99Right_Clicked(object sender, EventArgs e)
         {
-            CustomPicker schl = (CustomPicker)FindByName("schoolddl");
-            string schsno = shcool[(schl.SelectedItem).ToString()];
+            string schsno = shcool[(schoolddl.SelectedItem).ToString()];
             ChageWebViewURL(App.AppWebURL + "/MyWorks/index?SchSNo=" + schsno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
-            FindByName<ContentView>("logout").IsVisible = false;
+            logout.IsVisible = false;
         }
         
         private void ImageButton_Clicked_8(object sender, EventArgs e)

@@ -57,7 +57,6 @@ namespace SELDALIA.Views
                         FunScroll.ScrollToAsync(0, 0, true);
                     }
                 });
-                CustomPicker schoolddl = (CustomPicker)FindByName("schoolddl");
                 string schoolno = "";
                 if (schoolddl.SelectedItem != null)
                 {
@@ -104,7 +103,6 @@ namespace SELDALIA.Views
                         FunScroll3.ScrollToAsync(0, 0, true);
                     }
                 });
-                CustomPicker schoolddl = (CustomPicker)FindByName("schoolddl");
                 string schoolno = "";
                 if (schoolddl.SelectedItem != null)
                 {
@@ -151,7 +149,6 @@ namespace SELDALIA.Views
                         FunScroll3.ScrollToAsync(0, 0, true);
                     }
                 });
-                CustomPicker schoolddl = (CustomPicker)FindByName("schoolddl");
                 string schoolno = "";
                 if (schoolddl.SelectedItem != null)
                 {
@@ -225,7 +222,6 @@ namespace SELDALIA.Views
                         FunScroll6.ScrollToAsync(0, 0, true);
                     }
                 });
-                CustomPicker schoolddl = (CustomPicker)FindByName("schoolddl");
                 string schoolno = "";
                 if (schoolddl.SelectedItem != null)
                 {
@@ -272,7 +268,6 @@ namespace SELDALIA.Views
                         FunScroll3.ScrollToAsync(0, 0, true);
                     }
                 });
-                CustomPicker schoolddl = (CustomPicker)FindByName("schoolddl");
                 string schoolno = "";
                 if (schoolddl.SelectedItem != null)
                 {
@@ -319,7 +314,6 @@ namespace SELDALIA.Views
                 });
                 CloseAllFUN();
                 Fortieth6BG.IsVisible = true;
-                CustomPicker schoolddl = (CustomPicker)FindByName("schoolddl");
                 schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
@@ -367,7 +361,6 @@ namespace SELDALIA.Views
                 });
                 CloseAllFUN();
                 Fortieth5BG.IsVisible = true;
-                CustomPicker schoolddl = (CustomPicker)FindByName("schoolddl");
                 schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
@@ -415,7 +408,6 @@ namespace SELDALIA.Views
                 });
                 CloseAllFUN();
                 Fortieth4BG.IsVisible = true;
-                CustomPicker schoolddl = (CustomPicker)FindByName("schoolddl");
                 schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
@@ -463,7 +455,6 @@ namespace SELDALIA.Views
                 });
                 CloseAllFUN();
                 Fortieth3BG.IsVisible = true;
-                CustomPicker schoolddl = (CustomPicker)FindByName("schoolddl");
                 schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
@@ -511,7 +502,6 @@ namespace SELDALIA.Views
                 });
                 CloseAllFUN();
                 Thirty9BG.IsVisible = true;
-                CustomPicker schoolddl = (CustomPicker)FindByName("schoolddl");
                 schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");

@@ -61,11 +61,10 @@ namespace SELDALIA.Views
                 Fifty6BG.IsVisible = true;
 
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
                 var stuactoken = "";
-                if (Schoolddl.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    stuactoken = shcool[Schoolddl.SelectedItem.ToString()];
+                    stuactoken = shcool[schoolddl.SelectedItem.ToString()];
 
                 }
                 ChageWebViewURL(App.AppWebURL + "/Audition/index?SchSNo=" + stuactoken + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
@@ -100,8 +99,7 @@ namespace SELDALIA.Views
                 Sixtieth3BG.IsVisible = true;
 
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
@@ -143,8 +141,7 @@ namespace SELDALIA.Views
                 Sixtieth8BG.IsVisible = true;
 
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
@@ -187,8 +184,7 @@ namespace SELDALIA.Views
 
                 Seventy1BG.IsVisible = true;
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
@@ -230,8 +226,7 @@ namespace SELDALIA.Views
                 SeventyBG.IsVisible = true;
 
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
@@ -273,8 +268,7 @@ namespace SELDALIA.Views
 
                 Seventy4BG.IsVisible = true;
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
 
@@ -316,8 +310,7 @@ namespace SELDALIA.Views
 
                 Seventy5BG.IsVisible = true;
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
@@ -358,8 +351,7 @@ namespace SELDALIA.Views
 
                 Seventy7BG.IsVisible = true;
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
@@ -400,8 +392,7 @@ namespace SELDALIA.Views
 
                 Eighty1BG.IsVisible = true;
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
 
@@ -443,8 +434,7 @@ namespace SELDALIA.Views
 
                 Ninetieth4BG.IsVisible = true;
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
 
@@ -488,8 +478,7 @@ namespace SELDALIA.Views
                 Ninetieth5BG.IsVisible = true;
 
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
 
@@ -532,8 +521,7 @@ namespace SELDALIA.Views
                 Ninetieth7BG.IsVisible = true;
 
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
@@ -575,8 +563,7 @@ namespace SELDALIA.Views
                 OnehundredBG.IsVisible = true;
 
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
@@ -617,8 +604,7 @@ namespace SELDALIA.Views
 
                 Onehundred1BG.IsVisible = true;
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
@@ -659,8 +645,7 @@ namespace SELDALIA.Views
 
                 Onehundred2BG.IsVisible = true;
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
@@ -701,8 +686,7 @@ namespace SELDALIA.Views
 
                 Onehundred4BG.IsVisible = true;
 
-                var Schoolddl = (SELDALIA.Controls.CustomPicker)FindByName("schoolddl");
-                var stuactoken = studet[Schoolddl.SelectedItem.ToString()];
+                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)

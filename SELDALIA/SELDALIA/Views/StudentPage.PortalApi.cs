@@ -274,8 +274,7 @@ namespace SELDALIA.Views
                 myd.Add("AccessToken", AccessToken);
                 myd.Add("MenuType", MenuType);
                 myd.Add("stuSno", stuSno);
-                CustomPicker Picker = (CustomPicker)this.FindByName("schoolddl");
-                var schSno = shcool[Picker.SelectedItem.ToString()];
+                var schSno = shcool[schoolddl.SelectedItem.ToString()];
                 myd.Add("SchSNo", schSno);
 
                 var APIRESULTPageJsonString = myd.ToString();
@@ -307,8 +306,7 @@ namespace SELDALIA.Views
                 myd.Add("AccessToken", AccessToken);
                 myd.Add("MenuType", MenuType);
                 myd.Add("stuSno", stuSno);
-                CustomPicker Picker = (CustomPicker)this.FindByName("schoolddl");
-                var schSno = shcool[Picker.SelectedItem.ToString()];
+                var schSno = shcool[schoolddl.SelectedItem.ToString()];
                 myd.Add("SchSNo", schSno);
                 myd.Add("LoginQR", LoginQR);
 
@@ -362,42 +360,36 @@ namespace SELDALIA.Views
 
         private void DatePickerDate_DateSelected(object sender, DateChangedEventArgs e)
         {
-            CustomPicker Picker = (CustomPicker)this.FindByName("schoolddl");
-            var schSno = shcool[Picker.SelectedItem.ToString()];
+            var schSno = shcool[schoolddl.SelectedItem.ToString()];
         }
         private void Out_Cancel(object sender, EventArgs e)
         {
-            ContentView ContentView11111 = (ContentView)this.FindByName("overlayOut");
-            ContentView11111.IsVisible = false;
+            overlayOut.IsVisible = false;
         }
 
         private void ImageButton_Clicked_2(object sender, EventArgs e)
         {
-            ContentView ContentViewLogout = (ContentView)this.FindByName("logout");
-            var lologout = Preferences.Get("showlogout", "");
-            if (lologout != "true")
+            var showlogout = Preferences.Get("showlogout", "");
+            if (showlogout != "true")
             {
                 Preferences.Set("showlogout", "true");
-                ContentViewLogout.IsVisible = true;
+                logout.IsVisible = true;
             }
             else
             {
                 Preferences.Set("showlogout", "false");
-                ContentViewLogout.IsVisible = false;
+                logout.IsVisible = false;
             }
         }
 
         private void ImageButton_Clicked_logOut(object sender, EventArgs e)
         {
-            ContentView overlayOutSure = (ContentView)this.FindByName("overlayOutSure");
             overlayOutSure.IsVisible = true;
         }
         private void logOut_Cancel(object sender, EventArgs e)
         {
-            ContentView overlayOutSure = (ContentView)this.FindByName("overlayOutSure");
             overlayOutSure.IsVisible = false;
-            ContentView ContentViewLogout = (ContentView)this.FindByName("logout");
-            ContentViewLogout.IsVisible = false;
+            logout.IsVisible = false;
 
         }
         private void logOut_OK(object sender, EventArgs e)

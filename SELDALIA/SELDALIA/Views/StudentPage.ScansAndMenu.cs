@@ -46,10 +46,9 @@ namespace SELDALIA.Views
                     }
                 });
                 TwentytwoBG.IsVisible = true;
-                var schooll = this.FindByName<Controls.CustomPicker>("schoolddl");
-                schooll.Items.Remove("全選");
+                schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                var SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
                 ChageWebViewURL(App.AppWebURL + "/Pettycash/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
@@ -64,10 +63,9 @@ namespace SELDALIA.Views
                 App.FUNNOW = "23";
                 CloseAllFUN();
                 TwentythirdBG.IsVisible = true;
-                var schooll = this.FindByName<Controls.CustomPicker>("schoolddl");
-                schooll.Items.Remove("全選");
+                schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                var SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
                 ChageWebViewURL(App.AppWebURL + "/ManQueryLeave/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -110,14 +108,13 @@ namespace SELDALIA.Views
                 });
                 CloseAllFUN();
                 TwentyfourBG.IsVisible = true;
-                var schooll = this.FindByName<Controls.CustomPicker>("schoolddl");
-                schooll.Items.Remove("全選");
+                schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                schooll.Items.Insert(0, "全選");
+                schoolddl.Items.Insert(0, "全選");
                 shcool.Add("全選", "0");
-                schooll.SelectedIndex = 0;
+                schoolddl.SelectedIndex = 0;
 
-                var SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
                 ChageWebViewURL(App.AppWebURL + "/ClassAnalysis/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -160,10 +157,9 @@ namespace SELDALIA.Views
                         FunScroll3.ScrollToAsync(0, 0, true);
                     }
                 });
-                var schooll = this.FindByName<Controls.CustomPicker>("schoolddl");
-                schooll.Items.Remove("全選");
+                schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                var SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
                 ChageWebViewURL(App.AppWebURL + "/SchoolGroup/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
@@ -205,10 +201,9 @@ namespace SELDALIA.Views
                     }
                 });
                 TwentySexthBG.IsVisible = true;
-                var schooll = this.FindByName<Controls.CustomPicker>("schoolddl");
-                schooll.Items.Remove("全選");
+                schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                var SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
                 ChageWebViewURL(App.AppWebURL + "/TeacherACpayment/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -251,10 +246,9 @@ namespace SELDALIA.Views
                     }
                 });
                 TwentyseventeenthBG.IsVisible = true;
-                var schooll = this.FindByName<Controls.CustomPicker>("schoolddl");
-                schooll.Items.Remove("全選");
+                schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                var SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
                 ChageWebViewURL(App.AppWebURL + "/FastPayment/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
@@ -282,23 +276,22 @@ namespace SELDALIA.Views
 
                         DependencyService.Get<Toast>().Show("點名成功" + OBCSRESULT.NameStudentMSG);
 
-                        var schooll = this.FindByName<Controls.CustomPicker>("schoolddl");
                         GetTReadICONNUM(App.AccessToken);
                         var SELECTEDVALUE = "";
                         if (OBCSRESULT.DefaultSchSNo != null)
                         {
-                            schooll.SelectedItem = shcoolName[OBCSRESULT.DefaultSchSNo];
-                            if (schooll.SelectedItem != null)
+                            schoolddl.SelectedItem = shcoolName[OBCSRESULT.DefaultSchSNo];
+                            if (schoolddl.SelectedItem != null)
                             {
-                                SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                                SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
                             }
                         }
                         else
                         {
-                            schooll.SelectedIndex = 0;
-                            if (schooll.SelectedItem != null)
+                            schoolddl.SelectedIndex = 0;
+                            if (schoolddl.SelectedItem != null)
                             {
-                                SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                                SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
                             }
                         }
 
@@ -326,80 +319,78 @@ namespace SELDALIA.Views
             {
                 if (App.IsValreVex)
                 {
-                    var backimage = this.FindByName<Image>("backimage1");
                     if (App.BGIMAGE == "backgroundpic08.jpg")
                     {
-                        backimage.Source = "backgroundpic09.jpg";
+                        backimage1.Source = "backgroundpic09.jpg";
                         App.BGIMAGE = "backgroundpic09.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
                     else if (App.BGIMAGE == "backgroundpic09.jpg")
                     {
-                        backimage.Source = "backgroundpic10.jpg";
+                        backimage1.Source = "backgroundpic10.jpg";
                         App.BGIMAGE = "backgroundpic10.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
                     else if (App.BGIMAGE == "backgroundpic10.jpg")
                     {
-                        backimage.Source = "backgroundpic11.jpg";
+                        backimage1.Source = "backgroundpic11.jpg";
                         App.BGIMAGE = "backgroundpic11.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
                     else if (App.BGIMAGE == "backgroundpic11.jpg")
                     {
-                        backimage.Source = "backgroundpic12.jpg";
+                        backimage1.Source = "backgroundpic12.jpg";
                         App.BGIMAGE = "backgroundpic12.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
                     else if (App.BGIMAGE == "backgroundpic12.jpg")
                     {
-                        backimage.Source = "backgroundpic08.jpg";
+                        backimage1.Source = "backgroundpic08.jpg";
                         App.BGIMAGE = "backgroundpic08.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
                 }
                 else
                 {
-                    var backimage = this.FindByName<Image>("backimage1");
                     if (App.BGIMAGE == "backgroundpic01.jpg")
                     {
-                        backimage.Source = "backgroundpic02.jpg";
+                        backimage1.Source = "backgroundpic02.jpg";
                         App.BGIMAGE = "backgroundpic02.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
                     else if (App.BGIMAGE == "backgroundpic02.jpg")
                     {
-                        backimage.Source = "backgroundpic03.jpg";
+                        backimage1.Source = "backgroundpic03.jpg";
                         App.BGIMAGE = "backgroundpic03.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
                     else if (App.BGIMAGE == "backgroundpic03.jpg")
                     {
-                        backimage.Source = "backgroundpic04.jpg";
+                        backimage1.Source = "backgroundpic04.jpg";
                         App.BGIMAGE = "backgroundpic04.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
                     else if (App.BGIMAGE == "backgroundpic04.jpg")
                     {
-                        backimage.Source = "backgroundpic05.jpg";
+                        backimage1.Source = "backgroundpic05.jpg";
                         App.BGIMAGE = "backgroundpic05.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
                     else if (App.BGIMAGE == "backgroundpic05.jpg")
                     {
-                        backimage.Source = "backgroundpic06.jpg";
+                        backimage1.Source = "backgroundpic06.jpg";
                         App.BGIMAGE = "backgroundpic06.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
                     else if (App.BGIMAGE == "backgroundpic06.jpg")
                     {
-                        backimage.Source = "backgroundpic07.jpg";
+                        backimage1.Source = "backgroundpic07.jpg";
                         App.BGIMAGE = "backgroundpic07.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
                     else if (App.BGIMAGE == "backgroundpic07.jpg")
                     {
-                        backimage.Source = "backgroundpic01.jpg";
+                        backimage1.Source = "backgroundpic01.jpg";
                         App.BGIMAGE = "backgroundpic01.jpg";
                         Preferences.Set("BGIMAGE", App.BGIMAGE);
                     }
@@ -461,11 +452,10 @@ namespace SELDALIA.Views
         
         private void ImageButton_Clicked_7(object sender, EventArgs e)
         {
-            var schooll = this.FindByName<Controls.CustomPicker>("schoolddl");
             var SELECTEDVALUE = "";
-            if (schooll.SelectedItem != null)
+            if (schoolddl.SelectedItem != null)
             {
-                SELECTEDVALUE = shcool[schooll.SelectedItem.ToString()];
+                SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
             }
             if (App.IsValreVex)
             {
@@ -476,7 +466,7 @@ namespace SELDALIA.Views
                 ChageWebViewURL(App.AppWebURL + "/Home/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
 
-            this.FindByName<ContentView>("logout").IsVisible = false;
+            logout.IsVisible = false;
             if (VerticalMenu.IsVisible)
             {
                 VerticalMenu.IsVisible = false;

@@ -31,9 +31,8 @@ namespace SELDALIA.Views
                 //設置BG
                 Onehundred7BG.IsVisible = true;
 
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
-                string OtherstuActoken = studet[MoveActivityType.SelectedItem.ToString()];
+                string OtherstuActoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
 
@@ -78,9 +77,8 @@ namespace SELDALIA.Views
                 //設置BG
                 Eighty7BG.IsVisible = true;
 
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
-                string OtherstuActoken = studet[MoveActivityType.SelectedItem.ToString()];
+                string OtherstuActoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
 
@@ -124,9 +122,8 @@ namespace SELDALIA.Views
                 });
                 //設置BG
                 Eighty4BG.IsVisible = true;
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
-                string OtherstuActoken = studet[MoveActivityType.SelectedItem.ToString()];
+                string OtherstuActoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
 
@@ -171,9 +168,8 @@ namespace SELDALIA.Views
                 //設置BG
                 Seventy8BG.IsVisible = true;
 
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
-                string OtherstuActoken = studet[MoveActivityType.SelectedItem.ToString()];
+                string OtherstuActoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
 
@@ -218,9 +214,8 @@ namespace SELDALIA.Views
                 //設置BG
                 Fifty8BG.IsVisible = true;
 
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
-                string OtherstuActoken = studet[MoveActivityType.SelectedItem.ToString()];
+                string OtherstuActoken = studet[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
 
@@ -284,12 +279,11 @@ namespace SELDALIA.Views
                 //設置BG
                 Sixtieth4BG.IsVisible = true;
                 //家長端連結
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
                 string SchSNo = "";
-                if (MoveActivityType.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[MoveActivityType.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
 
 
@@ -346,12 +340,11 @@ namespace SELDALIA.Views
                 //設置BG
                 Sixtieth5BG.IsVisible = true;
                 //家長端連結
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
                 string SchSNo = "";
-                if (MoveActivityType.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[MoveActivityType.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
 
                 ChageWebViewURL(App.AppWebURL + "/Physiological1/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
@@ -406,12 +399,11 @@ namespace SELDALIA.Views
                 //設置BG
                 Sixtieth6BG.IsVisible = true;
                 //家長端連結
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
                 string SchSNo = "";
-                if (MoveActivityType.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[MoveActivityType.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
 
                 ChageWebViewURL(App.AppWebURL + "/LearningAC/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
@@ -466,12 +458,11 @@ namespace SELDALIA.Views
                 //設置BG
                 Sixtieth7BG.IsVisible = true;
                 //家長端連結
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
                 string SchSNo = "";
-                if (MoveActivityType.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[MoveActivityType.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
 
                 ChageWebViewURL(App.AppWebURL + "/Contact1/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
@@ -527,12 +518,11 @@ namespace SELDALIA.Views
                 //設置BG
                 Seventy2BG.IsVisible = true;
                 //家長端連結
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
                 string SchSNo = "";
-                if (MoveActivityType.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[MoveActivityType.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
 
                 ChageWebViewURL(App.AppWebURL + "/VaccineRecord/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
@@ -588,12 +578,11 @@ namespace SELDALIA.Views
                 //設置BG
                 Seventy3BG.IsVisible = true;
                 //家長端連結
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
                 string SchSNo = "";
-                if (MoveActivityType.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[MoveActivityType.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
 
                 ChageWebViewURL(App.AppWebURL + "/Lifeprofile/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
@@ -649,12 +638,11 @@ namespace SELDALIA.Views
                 //設置BG
                 Seventy6BG.IsVisible = true;
                 //家長端連結
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
 
                 string SchSNo = "";
-                if (MoveActivityType.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[MoveActivityType.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
 
                 ChageWebViewURL(App.AppWebURL + "/TeacherFdRecord/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
@@ -710,11 +698,10 @@ namespace SELDALIA.Views
                 //設置BG
                 EightyBG.IsVisible = true;
                 //家長端連結
-                Controls.CustomPicker MoveActivityType = (Controls.CustomPicker)FindByName("schoolddl");
                 string SchSNo = "";
-                if (MoveActivityType.SelectedItem != null)
+                if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[MoveActivityType.SelectedItem.ToString()];
+                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
                 }
 
                 ChageWebViewURL(App.AppWebURL + "/ConvStore_Pay/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);

@@ -16,7 +16,6 @@ namespace SELDALIA.Views
                 App.FUNNOW = "32";
                 CloseAllFUN();
                 Thirty2BG.IsVisible = true;
-                var schoolddl = (CustomPicker)FindByName("schoolddl");
                 if (Preferences.Get("RoleTypes", "").ToString() == "1" || Preferences.Get("RoleTypes", "").ToString() == "2")
                 {
                     FunScroll.IsVisible = false;
@@ -119,7 +118,6 @@ namespace SELDALIA.Views
                      }
                  });
                 Thirty1BG.IsVisible = true;
-                var schoolddl = (CustomPicker)FindByName("schoolddl");
                 string sch_SNO = "";
                 if (schoolddl.SelectedItem != null)
                 {
@@ -167,7 +165,6 @@ namespace SELDALIA.Views
                     }
                 });
                 Onehundred3BG.IsVisible = true;
-                var schoolddl = (CustomPicker)FindByName("schoolddl");
                 string sch_SNO = "";
                 if (schoolddl.SelectedItem != null)
                 {
@@ -215,7 +212,6 @@ namespace SELDALIA.Views
                     }
                 });
                 Onehundred5BG.IsVisible = true;
-                var schoolddl = (CustomPicker)FindByName("schoolddl");
                 string sch_SNO = "";
                 if (schoolddl.SelectedItem != null)
                 {
@@ -263,7 +259,6 @@ namespace SELDALIA.Views
                     }
                 });
                 Onehundred8BG.IsVisible = true;
-                var schoolddl = (CustomPicker)FindByName("schoolddl");
                 string sch_SNO = "";
                 if (schoolddl.SelectedItem != null)
                 {
@@ -311,7 +306,6 @@ namespace SELDALIA.Views
                     }
                 });
                 Onehundred9BG.IsVisible = true;
-                var schoolddl = (CustomPicker)FindByName("schoolddl");
                 schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
@@ -361,7 +355,6 @@ namespace SELDALIA.Views
                     }
                 });
                 Onehundred6BG.IsVisible = true;
-                var schoolddl = (CustomPicker)FindByName("schoolddl");
                 string sch_SNO = "";
                 if (schoolddl.SelectedItem != null)
                 {

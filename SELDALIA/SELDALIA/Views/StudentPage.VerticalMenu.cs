@@ -537,7 +537,6 @@ namespace SELDALIA.Views
                     }
                 });
 
-                var views = (Controls.CustomPicker)FindByName("schoolddl");
 
                 if (Preferences.Get("RoleTypes", "") == "1" || Preferences.Get("RoleTypes", "") == "2")
                 {
@@ -578,9 +577,9 @@ namespace SELDALIA.Views
                     });
 
                     var SelectSchoolData = "";
-                    if (views.SelectedItem != null)
+                    if (schoolddl.SelectedItem != null)
                     {
-                        SelectSchoolData = shcool[views.SelectedItem.ToString()];
+                        SelectSchoolData = shcool[schoolddl.SelectedItem.ToString()];
                     }
                     GetTReadICONNUM(App.AccessToken);
 
@@ -590,7 +589,7 @@ namespace SELDALIA.Views
                 else
                 {
                     // 學生
-                    var selectStudent = studet[views.SelectedItem.ToString()];
+                    var selectStudent = studet[schoolddl.SelectedItem.ToString()];
                     GetReadICONNUM(selectStudent);
                     App.OtherstuActoken = selectStudent;
 
@@ -652,10 +651,9 @@ namespace SELDALIA.Views
                 });
                 TwentyninthBG.IsVisible = true;
 
-                var views = (Controls.CustomPicker)FindByName("schoolddl");
-                views.Items.Remove("全選");
+                schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                var SelectSchoolData = shcool[views.SelectedItem.ToString()];
+                var SelectSchoolData = shcool[schoolddl.SelectedItem.ToString()];
 
                 if (App.IsWoWch)
                 {

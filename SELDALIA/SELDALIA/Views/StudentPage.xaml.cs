@@ -188,8 +188,7 @@ namespace SELDALIA.Views
         /* 開啟功能頁：老師帶學校，家長帶所選學生的 AccessToken */
         void OpenFUN(string page)
         {
-            CustomPicker schoolddllist = (CustomPicker)FindByName("schoolddl");
-            var selected = schoolddllist.SelectedItem == null ? "" : schoolddllist.SelectedItem.ToString();
+            var selected = schoolddl.SelectedItem == null ? "" : schoolddl.SelectedItem.ToString();
             var join = page.Contains("?") ? "&" : "?";
             if (IsTeacher)
             {
