@@ -160,7 +160,7 @@ namespace SELDALIA
                 var stracc = acc.Text;
                 var strpwd = pwd.Text;
                 string strurl = App.AppCallURL;
-                string Conten_Type = "application/json";
+                string contentType = "application/json";
 
                 Newtonsoft.Json.Linq.JObject jsondata = new Newtonsoft.Json.Linq.JObject();
 
@@ -204,7 +204,7 @@ namespace SELDALIA
                 }
                 var client = new HttpClient();
                 var Json = jsondata.ToString();
-                HttpResponseMessage httpResponseMessage = await client.PostAsync(strurl, new StringContent(jsondata.ToString(), Encoding.UTF8, Conten_Type));
+                HttpResponseMessage httpResponseMessage = await client.PostAsync(strurl, new StringContent(jsondata.ToString(), Encoding.UTF8, contentType));
                 if (httpResponseMessage.IsSuccessStatusCode)
                 {
                     string result = await httpResponseMessage.Content.ReadAsStringAsync();

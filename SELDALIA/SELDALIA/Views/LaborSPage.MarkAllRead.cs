@@ -23,9 +23,9 @@ namespace SELDALIA.Views
         {
             overlayALLReadSure.IsVisible = false;
             logout.IsVisible = false;
-            await Task.Run(() => { CalculateDamageDone(); });
+            await Task.Run(() => { MarkAllRead(); });
         }
-        private void CalculateDamageDone()
+        private void MarkAllRead()
         {
             if (Preferences.Get("RoleTypes", "") == "2")
             {

@@ -65,12 +65,12 @@ namespace SELDALIA.Views
                 {
                     if(laborMenu.Menu_URL != null && laborMenu.Menu_URL.IndexOf("FrontPage.aspx") != -1)
                     {                    
-                        string testURL = laborMenu.Menu_URL.Replace("#AccessToken#", App.AccessToken);
+                        string menuURL = laborMenu.Menu_URL.Replace("#AccessToken#", App.AccessToken);
 
-                        if (testURL.StartsWith("#web#"))
+                        if (menuURL.StartsWith("#web#"))
                         {
-                            testURL = testURL.Replace("#web#", "");                        
-                            this.ChageWebViewURL(testURL);
+                            menuURL = menuURL.Replace("#web#", "");                        
+                            this.ChageWebViewURL(menuURL);
                         }
                     }
                     this.hashtable.Add(laborMenu.Menu_Pic, laborMenu.Menu_URL);
@@ -267,19 +267,18 @@ namespace SELDALIA.Views
 
         private void ImageButton_Clicked(object sender, EventArgs e)
         {
-            string testtt = ((ImageButton)sender).Source.ToString();
             if (this.hashtable[((ImageButton)sender).Source.ToString().Replace("File: ", "")] != null)
             {
-                string testURL = this.hashtable[((ImageButton)sender).Source.ToString().Replace("File: ", "")].ToString();
-                testURL = testURL.Replace("#AccessToken#", App.AccessToken);
-                if (testURL.StartsWith("#web#"))
+                string menuURL = this.hashtable[((ImageButton)sender).Source.ToString().Replace("File: ", "")].ToString();
+                menuURL = menuURL.Replace("#AccessToken#", App.AccessToken);
+                if (menuURL.StartsWith("#web#"))
                 {
-                    testURL = testURL.Replace("#web#", "");//因為當初沒有改app直接讀到apix網址，所以現在要清掉
-                    this.ChageWebViewURL(testURL);
+                    menuURL = menuURL.Replace("#web#", "");//因為當初沒有改app直接讀到apix網址，所以現在要清掉
+                    this.ChageWebViewURL(menuURL);
                 }
                 else
                 {
-                    this.ChageWebViewURL(App.AppWebURL + testURL);
+                    this.ChageWebViewURL(App.AppWebURL + menuURL);
                 }
                 
                 this.VerticalMenu.IsVisible = false;
@@ -421,14 +420,13 @@ namespace SELDALIA.Views
                     }
                     else
                     {
-                        Uri aa1 = new Uri("http://mobile.portal.example");
                         switch (Xamarin.Forms.Device.RuntimePlatform)
                         {
                             case Device.iOS:
-                                string test2 = e.KeyChar;
-                                string[] splitTest = test2.Split('.')[0].Split('/');
-                                test2 = test2.Replace(splitTest[splitTest.Length - 1], System.Web.HttpUtility.UrlEncode(splitTest[splitTest.Length - 1]));
-                                Launcher.OpenAsync(new Uri(App.AppWebURL + test2.Replace("+", "%20")));
+                                string link = e.KeyChar;
+                                string[] segments = link.Split('.')[0].Split('/');
+                                link = link.Replace(segments[segments.Length - 1], System.Web.HttpUtility.UrlEncode(segments[segments.Length - 1]));
+                                Launcher.OpenAsync(new Uri(App.AppWebURL + link.Replace("+", "%20")));
                                 break;
                             case Device.Android:
                                 Launcher.OpenAsync(new Uri(App.AppWebURL + e.KeyChar));

@@ -53,9 +53,9 @@ namespace SELDALIA.Views
                 seventeenthBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                string ccc = shcool[schoolddl.SelectedItem.ToString()];
+                string schSno = shcool[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + "/Mealdetails/index?SchSNo=" + ccc + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChageWebViewURL(App.AppWebURL + "/Mealdetails/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -258,48 +258,48 @@ namespace SELDALIA.Views
                 eighteenthBG.IsVisible = true;
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    int viewmonuCount = 0;
+                    int menuCount = 0;
                     foreach (var view in FunContain.Children)
                     {
                         if (view.Id == FirstFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == secondFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == thirdFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == fifthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == eighthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == ninthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == tenthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == eleventhFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == sixteenthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == eighteenthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == nineteenthFUN.Id)
                         {
@@ -307,23 +307,23 @@ namespace SELDALIA.Views
                         }
                         if (view.Id == TwentyeighthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == ThirtyFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == Thirty2FUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == Thirty4FUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
 
                     }
-                    if (viewmonuCount >= 3)
+                    if (menuCount >= 3)
                     {
                         if (Preferences.Get("RoleTypes", "") == "1" || Preferences.Get("RoleTypes", "") == "2")
                         {
@@ -344,8 +344,8 @@ namespace SELDALIA.Views
                 {
                     schoolddl.Items.Remove("全選");
                     shcool.Remove("全選");
-                    string ccc = shcool[schoolddl.SelectedItem.ToString()];
-                    ChageWebViewURL(App.AppWebURL + "/TeacherLeave/index?SchSNo=" + ccc + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                    string schSno = shcool[schoolddl.SelectedItem.ToString()];
+                    ChageWebViewURL(App.AppWebURL + "/TeacherLeave/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
                 else
                 {
@@ -381,48 +381,48 @@ namespace SELDALIA.Views
                 nineteenthBG.IsVisible = true;
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    int viewmonuCount = 0;
+                    int menuCount = 0;
                     foreach (var view in FunContain.Children)
                     {
                         if (view.Id == FirstFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == secondFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == thirdFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == fifthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == eighthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == ninthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == tenthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == eleventhFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == sixteenthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == eighteenthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == nineteenthFUN.Id)
                         {
@@ -430,23 +430,23 @@ namespace SELDALIA.Views
                         }
                         if (view.Id == TwentyeighthFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == ThirtyFUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == Thirty2FUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
                         if (view.Id == Thirty4FUN.Id)
                         {
-                            viewmonuCount = viewmonuCount + 1;
+                            menuCount = menuCount + 1;
                         }
 
                     }
-                    if (viewmonuCount >= 3)
+                    if (menuCount >= 3)
                     {
                         if (Preferences.Get("RoleTypes", "") == "1" || Preferences.Get("RoleTypes", "") == "2")
                         {
@@ -520,9 +520,9 @@ namespace SELDALIA.Views
                 TwentyBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                string ccc = shcool[schoolddl.SelectedItem.ToString()];
+                string schSno = shcool[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + "/AskClass_track_new/index?SchSNo=" + ccc + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChageWebViewURL(App.AppWebURL + "/AskClass_track_new/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -566,9 +566,9 @@ namespace SELDALIA.Views
                 TwentyfirstBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
                 shcool.Remove("全選");
-                string ccc = shcool[schoolddl.SelectedItem.ToString()];
+                string schSno = shcool[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + "/ManPettycash/index?SchSNo=" + ccc + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChageWebViewURL(App.AppWebURL + "/ManPettycash/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {

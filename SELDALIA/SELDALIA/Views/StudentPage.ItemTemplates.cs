@@ -5,7 +5,7 @@ namespace SELDALIA.Views {
     
     public partial class StudentPage : global::Xamarin.Forms.ContentPage {
 
-        private sealed partial class bg {
+        private sealed partial class RenderedViewsT1Template {
             internal object LoadDataTemplate() {
                 var cell = new global::Sharpnado.Presentation.Forms.RenderedViews.DraggableViewCell();
                 var nameScope = new global::Xamarin.Forms.Internals.NameScope();
@@ -52,10 +52,10 @@ namespace SELDALIA.Views {
             }
         }
 
-        private sealed class bh {
+        private sealed class RenderedViewsT2Template {
             internal object[] parentValues;
             internal StudentPage root;
-            public bh() {
+            public RenderedViewsT2Template() {
             }
 
             internal object LoadDataTemplate() {

@@ -28,27 +28,27 @@ namespace SELDALIA.Views
                 C00701result oResult = new C00701result();
                 var url = App.AppCallURL;
                 var contentType = "application/json";
-                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
-                myd.Add("SV", "C00701");
-                myd.Add("Ver", "2");
+                Newtonsoft.Json.Linq.JObject jsonObjPost = new Newtonsoft.Json.Linq.JObject();
+                jsonObjPost.Add("SV", "C00701");
+                jsonObjPost.Add("Ver", "2");
                 DateTime time = DateTime.UtcNow;
                 time = time.AddHours(8);
                 TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
                 var UNIX = Convert.ToInt32(span.TotalSeconds);
                 var strUNIX = UNIX.ToString();
-                myd.Add("TimeUtc", strUNIX);
+                jsonObjPost.Add("TimeUtc", strUNIX);
                 SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
                 byte[] data = Encoding.Default.GetBytes("2C00701" + strUNIX + (App.PCODE1));
                 byte[] sha1Data = sha1.ComputeHash(data);
                 StringBuilder sb = new StringBuilder();
                 foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
                 var CodeSHA = sb.ToString();
-                myd.Add("Code", CodeSHA);
+                jsonObjPost.Add("Code", CodeSHA);
 
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
 
-                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     String responseCode = response.Content.ReadAsStringAsync().Result;
@@ -73,28 +73,28 @@ namespace SELDALIA.Views
                 S01301 oResult = new S01301();
                 var url = App.AppCallURL;
                 var contentType = "application/json";
-                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
-                myd.Add("SV", "S01301");
-                myd.Add("Ver", "2");
-                myd.Add("WeChatId", AccessToken);
+                Newtonsoft.Json.Linq.JObject jsonObjPost = new Newtonsoft.Json.Linq.JObject();
+                jsonObjPost.Add("SV", "S01301");
+                jsonObjPost.Add("Ver", "2");
+                jsonObjPost.Add("WeChatId", AccessToken);
                 DateTime time = DateTime.UtcNow;
                 time = time.AddHours(8);
                 TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
                 var UNIX = Convert.ToInt32(span.TotalSeconds);
                 var strUNIX = UNIX.ToString();
-                myd.Add("TimeUtc", strUNIX);
+                jsonObjPost.Add("TimeUtc", strUNIX);
                 SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
                 byte[] data = Encoding.Default.GetBytes(AccessToken + "2S01301" + strUNIX + (App.PCODE1));
                 byte[] sha1Data = sha1.ComputeHash(data);
                 StringBuilder sb = new StringBuilder();
                 foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
                 var CodeSHA = sb.ToString();
-                myd.Add("Code", CodeSHA);
+                jsonObjPost.Add("Code", CodeSHA);
 
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
 
-                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     String responseCode = response.Content.ReadAsStringAsync().Result;
@@ -120,28 +120,28 @@ namespace SELDALIA.Views
                 T01401 oResult = new T01401();
                 var url = App.AppCallURL;
                 var contentType = "application/json";
-                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
-                myd.Add("SV", "T01401");
-                myd.Add("Ver", "2");
-                myd.Add("WeChatId", AccessToken);
+                Newtonsoft.Json.Linq.JObject jsonObjPost = new Newtonsoft.Json.Linq.JObject();
+                jsonObjPost.Add("SV", "T01401");
+                jsonObjPost.Add("Ver", "2");
+                jsonObjPost.Add("WeChatId", AccessToken);
                 DateTime time = DateTime.UtcNow;
                 time = time.AddHours(8);
                 TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
                 var UNIX = Convert.ToInt32(span.TotalSeconds);
                 var strUNIX = UNIX.ToString();
-                myd.Add("TimeUtc", strUNIX);
+                jsonObjPost.Add("TimeUtc", strUNIX);
                 SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
                 byte[] data = Encoding.Default.GetBytes(AccessToken + "2T01401" + strUNIX + (App.PCODE1));
                 byte[] sha1Data = sha1.ComputeHash(data);
                 StringBuilder sb = new StringBuilder();
                 foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
                 var CodeSHA = sb.ToString();
-                myd.Add("Code", CodeSHA);
+                jsonObjPost.Add("Code", CodeSHA);
 
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
 
-                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     String responseCode = response.Content.ReadAsStringAsync().Result;
@@ -166,28 +166,28 @@ namespace SELDALIA.Views
                 S01001 oResult = new S01001();
                 var url = App.AppCallURL;
                 var contentType = "application/json";
-                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
-                myd.Add("SV", "S01001");
-                myd.Add("Ver", "2");
-                myd.Add("WeChatId", AccessToken);
+                Newtonsoft.Json.Linq.JObject jsonObjPost = new Newtonsoft.Json.Linq.JObject();
+                jsonObjPost.Add("SV", "S01001");
+                jsonObjPost.Add("Ver", "2");
+                jsonObjPost.Add("WeChatId", AccessToken);
                 DateTime time = DateTime.UtcNow;
                 time = time.AddHours(8);
                 TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
                 var UNIX = Convert.ToInt32(span.TotalSeconds);
                 var strUNIX = UNIX.ToString();
-                myd.Add("TimeUtc", strUNIX);
+                jsonObjPost.Add("TimeUtc", strUNIX);
                 SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
                 byte[] data = Encoding.Default.GetBytes(AccessToken + "2S01001" + strUNIX + (App.PCODE1));
                 byte[] sha1Data = sha1.ComputeHash(data);
                 StringBuilder sb = new StringBuilder();
                 foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
                 var CodeSHA = sb.ToString();
-                myd.Add("Code", CodeSHA);
+                jsonObjPost.Add("Code", CodeSHA);
 
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
 
-                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     String responseCode = response.Content.ReadAsStringAsync().Result;
@@ -211,14 +211,13 @@ namespace SELDALIA.Views
             {
                 var url = App.AppWebURL + "/Api/API";
                 var contentType = "application/json";
-                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
-                myd.Add("AppCallURL", App.AppCallURL);
-                myd.Add("AccessToken", App.AccessToken);
-                myd.Add("MenuType", MenuType);
-                var APIRESULTPageJsonString = myd.ToString();
+                Newtonsoft.Json.Linq.JObject jsonObjPost = new Newtonsoft.Json.Linq.JObject();
+                jsonObjPost.Add("AppCallURL", App.AppCallURL);
+                jsonObjPost.Add("AccessToken", App.AccessToken);
+                jsonObjPost.Add("MenuType", MenuType);
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
-                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     APIRESULT = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
@@ -237,16 +236,15 @@ namespace SELDALIA.Views
             {
                 var url = App.AppWebURL + "/Api/API";
                 var contentType = "application/json";
-                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
-                myd.Add("AppCallURL", App.AppCallURL);
-                myd.Add("AccessToken", AccessToken);
-                myd.Add("MenuType", MenuType);
-                var APIRESULTPageJsonString = myd.ToString();
+                Newtonsoft.Json.Linq.JObject jsonObjPost = new Newtonsoft.Json.Linq.JObject();
+                jsonObjPost.Add("AppCallURL", App.AppCallURL);
+                jsonObjPost.Add("AccessToken", AccessToken);
+                jsonObjPost.Add("MenuType", MenuType);
 
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
 
-                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     APIRESULT = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
@@ -269,16 +267,15 @@ namespace SELDALIA.Views
             {
                 var url = App.AppWebURL + "/Api/API";
                 var contentType = "application/json";
-                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
-                myd.Add("AppCallURL", App.AppCallURL);
-                myd.Add("AccessToken", AccessToken);
-                myd.Add("MenuType", MenuType);
-                myd.Add("stuSno", stuSno);
+                Newtonsoft.Json.Linq.JObject jsonObjPost = new Newtonsoft.Json.Linq.JObject();
+                jsonObjPost.Add("AppCallURL", App.AppCallURL);
+                jsonObjPost.Add("AccessToken", AccessToken);
+                jsonObjPost.Add("MenuType", MenuType);
+                jsonObjPost.Add("stuSno", stuSno);
                 var schSno = shcool[schoolddl.SelectedItem.ToString()];
-                myd.Add("SchSNo", schSno);
+                jsonObjPost.Add("SchSNo", schSno);
 
-                var APIRESULTPageJsonString = myd.ToString();
-                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     APIRESULT = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
@@ -301,20 +298,19 @@ namespace SELDALIA.Views
             {
                 var url = App.AppWebURL + "/Api/API";
                 var contentType = "application/json";
-                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
-                myd.Add("AppCallURL", App.AppCallURL);
-                myd.Add("AccessToken", AccessToken);
-                myd.Add("MenuType", MenuType);
-                myd.Add("stuSno", stuSno);
+                Newtonsoft.Json.Linq.JObject jsonObjPost = new Newtonsoft.Json.Linq.JObject();
+                jsonObjPost.Add("AppCallURL", App.AppCallURL);
+                jsonObjPost.Add("AccessToken", AccessToken);
+                jsonObjPost.Add("MenuType", MenuType);
+                jsonObjPost.Add("stuSno", stuSno);
                 var schSno = shcool[schoolddl.SelectedItem.ToString()];
-                myd.Add("SchSNo", schSno);
-                myd.Add("LoginQR", LoginQR);
+                jsonObjPost.Add("SchSNo", schSno);
+                jsonObjPost.Add("LoginQR", LoginQR);
 
-                var APIRESULTPageJsonString = myd.ToString();
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
 
-                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     APIRESULT = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
@@ -334,17 +330,16 @@ namespace SELDALIA.Views
             {
                 var url = App.AppWebURL + "/Api/API";
                 var contentType = "application/json";
-                Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
-                myd.Add("AppCallURL", App.AppCallURL);
-                myd.Add("AccessToken", AccessToken);
-                myd.Add("MenuType", MenuType);
+                Newtonsoft.Json.Linq.JObject jsonObjPost = new Newtonsoft.Json.Linq.JObject();
+                jsonObjPost.Add("AppCallURL", App.AppCallURL);
+                jsonObjPost.Add("AccessToken", AccessToken);
+                jsonObjPost.Add("MenuType", MenuType);
 
-                myd.Add("JRIF_DT_Type", JRIF_DT_Type);
-                myd.Add("iosToken", iosToken);
-                var APIRESULTPageJsonString = myd.ToString();
+                jsonObjPost.Add("JRIF_DT_Type", JRIF_DT_Type);
+                jsonObjPost.Add("iosToken", iosToken);
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
-                var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+                var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     APIRESULT = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
@@ -405,24 +400,24 @@ namespace SELDALIA.Views
             S01001 oResult = new S01001();
             var url = App.AppCallURL;
             var contentType = "application/json";
-            Newtonsoft.Json.Linq.JObject myd = new Newtonsoft.Json.Linq.JObject();
-            myd.Add("SV", "P00302");
-            myd.Add("Ver", "2");
-            myd.Add("WeChatId", App.AccessToken);
+            Newtonsoft.Json.Linq.JObject jsonObjPost = new Newtonsoft.Json.Linq.JObject();
+            jsonObjPost.Add("SV", "P00302");
+            jsonObjPost.Add("Ver", "2");
+            jsonObjPost.Add("WeChatId", App.AccessToken);
             if (App.iosToken != "")
             {
-                myd.Add("DeviceToken", App.iosToken);
+                jsonObjPost.Add("DeviceToken", App.iosToken);
             }
             else
             {
-                myd.Add("DeviceToken", App.AndroidToken);
+                jsonObjPost.Add("DeviceToken", App.AndroidToken);
             }
             DateTime time = DateTime.UtcNow;
             time = time.AddHours(8);
             TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
             var UNIX = Convert.ToInt32(span.TotalSeconds);
             var strUNIX = UNIX.ToString();
-            myd.Add("TimeUtc", strUNIX);
+            jsonObjPost.Add("TimeUtc", strUNIX);
             SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
             if (App.iosToken != "")
             {
@@ -433,12 +428,12 @@ namespace SELDALIA.Views
             StringBuilder sb = new StringBuilder();
             foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
             var CodeSHA = sb.ToString();
-            myd.Add("Code", CodeSHA);
+            jsonObjPost.Add("Code", CodeSHA);
 
             HttpClientHandler handler = new HttpClientHandler();
             HttpClient client = new HttpClient(handler);
 
-            var response = client.PostAsync(url, new StringContent(myd.ToString(), Encoding.UTF8, contentType)).Result;
+            var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
             if (response.IsSuccessStatusCode)
             {
                 String responseCode = response.Content.ReadAsStringAsync().Result;

@@ -266,21 +266,21 @@ namespace SELDALIA.Views
                 var result = await scanner.ScanAsync();
                 if (!string.IsNullOrEmpty(result))
                 {
-                    var OBCSRESULT = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result);
+                    var Model = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result);
 
-                    if (OBCSRESULT.NameStudentMSG != null && OBCSRESULT.NameStudentMSG != "")
+                    if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
                     {
                         var player = CrossSimpleAudioPlayer.Current;
                         player.Load("success.wav");
                         player.Play();
 
-                        DependencyService.Get<Toast>().Show("點名成功" + OBCSRESULT.NameStudentMSG);
+                        DependencyService.Get<Toast>().Show("點名成功" + Model.NameStudentMSG);
 
                         GetTReadICONNUM(App.AccessToken);
                         var SELECTEDVALUE = "";
-                        if (OBCSRESULT.DefaultSchSNo != null)
+                        if (Model.DefaultSchSNo != null)
                         {
-                            schoolddl.SelectedItem = shcoolName[OBCSRESULT.DefaultSchSNo];
+                            schoolddl.SelectedItem = shcoolName[Model.DefaultSchSNo];
                             if (schoolddl.SelectedItem != null)
                             {
                                 SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
@@ -484,14 +484,14 @@ namespace SELDALIA.Views
                 var result = await scanner.ScanAsync();
                 if (!string.IsNullOrEmpty(result))
                 {
-                    var OBCSRESULT = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result);
+                    var Model = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result);
 
-                    if (OBCSRESULT.NameStudentMSG != null && OBCSRESULT.NameStudentMSG != "")
+                    if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
                     {
                         player.Load("success.wav");
                         player.Play();
 
-                        DependencyService.Get<Toast>().Show("點名成功" + OBCSRESULT.NameStudentMSG);
+                        DependencyService.Get<Toast>().Show("點名成功" + Model.NameStudentMSG);
                     }
                     else
                     {
@@ -525,13 +525,13 @@ namespace SELDALIA.Views
                     if (!string.IsNullOrEmpty(result))
                     {
                       
-                var OBCSRESULT = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result);
-                        if (OBCSRESULT.NameStudentMSG != null && OBCSRESULT.NameStudentMSG != "")
+                var Model = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result);
+                        if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
                         {
                             player.Load("success.wav");
                             player.Play();
 
-                            DependencyService.Get<Toast>().Show("點名成功" + OBCSRESULT.NameStudentMSG);
+                            DependencyService.Get<Toast>().Show("點名成功" + Model.NameStudentMSG);
                         }
                         else
                         {
@@ -566,11 +566,11 @@ namespace SELDALIA.Views
                 var result = await scanner.ScanAsync();
                 if (!string.IsNullOrEmpty(result))
                 {
-                    var OBCSRESULT = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result);
+                    var Model = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result);
 
-                    if (OBCSRESULT.NameStudentMSG != null && OBCSRESULT.NameStudentMSG != "")
+                    if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
                     {
-                        if(OBCSRESULT.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
+                        if(Model.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
                         {
                             player.Load("failure.mp3");
                             player.Play();
@@ -581,7 +581,7 @@ namespace SELDALIA.Views
                             player.Play();
                         }
 
-                        DependencyService.Get<Toast>().Show(OBCSRESULT.NameStudentMSG);
+                        DependencyService.Get<Toast>().Show(Model.NameStudentMSG);
                     }
                     else
                     {

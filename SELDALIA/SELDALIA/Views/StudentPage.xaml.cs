@@ -43,8 +43,8 @@ namespace SELDALIA.Views
             InitializeComponent();
             App.NowURL = "";
             shcool = new Dictionary<string, string>();
-            renderedViewsT_1.ItemTemplate = new DataTemplate(new bg { root = this }.LoadDataTemplate);
-            renderedViewsT_2.ItemTemplate = new DataTemplate(new bh { root = this }.LoadDataTemplate);
+            renderedViewsT_1.ItemTemplate = new DataTemplate(new RenderedViewsT1Template { root = this }.LoadDataTemplate);
+            renderedViewsT_2.ItemTemplate = new DataTemplate(new RenderedViewsT2Template { root = this }.LoadDataTemplate);
 
             //學校(老師) 或 學生(家長) 下拉選單
             if (IsTeacher)
@@ -192,16 +192,16 @@ namespace SELDALIA.Views
             var join = page.Contains("?") ? "&" : "?";
             if (IsTeacher)
             {
-                string ccc = shcool.ContainsKey(selected) ? shcool[selected] : "";
+                string schSno = shcool.ContainsKey(selected) ? shcool[selected] : "";
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + page + join + "SchSNo=" + ccc + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChageWebViewURL(App.AppWebURL + page + join + "SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             else
             {
-                string ddd = studet.ContainsKey(selected) ? studet[selected] : App.AccessToken;
-                GetReadICONNUM(ddd);
-                App.OtherstuActoken = ddd;
-                ChageWebViewURL(App.AppWebURL + page + join + "Mobile=" + Preferences.Get("Mobile", "") + (App.IsWoWch ? "&IsWoWch=1" : "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
+                string stuactoken = studet.ContainsKey(selected) ? studet[selected] : App.AccessToken;
+                GetReadICONNUM(stuactoken);
+                App.OtherstuActoken = stuactoken;
+                ChageWebViewURL(App.AppWebURL + page + join + "Mobile=" + Preferences.Get("Mobile", "") + (App.IsWoWch ? "&IsWoWch=1" : "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
             }
         }
 
@@ -641,7 +641,7 @@ namespace SELDALIA.Views
             });
         }
 
-        private sealed partial class bg
+        private sealed partial class RenderedViewsT1Template
         {
             internal object[] parentValues;
             internal StudentPage root;

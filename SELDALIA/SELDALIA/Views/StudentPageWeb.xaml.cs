@@ -46,11 +46,11 @@ namespace SELDALIA.Views
                 });
             });
 
-            var yyy = new Random();
+            var random = new Random();
 
             if (App.IsWoWch == true)
             {
-                var bgimage = yyy.Next(1, 7);
+                var bgimage = random.Next(1, 7);
 
                 if (bgimage == 1)
                 {
@@ -84,7 +84,7 @@ namespace SELDALIA.Views
             }
             else
             {
-                var bgimage = yyy.Next(1, 7);
+                var bgimage = random.Next(1, 7);
 
                 if (bgimage == 1)
                 {
@@ -142,9 +142,9 @@ namespace SELDALIA.Views
                 MenuTypeForRole = "4";
             }
 
-            var aaa = GetAPIRESULT(App.AppWebURL, MenuTypeForRole);
+            var menu = GetAPIRESULT(App.AppWebURL, MenuTypeForRole);
 
-            if (aaa.useFUN == "")
+            if (menu.useFUN == "")
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
@@ -159,7 +159,7 @@ namespace SELDALIA.Views
             }
             else
             {
-                App.HomeURL = aaa.HomeUrl;
+                App.HomeURL = menu.HomeUrl;
 
                 BindingContext = new MainPageVM(WebViewContent, this);
 
@@ -225,7 +225,6 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("AccessToken", App.AccessToken);
                 jsonObjPost.Add("MenuType", MenuType);
 
-                jsonObjPost.ToString();
 
                 HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
@@ -260,7 +259,6 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("AccessToken", AccessToken);
                 jsonObjPost.Add("MenuType", MenuType);
 
-                jsonObjPost.ToString();
 
                 HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
@@ -294,7 +292,6 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("stuSno", stuSno);
                 jsonObjPost.Add("SchSNo", SchSNo);
 
-                jsonObjPost.ToString();
 
                 HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
@@ -473,7 +470,7 @@ namespace SELDALIA.Views
 
                         Task.Run(() =>
                         {
-                            CalculateDamageDone(AccessToken);
+                            MarkAllRead(AccessToken);
                         });
                     }
                     else if (((MyEventArgs)e).KeyChar.IndexOf("#Callswitch#") != -1)
@@ -500,18 +497,17 @@ namespace SELDALIA.Views
                     }
                     else
                     {
-                        var URLs = new Uri("http://mobile.campus.example");
 
                         switch (Device.RuntimePlatform)
                         {
                             case Device.iOS:
-                                var xxx = ((MyEventArgs)e).KeyChar;
-                                var aaa = xxx.Split('.')[0].Split('/');
-                                var newstring = aaa[aaa.Length - 1];
+                                var link = ((MyEventArgs)e).KeyChar;
+                                var segments = link.Split('.')[0].Split('/');
+                                var newstring = segments[segments.Length - 1];
 
-                                xxx = xxx.Replace(newstring, HttpUtility.UrlEncode(newstring));
+                                link = link.Replace(newstring, HttpUtility.UrlEncode(newstring));
 
-                                Launcher.OpenAsync(new Uri(App.AppWebURL + xxx.Replace("+", "%20")));
+                                Launcher.OpenAsync(new Uri(App.AppWebURL + link.Replace("+", "%20")));
 
                                 break;
 
@@ -535,7 +531,7 @@ namespace SELDALIA.Views
             }
         }
 
-        void CalculateDamageDone(string AccessToken)
+        void MarkAllRead(string AccessToken)
         {
             if (Preferences.Get("RoleTypes", "") == "1" || Preferences.Get("RoleTypes", "") == "2")
             {
@@ -565,7 +561,6 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("SchSNo", SchSNo);
                 jsonObjPost.Add("LoginQR", LoginQR);
 
-                jsonObjPost.ToString();
 
                 HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
@@ -595,13 +590,13 @@ namespace SELDALIA.Views
 
                 if (!string.IsNullOrEmpty(result))
                 {
-                    APIRESULT aa = GetAPIRESULT(App.AppWebURL, "15", App.AccessToken, result, result, "", SchSno);
+                    APIRESULT Model = GetAPIRESULT(App.AppWebURL, "15", App.AccessToken, result, result, "", SchSno);
 
-                    if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
+                    if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
                     {
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            DependencyService.Get<Toast>().Show(aa.NameStudentMSG);
+                            DependencyService.Get<Toast>().Show(Model.NameStudentMSG);
                         });
                     }
                     else
@@ -632,9 +627,9 @@ namespace SELDALIA.Views
 
                 if (!string.IsNullOrEmpty(result))
                 {
-                    APIRESULT aa = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result, SchSNo);
+                    APIRESULT Model = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result, SchSNo);
 
-                    if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
+                    if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
                     {
                         var audio = CrossSimpleAudioPlayer.Current;
                         audio.Load("success.wav");
@@ -642,7 +637,7 @@ namespace SELDALIA.Views
 
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            DependencyService.Get<Toast>().Show("點名成功" + aa.NameStudentMSG);
+                            DependencyService.Get<Toast>().Show("點名成功" + Model.NameStudentMSG);
                         });
                     }
                     else
@@ -745,9 +740,9 @@ namespace SELDALIA.Views
 
                 if (!string.IsNullOrEmpty(result))
                 {
-                    APIRESULT aa = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result, SchSNo);
+                    APIRESULT Model = GetAPIRESULT(App.AppWebURL, "11", App.AccessToken, result, SchSNo);
 
-                    if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
+                    if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
                     {
                         var audio = CrossSimpleAudioPlayer.Current;
                         audio.Load("success.wav");
@@ -755,7 +750,7 @@ namespace SELDALIA.Views
 
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            DependencyService.Get<Toast>().Show("點名成功" + aa.NameStudentMSG);
+                            DependencyService.Get<Toast>().Show("點名成功" + Model.NameStudentMSG);
                         });
                     }
                     else
@@ -797,11 +792,11 @@ namespace SELDALIA.Views
 
                 if (!string.IsNullOrEmpty(result))
                 {
-                    APIRESULT aa = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result, SchSNo);
+                    APIRESULT Model = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result, SchSNo);
 
-                    if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
+                    if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
                     {
-                        if (aa.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
+                        if (Model.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
                         {
                             var audio = CrossSimpleAudioPlayer.Current;
                             audio.Load("failure.mp3");
@@ -816,7 +811,7 @@ namespace SELDALIA.Views
 
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            DependencyService.Get<Toast>().Show(aa.NameStudentMSG);
+                            DependencyService.Get<Toast>().Show(Model.NameStudentMSG);
                         });
                     }
                     else
@@ -857,11 +852,11 @@ namespace SELDALIA.Views
 
                 if (!string.IsNullOrEmpty(result))
                 {
-                    APIRESULT aa = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result, SchSNo);
+                    APIRESULT Model = GetAPIRESULT(App.AppWebURL, "13", App.AccessToken, result, SchSNo);
 
-                    if (aa.NameStudentMSG != null && aa.NameStudentMSG != "")
+                    if (Model.NameStudentMSG != null && Model.NameStudentMSG != "")
                     {
-                        if (aa.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
+                        if (Model.NameStudentMSG == "該學生本日已傳送過掃瞄接送通知")
                         {
                             var audio = CrossSimpleAudioPlayer.Current;
                             audio.Load("failure.mp3");
@@ -876,7 +871,7 @@ namespace SELDALIA.Views
 
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            DependencyService.Get<Toast>().Show(aa.NameStudentMSG);
+                            DependencyService.Get<Toast>().Show(Model.NameStudentMSG);
                         });
                     }
                     else
