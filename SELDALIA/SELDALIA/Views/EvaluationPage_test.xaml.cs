@@ -77,9 +77,9 @@ namespace SELDALIA.Views
             renderedViews.ItemsSource = data;
             renderedViews.HeightRequest = 80;
             HeightRequest = 800;
-            ChageWebViewURL("https://www.google.com/");
+            ChangeWebViewURL("https://www.google.com/");
         }
-        private void ChageWebViewURL(String URL) {
+        private void ChangeWebViewURL(String URL) {
             try
             {
                 Device.BeginInvokeOnMainThread(() => {

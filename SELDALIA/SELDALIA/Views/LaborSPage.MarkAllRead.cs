@@ -15,7 +15,7 @@ namespace SELDALIA.Views
     {
         private void IBchangePassword_Clicked(object sender, EventArgs e)
         {
-            ChageWebViewURL(App.AppWebURL + "/ChangePwdlabor/index?Type=" + Preferences.Get("RoleTypes", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+            ChangeWebViewURL(App.AppWebURL + "/ChangePwdlabor/index?Type=" + Preferences.Get("RoleTypes", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             logout.IsVisible = false;
             VerticalMenu.IsVisible = false;
         }

@@ -70,7 +70,7 @@ namespace SELDALIA.Views
                         if (menuURL.StartsWith("#web#"))
                         {
                             menuURL = menuURL.Replace("#web#", "");                        
-                            this.ChageWebViewURL(menuURL);
+                            this.ChangeWebViewURL(menuURL);
                         }
                     }
                     this.hashtable.Add(laborMenu.Menu_Pic, laborMenu.Menu_URL);
@@ -274,11 +274,11 @@ namespace SELDALIA.Views
                 if (menuURL.StartsWith("#web#"))
                 {
                     menuURL = menuURL.Replace("#web#", "");//因為當初沒有改app直接讀到apix網址，所以現在要清掉
-                    this.ChageWebViewURL(menuURL);
+                    this.ChangeWebViewURL(menuURL);
                 }
                 else
                 {
-                    this.ChageWebViewURL(App.AppWebURL + menuURL);
+                    this.ChangeWebViewURL(App.AppWebURL + menuURL);
                 }
                 
                 this.VerticalMenu.IsVisible = false;
@@ -289,7 +289,7 @@ namespace SELDALIA.Views
             }
         }
 
-        public void ChageWebViewURL(String URL)
+        public void ChangeWebViewURL(String URL)
         {
             try
             {

@@ -59,11 +59,11 @@ namespace SELDALIA.Views
 
 				string selectedIndexStr = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
+					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChageWebViewURL(App.AppWebURL + "/Questionnairestatistics/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Questionnairestatistics/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -122,11 +122,11 @@ namespace SELDALIA.Views
 
 				string selectedIndexStr = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
+					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChageWebViewURL(App.AppWebURL + "/ManStudentLeave/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/ManStudentLeave/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -184,11 +184,11 @@ namespace SELDALIA.Views
 
 				string selectedIndexStr = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
+					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChageWebViewURL(App.AppWebURL + "/ManTeacherLeave/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/ManTeacherLeave/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -246,11 +246,11 @@ namespace SELDALIA.Views
 
 				string selectedIndexStr = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
+					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChageWebViewURL(App.AppWebURL + "/Workschedule/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Workschedule/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -309,11 +309,11 @@ namespace SELDALIA.Views
 
 				string selectedIndexStr = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
+					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChageWebViewURL(App.AppWebURL + "/ManClaPaymentSort/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/ManClaPaymentSort/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -370,14 +370,14 @@ namespace SELDALIA.Views
 				FortiethBG.IsVisible = true;
 
 				schoolddl.Items.Remove("全選");
-				shcool.Remove("全選");
+				schools.Remove("全選");
 				schoolddl.Items.Insert(0, "全選");
-				shcool.Add("全選", "0");
+				schools.Add("全選", "0");
 				schoolddl.SelectedIndex = 0;
-				string selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
+				string selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
 				GetTReadICONNUM(App.AccessToken);
 
-				ChageWebViewURL(App.AppWebURL + "/Incomeanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Incomeanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -434,14 +434,14 @@ namespace SELDALIA.Views
 				Fortieth1BG.IsVisible = true;
 
 				schoolddl.Items.Remove("全選");
-				shcool.Remove("全選");
+				schools.Remove("全選");
 				schoolddl.Items.Insert(0, "全選");
-				shcool.Add("全選", "0");
+				schools.Add("全選", "0");
 				schoolddl.SelectedIndex = 0;
-				string selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
+				string selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
 				GetTReadICONNUM(App.AccessToken);
 
-				ChageWebViewURL(App.AppWebURL + "/Expenseanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Expenseanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -499,14 +499,14 @@ namespace SELDALIA.Views
 
 
 				schoolddl.Items.Remove("全選");
-				shcool.Remove("全選");
+				schools.Remove("全選");
 				schoolddl.Items.Insert(0, "全選");
-				shcool.Add("全選", "0");
+				schools.Add("全選", "0");
 				schoolddl.SelectedIndex = 0;
-				string selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
+				string selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
 				GetTReadICONNUM(App.AccessToken);
 
-				ChageWebViewURL(App.AppWebURL + "/Pettycashanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Pettycashanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -564,14 +564,14 @@ namespace SELDALIA.Views
 
 
 				schoolddl.Items.Remove("全選");
-				shcool.Remove("全選");
+				schools.Remove("全選");
 				string selectedIndexStr = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
+					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChageWebViewURL(App.AppWebURL + "/PaymentToJournal/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/PaymentToJournal/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -629,10 +629,10 @@ namespace SELDALIA.Views
 
 				string selectedIndexStr = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
+					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
 				}
 
-				ChageWebViewURL(App.AppWebURL + "/Note_My/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Note_My/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -690,10 +690,10 @@ namespace SELDALIA.Views
 
 				string selectedIndexStr = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = shcool[schoolddl.SelectedItem.ToString()];
+					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
 				}
 
-				ChageWebViewURL(App.AppWebURL + "/StuRewardStock/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/StuRewardStock/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;

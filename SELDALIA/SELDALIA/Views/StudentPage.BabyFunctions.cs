@@ -47,9 +47,9 @@ namespace SELDALIA.Views
                 var SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/EmpAuditAuthority/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/EmpAuditAuthority/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -95,9 +95,9 @@ namespace SELDALIA.Views
                 var SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/TeacherAContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherAContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -143,9 +143,9 @@ namespace SELDALIA.Views
                 var SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/TeacherPoint/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherPoint/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -191,9 +191,9 @@ namespace SELDALIA.Views
                 var SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/BabyForParent/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyForParent/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -239,9 +239,9 @@ namespace SELDALIA.Views
                 var SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/BabyAction/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyAction/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -287,9 +287,9 @@ namespace SELDALIA.Views
                 var SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/BabyTmpAndObserve/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyTmpAndObserve/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -335,9 +335,9 @@ namespace SELDALIA.Views
                 var SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/BabyContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -383,9 +383,9 @@ namespace SELDALIA.Views
                 var SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/Babycurve/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Babycurve/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -431,9 +431,9 @@ namespace SELDALIA.Views
                 var SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/BabyClean/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyClean/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -479,9 +479,9 @@ namespace SELDALIA.Views
                 var SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/BabyForTeacher/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyForTeacher/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -527,9 +527,9 @@ namespace SELDALIA.Views
                 var SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/Babycare/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Babycare/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {

@@ -48,9 +48,9 @@ namespace SELDALIA.Views
                 String SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL("" + App.AppWebURL + "/TeacherMContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL("" + App.AppWebURL + "/TeacherMContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception t)
@@ -97,9 +97,9 @@ namespace SELDALIA.Views
                 String SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL("" + App.AppWebURL + "/Audit/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL("" + App.AppWebURL + "/Audit/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception t)
@@ -146,9 +146,9 @@ namespace SELDALIA.Views
                 String SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL("" + App.AppWebURL + "/TeacherContact/index?SchSNo=" + SchSNo + "&languageType=EN&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken );
+                ChangeWebViewURL("" + App.AppWebURL + "/TeacherContact/index?SchSNo=" + SchSNo + "&languageType=EN&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken );
 
             }
             catch (Exception t)
@@ -195,9 +195,9 @@ namespace SELDALIA.Views
                 String SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL("" + App.AppWebURL + "/TeacherContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL("" + App.AppWebURL + "/TeacherContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception t)
@@ -244,9 +244,9 @@ namespace SELDALIA.Views
                 String SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL("" + App.AppWebURL + "/ToothRecord/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL("" + App.AppWebURL + "/ToothRecord/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception t)
@@ -293,9 +293,9 @@ namespace SELDALIA.Views
                 String SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL("" + App.AppWebURL + "/Contact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL("" + App.AppWebURL + "/Contact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception t)
@@ -342,9 +342,9 @@ namespace SELDALIA.Views
                 String SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL("" + App.AppWebURL + "/HealthyFood/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL("" + App.AppWebURL + "/HealthyFood/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception t)
@@ -391,9 +391,9 @@ namespace SELDALIA.Views
                 String SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL("" + App.AppWebURL + "/Physiological/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL("" + App.AppWebURL + "/Physiological/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception t)
@@ -440,9 +440,9 @@ namespace SELDALIA.Views
                 String SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL("" + App.AppWebURL + "/DietSleep/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL("" + App.AppWebURL + "/DietSleep/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception t)
@@ -489,9 +489,9 @@ namespace SELDALIA.Views
                 String SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL("" + App.AppWebURL + "/PhotoUpload/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL("" + App.AppWebURL + "/PhotoUpload/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception t)
@@ -538,9 +538,9 @@ namespace SELDALIA.Views
                 String SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL("" + App.AppWebURL + "/AppEnabled/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL("" + App.AppWebURL + "/AppEnabled/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception t)

@@ -52,10 +52,10 @@ namespace SELDALIA.Views
                 });
                 seventeenthBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
-                string schSno = shcool[schoolddl.SelectedItem.ToString()];
+                schools.Remove("全選");
+                string schSno = schools[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + "/Mealdetails/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Mealdetails/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -188,7 +188,7 @@ namespace SELDALIA.Views
 
             //移除select all
             schoolddl.Items.Remove("全選");
-            shcool.Remove("全選");
+            schools.Remove("全選");
 
         }
         void ImageButton_Clicked_4(System.Object sender, System.EventArgs e)
@@ -203,13 +203,13 @@ namespace SELDALIA.Views
                 if (App.IsWoWch == true)
                 {
 
-                    ChageWebViewURL(App.AppWebURL + "/ChangePwd/index?IsWoWch=1&Type=Employee&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                    ChangeWebViewURL(App.AppWebURL + "/ChangePwd/index?IsWoWch=1&Type=Employee&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
                 }
                 else
                 {
 
-                    ChageWebViewURL(App.AppWebURL + "/ChangePwd/index?Type=Employee&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                    ChangeWebViewURL(App.AppWebURL + "/ChangePwd/index?Type=Employee&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
 
 
@@ -222,12 +222,12 @@ namespace SELDALIA.Views
                     if (App.IsWoWch == true)
                     {
 
-                        ChageWebViewURL(App.AppWebURL + "/ChangePwd/index?IsWoWch=1&Type=Student&Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                        ChangeWebViewURL(App.AppWebURL + "/ChangePwd/index?IsWoWch=1&Type=Student&Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
                     }
                     else
                     {
-                        ChageWebViewURL(App.AppWebURL + "/ChangePwd/index?Type=Student&Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                        ChangeWebViewURL(App.AppWebURL + "/ChangePwd/index?Type=Student&Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                     }
                 }
                 else
@@ -235,13 +235,13 @@ namespace SELDALIA.Views
                     if (App.IsWoWch == true)
                     {
 
-                        ChageWebViewURL(App.AppWebURL + "/ChangePwd/index?IsWoWch=1&Type=Student&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                        ChangeWebViewURL(App.AppWebURL + "/ChangePwd/index?IsWoWch=1&Type=Student&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
                     }
                     else
                     {
 
-                        ChageWebViewURL(App.AppWebURL + "/ChangePwd/index?Type=Student&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                        ChangeWebViewURL(App.AppWebURL + "/ChangePwd/index?Type=Student&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                     }
 
                 }
@@ -343,25 +343,25 @@ namespace SELDALIA.Views
                 if (Preferences.Get("RoleTypes", "") == "1" || Preferences.Get("RoleTypes", "") == "2")
                 {
                     schoolddl.Items.Remove("全選");
-                    shcool.Remove("全選");
-                    string schSno = shcool[schoolddl.SelectedItem.ToString()];
-                    ChageWebViewURL(App.AppWebURL + "/TeacherLeave/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                    schools.Remove("全選");
+                    string schSno = schools[schoolddl.SelectedItem.ToString()];
+                    ChangeWebViewURL(App.AppWebURL + "/TeacherLeave/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
                 else
                 {
-                    string ddd = studet[schoolddl.SelectedItem.ToString()];
+                    string ddd = students[schoolddl.SelectedItem.ToString()];
                     GetReadICONNUM(ddd);
                     App.OtherstuActoken = ddd;
                     if (App.IsWoWch == true)
                     {
 
-                        ChageWebViewURL(App.AppWebURL + "/StudentLeave/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
+                        ChangeWebViewURL(App.AppWebURL + "/StudentLeave/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
 
                     }
                     else
                     {
 
-                        ChageWebViewURL(App.AppWebURL + "/StudentLeave/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
+                        ChangeWebViewURL(App.AppWebURL + "/StudentLeave/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
                     }
 
                 }
@@ -463,18 +463,18 @@ namespace SELDALIA.Views
                     }
                 });
 
-                string ddd = studet[schoolddl.SelectedItem.ToString()];
+                string ddd = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(ddd);
                 App.OtherstuActoken = ddd;
                 if (App.IsWoWch == true)
                 {
 
-                    ChageWebViewURL(App.AppWebURL + "/StudentScore/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentScore/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
 
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentScore/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentScore/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
 
                 }
             }
@@ -519,10 +519,10 @@ namespace SELDALIA.Views
                 });
                 TwentyBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
-                string schSno = shcool[schoolddl.SelectedItem.ToString()];
+                schools.Remove("全選");
+                string schSno = schools[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + "/AskClass_track_new/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/AskClass_track_new/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -565,10 +565,10 @@ namespace SELDALIA.Views
                 CloseAllFUN();
                 TwentyfirstBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
-                string schSno = shcool[schoolddl.SelectedItem.ToString()];
+                schools.Remove("全選");
+                string schSno = schools[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + "/ManPettycash/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/ManPettycash/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {

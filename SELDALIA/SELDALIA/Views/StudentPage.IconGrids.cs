@@ -113,23 +113,23 @@ namespace SELDALIA.Views {
             CloseAllFUN();
             string accToken = "";
 
-            if(studet.Count() != 0)
+            if(students.Count() != 0)
             {
-                accToken = studet[(schoolddl.SelectedItem).ToString()];
+                accToken = students[(schoolddl.SelectedItem).ToString()];
             }
 
             if (App.IsWoWch)
-                ChageWebViewURL(App.AppWebURL + "/HomeNew/index?IsWoWch=1&Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + accToken);
+                ChangeWebViewURL(App.AppWebURL + "/HomeNew/index?IsWoWch=1&Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + accToken);
             else
-                ChageWebViewURL(App.AppWebURL + "/HomeNew/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + accToken);
+                ChangeWebViewURL(App.AppWebURL + "/HomeNew/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + accToken);
             logout.IsVisible = false;
 
         }
         
         private void CMouseL99Right_Clicked(object sender, EventArgs e)
         {
-            string schsno = shcool[(schoolddl.SelectedItem).ToString()];
-            ChageWebViewURL(App.AppWebURL + "/MyWorks/index?SchSNo=" + schsno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+            string schsno = schools[(schoolddl.SelectedItem).ToString()];
+            ChangeWebViewURL(App.AppWebURL + "/MyWorks/index?SchSNo=" + schsno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             logout.IsVisible = false;
         }
         

@@ -9,7 +9,7 @@ namespace SELDALIA.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StudentPage : ContentPage
     {
-        Dictionary<string, string> shcool;
+        Dictionary<string, string> schools;
         Button thirteenthFUN;
         Button fourteenthFUN;
         Button Thirty5FUN;
@@ -60,9 +60,9 @@ namespace SELDALIA.Views
                 string schoolno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    schoolno = shcool[schoolddl.SelectedItem.ToString()];
+                    schoolno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/CollectPoints/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/CollectPoints/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -106,9 +106,9 @@ namespace SELDALIA.Views
                 string schoolno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    schoolno = shcool[schoolddl.SelectedItem.ToString()];
+                    schoolno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/Dailyleave/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Dailyleave/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -152,9 +152,9 @@ namespace SELDALIA.Views
                 string schoolno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    schoolno = shcool[schoolddl.SelectedItem.ToString()];
+                    schoolno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/Agencywork/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Agencywork/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -225,9 +225,9 @@ namespace SELDALIA.Views
                 string schoolno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    schoolno = shcool[schoolddl.SelectedItem.ToString()];
+                    schoolno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/LeaveReview/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/LeaveReview/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -271,9 +271,9 @@ namespace SELDALIA.Views
                 string schoolno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    schoolno = shcool[schoolddl.SelectedItem.ToString()];
+                    schoolno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/Timetableleave/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Timetableleave/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -315,12 +315,12 @@ namespace SELDALIA.Views
                 CloseAllFUN();
                 Fortieth6BG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
+                schools.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
-                shcool.Add("全選", "0");
+                schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
-                string schoolno = shcool[schoolddl.SelectedItem.ToString()];
-                ChageWebViewURL(App.AppWebURL + "/Baddebtlist/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string schoolno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/Baddebtlist/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -362,12 +362,12 @@ namespace SELDALIA.Views
                 CloseAllFUN();
                 Fortieth5BG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
+                schools.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
-                shcool.Add("全選", "0");
+                schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
-                string schoolno = shcool[schoolddl.SelectedItem.ToString()];
-                ChageWebViewURL(App.AppWebURL + "/DueDateInquiry/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string schoolno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/DueDateInquiry/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -409,12 +409,12 @@ namespace SELDALIA.Views
                 CloseAllFUN();
                 Fortieth4BG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
+                schools.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
-                shcool.Add("全選", "0");
+                schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
-                string schoolno = shcool[schoolddl.SelectedItem.ToString()];
-                ChageWebViewURL(App.AppWebURL + "/Incomestatement/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string schoolno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/Incomestatement/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -456,12 +456,12 @@ namespace SELDALIA.Views
                 CloseAllFUN();
                 Fortieth3BG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
+                schools.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
-                shcool.Add("全選", "0");
+                schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
-                string schoolno = shcool[schoolddl.SelectedItem.ToString()];
-                ChageWebViewURL(App.AppWebURL + "/CeoDailyanalysis/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string schoolno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/CeoDailyanalysis/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -503,12 +503,12 @@ namespace SELDALIA.Views
                 CloseAllFUN();
                 Thirty9BG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
+                schools.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
-                shcool.Add("全選", "0");
+                schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
-                string schoolno = shcool[schoolddl.SelectedItem.ToString()];
-                ChageWebViewURL(App.AppWebURL + "/GoldmedalTeacher/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string schoolno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/GoldmedalTeacher/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {

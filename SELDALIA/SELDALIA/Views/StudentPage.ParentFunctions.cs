@@ -64,10 +64,10 @@ namespace SELDALIA.Views
                 var stuactoken = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    stuactoken = shcool[schoolddl.SelectedItem.ToString()];
+                    stuactoken = schools[schoolddl.SelectedItem.ToString()];
 
                 }
-                ChageWebViewURL(App.AppWebURL + "/Audition/index?SchSNo=" + stuactoken + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Audition/index?SchSNo=" + stuactoken + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -99,16 +99,16 @@ namespace SELDALIA.Views
                 Sixtieth3BG.IsVisible = true;
 
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/ParentContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/ParentContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/ParentContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/ParentContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -141,16 +141,16 @@ namespace SELDALIA.Views
                 Sixtieth8BG.IsVisible = true;
 
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/ParentContact1/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/ParentContact1/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/ParentContact1/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/ParentContact1/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -184,16 +184,16 @@ namespace SELDALIA.Views
 
                 Seventy1BG.IsVisible = true;
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentCollectPoints/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentCollectPoints/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentCollectPoints/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentCollectPoints/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -226,16 +226,16 @@ namespace SELDALIA.Views
                 SeventyBG.IsVisible = true;
 
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/ToothRecordS/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/ToothRecordS/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/ToothRecordS/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/ToothRecordS/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -268,17 +268,17 @@ namespace SELDALIA.Views
 
                 Seventy4BG.IsVisible = true;
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
 
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentLife/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentLife/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentLife/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentLife/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -310,16 +310,16 @@ namespace SELDALIA.Views
 
                 Seventy5BG.IsVisible = true;
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuHTReply/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuHTReply/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuHTReply/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuHTReply/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -351,16 +351,16 @@ namespace SELDALIA.Views
 
                 Seventy7BG.IsVisible = true;
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuFdRecord/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuFdRecord/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuFdRecord/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuFdRecord/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -392,17 +392,17 @@ namespace SELDALIA.Views
 
                 Eighty1BG.IsVisible = true;
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
 
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentEnroll/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentEnroll/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentEnroll/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentEnroll/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -434,18 +434,18 @@ namespace SELDALIA.Views
 
                 Ninetieth4BG.IsVisible = true;
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
 
 
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuBabyForParent/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuBabyForParent/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuBabyForParent/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuBabyForParent/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -478,17 +478,17 @@ namespace SELDALIA.Views
                 Ninetieth5BG.IsVisible = true;
 
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
 
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/MyQrCode/index?AppCallURL=" + App.AppCallURL + "&IsWoWch=1&Mobile=" + Preferences.Get("Mobile", ""));
+                    ChangeWebViewURL(App.AppWebURL + "/MyQrCode/index?AppCallURL=" + App.AppCallURL + "&IsWoWch=1&Mobile=" + Preferences.Get("Mobile", ""));
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/MyQrCode/index?AppCallURL=" + App.AppCallURL + "&Mobile=" + Preferences.Get("Mobile", ""));
+                    ChangeWebViewURL(App.AppWebURL + "/MyQrCode/index?AppCallURL=" + App.AppCallURL + "&Mobile=" + Preferences.Get("Mobile", ""));
                 }
 
             }
@@ -521,16 +521,16 @@ namespace SELDALIA.Views
                 Ninetieth7BG.IsVisible = true;
 
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/BabyCleanRecord/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/BabyCleanRecord/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/BabyCleanRecord/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/BabyCleanRecord/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -563,16 +563,16 @@ namespace SELDALIA.Views
                 OnehundredBG.IsVisible = true;
 
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/BabyCurveShow/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/BabyCurveShow/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/BabyCurveShow/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/BabyCurveShow/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -604,16 +604,16 @@ namespace SELDALIA.Views
 
                 Onehundred1BG.IsVisible = true;
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentPForTeacher/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentPForTeacher/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentPForTeacher/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentPForTeacher/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -645,16 +645,16 @@ namespace SELDALIA.Views
 
                 Onehundred2BG.IsVisible = true;
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentMeal/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentMeal/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentMeal/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentMeal/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }
@@ -686,16 +686,16 @@ namespace SELDALIA.Views
 
                 Onehundred4BG.IsVisible = true;
 
-                var stuactoken = studet[schoolddl.SelectedItem.ToString()];
+                var stuactoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentStuPrePaidClass/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentStuPrePaidClass/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentStuPrePaidClass/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentStuPrePaidClass/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
 
             }

@@ -272,7 +272,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("AccessToken", AccessToken);
                 jsonObjPost.Add("MenuType", MenuType);
                 jsonObjPost.Add("stuSno", stuSno);
-                var schSno = shcool[schoolddl.SelectedItem.ToString()];
+                var schSno = schools[schoolddl.SelectedItem.ToString()];
                 jsonObjPost.Add("SchSNo", schSno);
 
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
@@ -303,7 +303,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("AccessToken", AccessToken);
                 jsonObjPost.Add("MenuType", MenuType);
                 jsonObjPost.Add("stuSno", stuSno);
-                var schSno = shcool[schoolddl.SelectedItem.ToString()];
+                var schSno = schools[schoolddl.SelectedItem.ToString()];
                 jsonObjPost.Add("SchSNo", schSno);
                 jsonObjPost.Add("LoginQR", LoginQR);
 
@@ -355,7 +355,7 @@ namespace SELDALIA.Views
 
         private void DatePickerDate_DateSelected(object sender, DateChangedEventArgs e)
         {
-            var schSno = shcool[schoolddl.SelectedItem.ToString()];
+            var schSno = schools[schoolddl.SelectedItem.ToString()];
         }
         private void Out_Cancel(object sender, EventArgs e)
         {

@@ -47,9 +47,9 @@ namespace SELDALIA.Views
                 });
                 TwentytwoBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
-                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
-                ChageWebViewURL(App.AppWebURL + "/Pettycash/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                schools.Remove("全選");
+                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/Pettycash/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -64,10 +64,10 @@ namespace SELDALIA.Views
                 CloseAllFUN();
                 TwentythirdBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
-                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
+                schools.Remove("全選");
+                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + "/ManQueryLeave/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/ManQueryLeave/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -109,14 +109,14 @@ namespace SELDALIA.Views
                 CloseAllFUN();
                 TwentyfourBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
+                schools.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
-                shcool.Add("全選", "0");
+                schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
 
-                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
+                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + "/ClassAnalysis/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/ClassAnalysis/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -158,9 +158,9 @@ namespace SELDALIA.Views
                     }
                 });
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
-                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
-                ChageWebViewURL(App.AppWebURL + "/SchoolGroup/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                schools.Remove("全選");
+                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/SchoolGroup/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -202,10 +202,10 @@ namespace SELDALIA.Views
                 });
                 TwentySexthBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
-                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
+                schools.Remove("全選");
+                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + "/TeacherACpayment/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherACpayment/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -247,10 +247,10 @@ namespace SELDALIA.Views
                 });
                 TwentyseventeenthBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
-                var SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
+                schools.Remove("全選");
+                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + "/FastPayment/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/FastPayment/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -280,10 +280,10 @@ namespace SELDALIA.Views
                         var SELECTEDVALUE = "";
                         if (Model.DefaultSchSNo != null)
                         {
-                            schoolddl.SelectedItem = shcoolName[Model.DefaultSchSNo];
+                            schoolddl.SelectedItem = schoolNames[Model.DefaultSchSNo];
                             if (schoolddl.SelectedItem != null)
                             {
-                                SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
+                                SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
                             }
                         }
                         else
@@ -291,11 +291,11 @@ namespace SELDALIA.Views
                             schoolddl.SelectedIndex = 0;
                             if (schoolddl.SelectedItem != null)
                             {
-                                SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
+                                SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
                             }
                         }
 
-                        ChageWebViewURL(App.AppWebURL + "/TeacherName/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                        ChangeWebViewURL(App.AppWebURL + "/TeacherName/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                     }
                     else
                     {
@@ -455,15 +455,15 @@ namespace SELDALIA.Views
             var SELECTEDVALUE = "";
             if (schoolddl.SelectedItem != null)
             {
-                SELECTEDVALUE = shcool[schoolddl.SelectedItem.ToString()];
+                SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
             }
             if (App.IsValreVex)
             {
-                ChageWebViewURL(App.AppWebURL + "/Home/index?IsValreVex=1&SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Home/index?IsValreVex=1&SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             else
             {
-                ChageWebViewURL(App.AppWebURL + "/Home/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Home/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
 
             logout.IsVisible = false;

@@ -32,17 +32,17 @@ namespace SELDALIA.Views
                 Onehundred7BG.IsVisible = true;
 
 
-                string OtherstuActoken = studet[schoolddl.SelectedItem.ToString()];
+                string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
 
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuHomeWorks/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuHomeWorks/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + OtherstuActoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuHomeWorks/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuHomeWorks/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
 
                 }
             }
@@ -78,17 +78,17 @@ namespace SELDALIA.Views
                 Eighty7BG.IsVisible = true;
 
 
-                string OtherstuActoken = studet[schoolddl.SelectedItem.ToString()];
+                string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
 
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuMContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuMContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuMContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuMContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
 
                 }
             }
@@ -123,17 +123,17 @@ namespace SELDALIA.Views
                 //設置BG
                 Eighty4BG.IsVisible = true;
 
-                string OtherstuActoken = studet[schoolddl.SelectedItem.ToString()];
+                string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
 
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuAContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuAContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuAContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuAContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
 
                 }
             }
@@ -169,17 +169,17 @@ namespace SELDALIA.Views
                 Seventy8BG.IsVisible = true;
 
 
-                string OtherstuActoken = studet[schoolddl.SelectedItem.ToString()];
+                string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
 
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StuContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
 
                 }
             }
@@ -215,17 +215,17 @@ namespace SELDALIA.Views
                 Fifty8BG.IsVisible = true;
 
 
-                string OtherstuActoken = studet[schoolddl.SelectedItem.ToString()];
+                string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
 
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/SPhotoUpload/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/SPhotoUpload/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/SPhotoUpload/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/SPhotoUpload/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
 
                 }
             }
@@ -283,11 +283,11 @@ namespace SELDALIA.Views
                 string SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
 
 
-                ChageWebViewURL(App.AppWebURL + "/DietSleep1/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/DietSleep1/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -344,10 +344,10 @@ namespace SELDALIA.Views
                 string SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChageWebViewURL(App.AppWebURL + "/Physiological1/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Physiological1/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -403,10 +403,10 @@ namespace SELDALIA.Views
                 string SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChageWebViewURL(App.AppWebURL + "/LearningAC/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/LearningAC/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -462,10 +462,10 @@ namespace SELDALIA.Views
                 string SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChageWebViewURL(App.AppWebURL + "/Contact1/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Contact1/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -522,10 +522,10 @@ namespace SELDALIA.Views
                 string SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChageWebViewURL(App.AppWebURL + "/VaccineRecord/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/VaccineRecord/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -582,10 +582,10 @@ namespace SELDALIA.Views
                 string SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChageWebViewURL(App.AppWebURL + "/Lifeprofile/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Lifeprofile/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -642,10 +642,10 @@ namespace SELDALIA.Views
                 string SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChageWebViewURL(App.AppWebURL + "/TeacherFdRecord/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherFdRecord/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -701,10 +701,10 @@ namespace SELDALIA.Views
                 string SchSNo = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = shcool[schoolddl.SelectedItem.ToString()];
+                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChageWebViewURL(App.AppWebURL + "/ConvStore_Pay/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/ConvStore_Pay/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)

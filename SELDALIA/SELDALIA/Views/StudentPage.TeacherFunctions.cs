@@ -48,9 +48,9 @@ namespace SELDALIA.Views
                     string sch_SNO = "";
                     if (schoolddl.SelectedItem != null)
                     {
-                        sch_SNO = shcool[schoolddl.SelectedItem.ToString()];
+                        sch_SNO = schools[schoolddl.SelectedItem.ToString()];
                     }
-                    ChageWebViewURL(App.AppWebURL + "/TeacherQuestionnaire/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                    ChangeWebViewURL(App.AppWebURL + "/TeacherQuestionnaire/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
                 else
                 {
@@ -66,15 +66,15 @@ namespace SELDALIA.Views
                             FunScroll.ScrollToAsync(0, 0, true);
                         }
                     });
-                    string TYPEORG = studet[schoolddl.SelectedItem.ToString()];
+                    string TYPEORG = students[schoolddl.SelectedItem.ToString()];
                     App.OtherstuActoken = TYPEORG;
                     if (App.IsWoWch==true)
                     {
-                        ChageWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "").ToString() + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + TYPEORG);
+                        ChangeWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "").ToString() + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + TYPEORG);
                     }
                     else
                     {
-                        ChageWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "").ToString() + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + TYPEORG);
+                        ChangeWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "").ToString() + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + TYPEORG);
                     }
                 }
             }
@@ -121,9 +121,9 @@ namespace SELDALIA.Views
                 string sch_SNO = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    sch_SNO = shcool[schoolddl.SelectedItem.ToString()];
+                    sch_SNO = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/TeacherAttendance/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherAttendance/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -168,9 +168,9 @@ namespace SELDALIA.Views
                 string sch_SNO = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    sch_SNO = shcool[schoolddl.SelectedItem.ToString()];
+                    sch_SNO = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/EmployeePaySlip/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/EmployeePaySlip/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -215,9 +215,9 @@ namespace SELDALIA.Views
                 string sch_SNO = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    sch_SNO = shcool[schoolddl.SelectedItem.ToString()];
+                    sch_SNO = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/TeacherALLFill/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherALLFill/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -262,9 +262,9 @@ namespace SELDALIA.Views
                 string sch_SNO = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    sch_SNO = shcool[schoolddl.SelectedItem.ToString()];
+                    sch_SNO = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/TeacherALLFill2/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherALLFill2/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -307,13 +307,13 @@ namespace SELDALIA.Views
                 });
                 Onehundred9BG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
+                schools.Remove("全選");
                 schoolddl.Items.Insert(0, "全選");
-                shcool.Add("全選", "0");
+                schools.Add("全選", "0");
 
                 schoolddl.SelectedIndex = 0;
-                string sch_SNO = shcool[schoolddl.SelectedItem.ToString()];
-                ChageWebViewURL(App.AppWebURL + "/Workanalysis/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string sch_SNO = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/Workanalysis/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -358,9 +358,9 @@ namespace SELDALIA.Views
                 string sch_SNO = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    sch_SNO = shcool[schoolddl.SelectedItem.ToString()];
+                    sch_SNO = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChageWebViewURL(App.AppWebURL + "/Homeworks/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Homeworks/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {

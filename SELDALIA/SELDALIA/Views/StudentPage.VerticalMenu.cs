@@ -579,27 +579,27 @@ namespace SELDALIA.Views
                     var SelectSchoolData = "";
                     if (schoolddl.SelectedItem != null)
                     {
-                        SelectSchoolData = shcool[schoolddl.SelectedItem.ToString()];
+                        SelectSchoolData = schools[schoolddl.SelectedItem.ToString()];
                     }
                     GetTReadICONNUM(App.AccessToken);
 
-                    ChageWebViewURL(App.AppWebURL + "/Teacherhealth/index?SchSNo=" + SelectSchoolData
+                    ChangeWebViewURL(App.AppWebURL + "/Teacherhealth/index?SchSNo=" + SelectSchoolData
                         + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
                 else
                 {
                     // 學生
-                    var selectStudent = studet[schoolddl.SelectedItem.ToString()];
+                    var selectStudent = students[schoolddl.SelectedItem.ToString()];
                     GetReadICONNUM(selectStudent);
                     App.OtherstuActoken = selectStudent;
 
                     if (App.IsWoWch)
                     {
-                        ChageWebViewURL(App.AppWebURL + "/Studenthealth/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + selectStudent);
+                        ChangeWebViewURL(App.AppWebURL + "/Studenthealth/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + selectStudent);
                     }
                     else
                     {
-                        ChageWebViewURL(App.AppWebURL + "/Studenthealth/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + selectStudent);
+                        ChangeWebViewURL(App.AppWebURL + "/Studenthealth/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + selectStudent);
                     }
                 }
             }
@@ -652,17 +652,17 @@ namespace SELDALIA.Views
                 TwentyninthBG.IsVisible = true;
 
                 schoolddl.Items.Remove("全選");
-                shcool.Remove("全選");
-                var SelectSchoolData = shcool[schoolddl.SelectedItem.ToString()];
+                schools.Remove("全選");
+                var SelectSchoolData = schools[schoolddl.SelectedItem.ToString()];
 
                 if (App.IsWoWch)
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentData/index?IsWoWch=1&SchSNo=" + SelectSchoolData
+                    ChangeWebViewURL(App.AppWebURL + "/StudentData/index?IsWoWch=1&SchSNo=" + SelectSchoolData
                         + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + "/StudentData/index?SchSNo=" + SelectSchoolData
+                    ChangeWebViewURL(App.AppWebURL + "/StudentData/index?SchSNo=" + SelectSchoolData
                         + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
             }

@@ -15,9 +15,9 @@ namespace SELDALIA.Views
     public partial class StudentPage : ContentPage
     {
         /* 學生(家長) 名稱 → 學生的 AccessToken */
-        Dictionary<string, string> studet = new Dictionary<string, string>();
+        Dictionary<string, string> students = new Dictionary<string, string>();
         /* SchSNo → 下拉選單的名稱 */
-        Dictionary<string, string> shcoolName = new Dictionary<string, string>();
+        Dictionary<string, string> schoolNames = new Dictionary<string, string>();
         /* 圖示 → 功能按鈕 */
         Dictionary<string, Button> iconButton = new Dictionary<string, Button>();
 
@@ -42,7 +42,7 @@ namespace SELDALIA.Views
         {
             InitializeComponent();
             App.NowURL = "";
-            shcool = new Dictionary<string, string>();
+            schools = new Dictionary<string, string>();
             renderedViewsT_1.ItemTemplate = new DataTemplate(new RenderedViewsT1Template { root = this }.LoadDataTemplate);
             renderedViewsT_2.ItemTemplate = new DataTemplate(new RenderedViewsT2Template { root = this }.LoadDataTemplate);
 
@@ -51,8 +51,8 @@ namespace SELDALIA.Views
             {
                 foreach (var school in GetC00701().Schools)
                 {
-                    shcool[school.SchName] = school.SchSNo;
-                    shcoolName[school.SchSNo] = school.SchName;
+                    schools[school.SchName] = school.SchSNo;
+                    schoolNames[school.SchSNo] = school.SchName;
                     schoolddl.Items.Add(school.SchName);
                 }
             }
@@ -60,9 +60,9 @@ namespace SELDALIA.Views
             {
                 foreach (var student in GetS01001(App.AccessToken).Students)
                 {
-                    studet[student.StuName] = student.AccessToken;
-                    shcool[student.StuName] = student.SchSNo;
-                    shcoolName[student.SchSNo] = student.StuName;
+                    students[student.StuName] = student.AccessToken;
+                    schools[student.StuName] = student.SchSNo;
+                    schoolNames[student.SchSNo] = student.StuName;
                     schoolddl.Items.Add(student.StuName);
                 }
             }
@@ -137,16 +137,16 @@ namespace SELDALIA.Views
             App.schoolddl = schoolddl.SelectedIndex;
             var selected = schoolddl.SelectedItem.ToString();
             var url = App.NowURL == "" ? null : App.NowURL;
-            url = url == null ? null : Regex.Replace(url, "SchSNo=[^&]*", "SchSNo=" + shcool[selected]);
+            url = url == null ? null : Regex.Replace(url, "SchSNo=[^&]*", "SchSNo=" + schools[selected]);
             if (IsTeacher)
             {
                 GetTReadICONNUM(App.AccessToken);
             }
             else
             {
-                GetReadICONNUM(studet[selected]);
-                url = url == null || App.OtherstuActoken == "" ? url : url.Replace("AccessToken=" + App.OtherstuActoken, "AccessToken=" + studet[selected]);
-                App.OtherstuActoken = studet[selected];
+                GetReadICONNUM(students[selected]);
+                url = url == null || App.OtherstuActoken == "" ? url : url.Replace("AccessToken=" + App.OtherstuActoken, "AccessToken=" + students[selected]);
+                App.OtherstuActoken = students[selected];
             }
             if (url == null)
             {
@@ -154,7 +154,7 @@ namespace SELDALIA.Views
             }
             else
             {
-                ChageWebViewURL(url);
+                ChangeWebViewURL(url);
             }
         }
 
@@ -192,16 +192,16 @@ namespace SELDALIA.Views
             var join = page.Contains("?") ? "&" : "?";
             if (IsTeacher)
             {
-                string schSno = shcool.ContainsKey(selected) ? shcool[selected] : "";
+                string schSno = schools.ContainsKey(selected) ? schools[selected] : "";
                 GetTReadICONNUM(App.AccessToken);
-                ChageWebViewURL(App.AppWebURL + page + join + "SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + page + join + "SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             else
             {
-                string stuactoken = studet.ContainsKey(selected) ? studet[selected] : App.AccessToken;
+                string stuactoken = students.ContainsKey(selected) ? students[selected] : App.AccessToken;
                 GetReadICONNUM(stuactoken);
                 App.OtherstuActoken = stuactoken;
-                ChageWebViewURL(App.AppWebURL + page + join + "Mobile=" + Preferences.Get("Mobile", "") + (App.IsWoWch ? "&IsWoWch=1" : "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
+                ChangeWebViewURL(App.AppWebURL + page + join + "Mobile=" + Preferences.Get("Mobile", "") + (App.IsWoWch ? "&IsWoWch=1" : "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
             }
         }
 
@@ -609,7 +609,7 @@ namespace SELDALIA.Views
             ((WebView)sender).Eval(script);
         }
 
-        public void ChageWebViewURL(String URL)
+        public void ChangeWebViewURL(String URL)
         {
             App.NowURL = URL;
             Device.BeginInvokeOnMainThread(() =>

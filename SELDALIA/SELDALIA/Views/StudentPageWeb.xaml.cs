@@ -190,22 +190,22 @@ namespace SELDALIA.Views
             {
                 if (App.IsForEn == true)
                 {
-                    ChageWebViewURL(App.AppWebURL + $"/home/MenuPages?IsForEn=1&PushFun={pushfun}&IsWoWch=1&RoleTypes=" + Preferences.Get("RoleTypes", "") + "&BGIMAGE=" + App.BGIMAGE + "&AppCallURL=" + App.AppCallURL + "&Mobile=" + Preferences.Get("Mobile", "") + "&showHomePage=" + showcb + "&AccessToken=" + App.AccessToken);
+                    ChangeWebViewURL(App.AppWebURL + $"/home/MenuPages?IsForEn=1&PushFun={pushfun}&IsWoWch=1&RoleTypes=" + Preferences.Get("RoleTypes", "") + "&BGIMAGE=" + App.BGIMAGE + "&AppCallURL=" + App.AppCallURL + "&Mobile=" + Preferences.Get("Mobile", "") + "&showHomePage=" + showcb + "&AccessToken=" + App.AccessToken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + $"/home/MenuPages?IsWoWch=1&PushFun={pushfun}&RoleTypes=" + Preferences.Get("RoleTypes", "") + "&BGIMAGE=" + App.BGIMAGE + "&AppCallURL=" + App.AppCallURL + "&Mobile=" + Preferences.Get("Mobile", "") + "&showHomePage=" + showcb + "&AccessToken=" + App.AccessToken);
+                    ChangeWebViewURL(App.AppWebURL + $"/home/MenuPages?IsWoWch=1&PushFun={pushfun}&RoleTypes=" + Preferences.Get("RoleTypes", "") + "&BGIMAGE=" + App.BGIMAGE + "&AppCallURL=" + App.AppCallURL + "&Mobile=" + Preferences.Get("Mobile", "") + "&showHomePage=" + showcb + "&AccessToken=" + App.AccessToken);
                 }
             }
             else
             {
                 if (App.IsForEn == true)
                 {
-                    ChageWebViewURL(App.AppWebURL + $"/home/MenuPages?IsForEn=1&PushFun={pushfun}&RoleTypes=" + Preferences.Get("RoleTypes", "") + "&BGIMAGE=" + App.BGIMAGE + "&AppCallURL=" + App.AppCallURL + "&Mobile=" + Preferences.Get("Mobile", "") + "&showHomePage=" + showcb + "&AccessToken=" + App.AccessToken);
+                    ChangeWebViewURL(App.AppWebURL + $"/home/MenuPages?IsForEn=1&PushFun={pushfun}&RoleTypes=" + Preferences.Get("RoleTypes", "") + "&BGIMAGE=" + App.BGIMAGE + "&AppCallURL=" + App.AppCallURL + "&Mobile=" + Preferences.Get("Mobile", "") + "&showHomePage=" + showcb + "&AccessToken=" + App.AccessToken);
                 }
                 else
                 {
-                    ChageWebViewURL(App.AppWebURL + $"/home/MenuPages?PushFun={pushfun}&RoleTypes=" + Preferences.Get("RoleTypes", "") + "&BGIMAGE=" + App.BGIMAGE + "&AppCallURL=" + App.AppCallURL + "&Mobile=" + Preferences.Get("Mobile", "") + "&showHomePage=" + showcb + "&AccessToken=" + App.AccessToken);
+                    ChangeWebViewURL(App.AppWebURL + $"/home/MenuPages?PushFun={pushfun}&RoleTypes=" + Preferences.Get("RoleTypes", "") + "&BGIMAGE=" + App.BGIMAGE + "&AppCallURL=" + App.AppCallURL + "&Mobile=" + Preferences.Get("Mobile", "") + "&showHomePage=" + showcb + "&AccessToken=" + App.AccessToken);
                 }
             }
         }
@@ -308,7 +308,7 @@ namespace SELDALIA.Views
             return APIRESULT;
         }
 
-        public void ChageWebViewURL(string URL)
+        public void ChangeWebViewURL(string URL)
         {
             try
             {
