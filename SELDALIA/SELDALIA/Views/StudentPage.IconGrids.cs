@@ -61,7 +61,7 @@ namespace SELDALIA.Views {
             }
             catch (Exception exp)
             {
-                DependencyService.Get<Infrastructure.Toast>().Show("接送通知掃瞄失敗" + exp.Message.ToString());
+                DependencyService.Get<Infrastructure.Toast>().Show("接送通知掃瞄失敗" + exp.Message);
             }
         }
         
@@ -90,7 +90,7 @@ namespace SELDALIA.Views {
             }
             catch (Exception exp)
             {
-                DependencyService.Get<Infrastructure.Toast>().Show("老師 到離班考勤失敗" + exp.Message.ToString());
+                DependencyService.Get<Infrastructure.Toast>().Show("老師 到離班考勤失敗" + exp.Message);
             }
         }
         

@@ -310,7 +310,7 @@ namespace SELDALIA.Views
             }
             catch (Exception exp)
             {
-                DependencyService.Get<Toast>().Show("點名失敗" + exp.Message.ToString());
+                DependencyService.Get<Toast>().Show("點名失敗" + exp.Message);
             }
         }
         private void ImageButton_Clicked_6(object sender, EventArgs e)
@@ -508,7 +508,7 @@ namespace SELDALIA.Views
             }
             catch (Exception exp)
             {
-                DependencyService.Get<Toast>().Show("點名失敗" + exp.Message.ToString());
+                DependencyService.Get<Toast>().Show("點名失敗" + exp.Message);
             }
         }
         private async void CMouseL03Right_Clicked(object sender, EventArgs e)
@@ -548,7 +548,7 @@ namespace SELDALIA.Views
                 }
                 catch(Exception exp)
                 {
-                    DependencyService.Get<Toast>().Show("點名失敗"+exp.Message.ToString());
+                    DependencyService.Get<Toast>().Show("點名失敗"+exp.Message);
                 }
 
             
@@ -598,7 +598,7 @@ namespace SELDALIA.Views
             }
             catch (Exception exp)
             {
-                DependencyService.Get<Toast>().Show("接送通知掃瞄失敗" + exp.Message.ToString());
+                DependencyService.Get<Toast>().Show("接送通知掃瞄失敗" + exp.Message);
             }
         }
     }

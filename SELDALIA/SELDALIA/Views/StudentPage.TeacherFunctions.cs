@@ -16,7 +16,7 @@ namespace SELDALIA.Views
                 App.FUNNOW = "32";
                 CloseAllFUN();
                 Thirty2BG.IsVisible = true;
-                if (Preferences.Get("RoleTypes", "").ToString() == "1" || Preferences.Get("RoleTypes", "").ToString() == "2")
+                if (Preferences.Get("RoleTypes", "") == "1" || Preferences.Get("RoleTypes", "") == "2")
                 {
                     FunScroll.IsVisible = false;
                     FunContain.IsVisible = false;
@@ -70,11 +70,11 @@ namespace SELDALIA.Views
                     App.OtherstuActoken = TYPEORG;
                     if (App.IsWoWch==true)
                     {
-                        ChangeWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "").ToString() + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + TYPEORG);
+                        ChangeWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + TYPEORG);
                     }
                     else
                     {
-                        ChangeWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "").ToString() + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + TYPEORG);
+                        ChangeWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + TYPEORG);
                     }
                 }
             }
@@ -378,7 +378,7 @@ namespace SELDALIA.Views
                 FunScroll6.ScrollToAsync(0, 0, true);
                 FunScroll6.IsVisible = true;
                 FunContain6.IsVisible = true;
-                if (Preferences.Get("PushFun", "").ToString() == "48" || App.PushFun == "48")
+                if (Preferences.Get("PushFun", "") == "48" || App.PushFun == "48")
                 {
                     Fortieth8FUN_Clicked(sender, e);
                     Preferences.Set("PushFun", "");

@@ -610,7 +610,7 @@ namespace SELDALIA.Views
             }
             catch (Exception ex)
             {
-                DependencyService.Get<Toast>().Show("考勤QRCode掃瞄失敗" + ex.Message.ToString());
+                DependencyService.Get<Toast>().Show("考勤QRCode掃瞄失敗" + ex.Message);
             }
         }
 
@@ -662,7 +662,7 @@ namespace SELDALIA.Views
             }
             catch (Exception ex)
             {
-                DependencyService.Get<Toast>().Show("點名失敗" + ex.Message.ToString());
+                DependencyService.Get<Toast>().Show("點名失敗" + ex.Message);
             }
         }
 
@@ -775,7 +775,7 @@ namespace SELDALIA.Views
             }
             catch (Exception ex)
             {
-                DependencyService.Get<Toast>().Show("點名失敗" + ex.Message.ToString());
+                DependencyService.Get<Toast>().Show("點名失敗" + ex.Message);
             }
         }
 
@@ -835,7 +835,7 @@ namespace SELDALIA.Views
             }
             catch (Exception ex)
             {
-                DependencyService.Get<Toast>().Show("接送通知掃瞄失敗" + ex.Message.ToString());
+                DependencyService.Get<Toast>().Show("接送通知掃瞄失敗" + ex.Message);
             }
         }
 
@@ -895,7 +895,7 @@ namespace SELDALIA.Views
             }
             catch (Exception ex)
             {
-                DependencyService.Get<Toast>().Show("接送通知掃瞄失敗" + ex.Message.ToString());
+                DependencyService.Get<Toast>().Show("接送通知掃瞄失敗" + ex.Message);
             }
         }
 
