@@ -203,7 +203,6 @@ namespace SELDALIA
                     jsondata.Add("psw", strpwd);
                 }
                 var client = new HttpClient();
-                var Json = jsondata.ToString();
                 HttpResponseMessage httpResponseMessage = await client.PostAsync(strurl, new StringContent(jsondata.ToString(), Encoding.UTF8, contentType));
                 if (httpResponseMessage.IsSuccessStatusCode)
                 {

@@ -497,7 +497,6 @@ namespace SELDALIA.Views
 
 				Fortieth2BG.IsVisible = true;
 
-
 				schoolddl.Items.Remove("全選");
 				schools.Remove("全選");
 				schoolddl.Items.Insert(0, "全選");

@@ -31,7 +31,6 @@ namespace SELDALIA.Views
                 //設置BG
                 Onehundred7BG.IsVisible = true;
 
-
                 string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
@@ -76,7 +75,6 @@ namespace SELDALIA.Views
                 });
                 //設置BG
                 Eighty7BG.IsVisible = true;
-
 
                 string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
@@ -168,7 +166,6 @@ namespace SELDALIA.Views
                 //設置BG
                 Seventy8BG.IsVisible = true;
 
-
                 string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);
                 App.OtherstuActoken = OtherstuActoken;
@@ -213,7 +210,6 @@ namespace SELDALIA.Views
                 });
                 //設置BG
                 Fifty8BG.IsVisible = true;
-
 
                 string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
                 GetReadICONNUM(OtherstuActoken);

@@ -537,7 +537,6 @@ namespace SELDALIA.Views
                     }
                 });
 
-
                 if (Preferences.Get("RoleTypes", "") == "1" || Preferences.Get("RoleTypes", "") == "2")
                 {
                     // 校護、養護

@@ -225,7 +225,6 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("AccessToken", App.AccessToken);
                 jsonObjPost.Add("MenuType", MenuType);
 
-
                 HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
 
@@ -259,7 +258,6 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("AccessToken", AccessToken);
                 jsonObjPost.Add("MenuType", MenuType);
 
-
                 HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
 
@@ -291,7 +289,6 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("MenuType", MenuType);
                 jsonObjPost.Add("stuSno", stuSno);
                 jsonObjPost.Add("SchSNo", SchSNo);
-
 
                 HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
@@ -392,9 +389,10 @@ namespace SELDALIA.Views
             WebViewContent.Eval(executeScript);
         }
 
-        private async void WebViewContent_CallAction1(object sender, EventArgs e)
+        private async void WebViewContent_CallAction1(object sender, EventArgs eventArgs)
         {
-            if (((MyEventArgs)e).KeyChar == "111")
+            MyEventArgs e = (MyEventArgs)eventArgs;
+            if (e.KeyChar == "111")
             {
                 try
                 {
@@ -411,19 +409,19 @@ namespace SELDALIA.Views
             {
                 try
                 {
-                    if (((MyEventArgs)e).KeyChar.IndexOf("#FROMHanLin#") != -1)
+                    if (e.KeyChar.IndexOf("#FROMHanLin#") != -1)
                     {
-                        Launcher.OpenAsync(new Uri(((MyEventArgs)e).KeyChar.Replace("#FROMHanLin#", "")));
+                        Launcher.OpenAsync(new Uri(e.KeyChar.Replace("#FROMHanLin#", "")));
                     }
-                    else if (((MyEventArgs)e).KeyChar.IndexOf("#downOGFILE#") != -1)
+                    else if (e.KeyChar.IndexOf("#downOGFILE#") != -1)
                     {
-                        string stringPath = ((MyEventArgs)e).KeyChar.Replace("#downOGFILE#", "").Split('/')[((MyEventArgs)e).KeyChar.Replace("#downOGFILE#", "").Split('/').Length - 1];
+                        string stringPath = e.KeyChar.Replace("#downOGFILE#", "").Split('/')[e.KeyChar.Replace("#downOGFILE#", "").Split('/').Length - 1];
 
                         WebClient wc = new WebClient();
 
                         var filename = System.IO.Path.Combine(FileSystem.CacheDirectory, stringPath);
 
-                        await wc.DownloadFileTaskAsync(new Uri(((MyEventArgs)e).KeyChar.Replace("#downOGFILE#", "http://mobile.campus.example")), filename);
+                        await wc.DownloadFileTaskAsync(new Uri(e.KeyChar.Replace("#downOGFILE#", "http://mobile.campus.example")), filename);
 
                         var file = new ReadOnlyFile(filename);
                         file.ContentType = "image/jpeg";
@@ -431,51 +429,51 @@ namespace SELDALIA.Views
 
                         Launcher.OpenAsync(new OpenFileRequest("照片下載", file));
                     }
-                    else if (((MyEventArgs)e).KeyChar.IndexOf("#homePageOpen#") != -1)
+                    else if (e.KeyChar.IndexOf("#homePageOpen#") != -1)
                     {
                         Launcher.OpenAsync(new Uri(App.HomeURL));
                     }
-                    else if (((MyEventArgs)e).KeyChar.IndexOf("#NameT#") != -1)
+                    else if (e.KeyChar.IndexOf("#NameT#") != -1)
                     {
-                        var SchSno = ((MyEventArgs)e).KeyChar.Replace("#NameT#", "");
+                        var SchSno = e.KeyChar.Replace("#NameT#", "");
                         NameT(SchSno);
                     }
-                    else if (((MyEventArgs)e).KeyChar.IndexOf("#NameF#") != -1)
+                    else if (e.KeyChar.IndexOf("#NameF#") != -1)
                     {
-                        var SchSno = ((MyEventArgs)e).KeyChar.Replace("#NameF#", "");
+                        var SchSno = e.KeyChar.Replace("#NameF#", "");
                         NameF(SchSno);
                     }
-                    else if (((MyEventArgs)e).KeyChar.IndexOf("#NameB#") != -1)
+                    else if (e.KeyChar.IndexOf("#NameB#") != -1)
                     {
-                        var SchSno = ((MyEventArgs)e).KeyChar.Replace("#NameB#", "");
+                        var SchSno = e.KeyChar.Replace("#NameB#", "");
                         NameB(SchSno);
                     }
-                    else if (((MyEventArgs)e).KeyChar.IndexOf("#NoticeF#") != -1)
+                    else if (e.KeyChar.IndexOf("#NoticeF#") != -1)
                     {
-                        var SchSno = ((MyEventArgs)e).KeyChar.Replace("#NoticeF#", "");
+                        var SchSno = e.KeyChar.Replace("#NoticeF#", "");
                         NoticeF(SchSno);
                     }
-                    else if (((MyEventArgs)e).KeyChar.IndexOf("#NoticeB#") != -1)
+                    else if (e.KeyChar.IndexOf("#NoticeB#") != -1)
                     {
-                        var SchSno = ((MyEventArgs)e).KeyChar.Replace("#NoticeB#", "");
+                        var SchSno = e.KeyChar.Replace("#NoticeB#", "");
                         NoticeB(SchSno);
                     }
-                    else if (((MyEventArgs)e).KeyChar.IndexOf("#changeBG#") != -1)
+                    else if (e.KeyChar.IndexOf("#changeBG#") != -1)
                     {
                         changeBG();
                     }
-                    else if (((MyEventArgs)e).KeyChar.IndexOf("#SetALLRead#") != -1)
+                    else if (e.KeyChar.IndexOf("#SetALLRead#") != -1)
                     {
-                        var AccessToken = ((MyEventArgs)e).KeyChar.Replace("#SetALLRead#", "");
+                        var AccessToken = e.KeyChar.Replace("#SetALLRead#", "");
 
                         Task.Run(() =>
                         {
                             MarkAllRead(AccessToken);
                         });
                     }
-                    else if (((MyEventArgs)e).KeyChar.IndexOf("#Callswitch#") != -1)
+                    else if (e.KeyChar.IndexOf("#Callswitch#") != -1)
                     {
-                        var showcb = ((MyEventArgs)e).KeyChar.Replace("#Callswitch#", "");
+                        var showcb = e.KeyChar.Replace("#Callswitch#", "");
 
                         if (showcb == "true")
                         {
@@ -487,7 +485,7 @@ namespace SELDALIA.Views
                             Preferences.Set("showHomePage", "false");
                         }
                     }
-                    else if (((MyEventArgs)e).KeyChar.IndexOf("#logoutSystem#") != -1)
+                    else if (e.KeyChar.IndexOf("#logoutSystem#") != -1)
                     {
                         App.clearPF();
                         GetP00302();
@@ -501,7 +499,7 @@ namespace SELDALIA.Views
                         switch (Device.RuntimePlatform)
                         {
                             case Device.iOS:
-                                var link = ((MyEventArgs)e).KeyChar;
+                                var link = e.KeyChar;
                                 var segments = link.Split('.')[0].Split('/');
                                 var newstring = segments[segments.Length - 1];
 
@@ -512,13 +510,13 @@ namespace SELDALIA.Views
                                 break;
 
                             case Device.Android:
-                                Launcher.OpenAsync(new Uri(App.AppWebURL + ((MyEventArgs)e).KeyChar));
+                                Launcher.OpenAsync(new Uri(App.AppWebURL + e.KeyChar));
 
                                 break;
 
                             case Device.UWP:
                             default:
-                                Launcher.OpenAsync(new Uri(App.AppWebURL + ((MyEventArgs)e).KeyChar));
+                                Launcher.OpenAsync(new Uri(App.AppWebURL + e.KeyChar));
 
                                 break;
                         }
@@ -560,7 +558,6 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("stuSno", stuSno);
                 jsonObjPost.Add("SchSNo", SchSNo);
                 jsonObjPost.Add("LoginQR", LoginQR);
-
 
                 HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
@@ -668,7 +665,7 @@ namespace SELDALIA.Views
 
         SELDALIA.ViewModels.S01001 GetP00302()
         {
-            SELDALIA.ViewModels.S01001 APIRESULT = new SELDALIA.ViewModels.S01001();
+            SELDALIA.ViewModels.S01001 oResult = new SELDALIA.ViewModels.S01001();
 
             var url = App.AppCallURL;
 
@@ -711,9 +708,7 @@ namespace SELDALIA.Views
             foreach (var b in _hash)
                 _result.Append(b.ToString("X2"));
 
-            var str2 = _result.ToString();
-
-            jsonObjPost.Add("Code", str2);
+            jsonObjPost.Add("Code", _result.ToString());
 
             HttpClient websrv = new HttpClient();
             HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
@@ -722,9 +717,9 @@ namespace SELDALIA.Views
             {
                 var contentByteArray = Convert.FromBase64String(httpResponseMessage.Content.ReadAsStringAsync().Result);
 
-                APIRESULT = JsonConvert.DeserializeObject<SELDALIA.ViewModels.S01001>(Encoding.UTF8.GetString(contentByteArray));
+                oResult = JsonConvert.DeserializeObject<SELDALIA.ViewModels.S01001>(Encoding.UTF8.GetString(contentByteArray));
             }
-            return APIRESULT;
+            return oResult;
         }
 
         async void NameB(string SchSNo)
