@@ -34,16 +34,14 @@ namespace SELDALIA.Views
                 DateTime time = DateTime.UtcNow;
                 time = time.AddHours(8);
                 TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
-                var UNIX = Convert.ToInt32(span.TotalSeconds);
-                var strUNIX = UNIX.ToString();
+                var strUNIX = Convert.ToInt32(span.TotalSeconds).ToString();
                 jsonObjPost.Add("TimeUtc", strUNIX);
                 SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
-                byte[] data = Encoding.Default.GetBytes("2C00701" + strUNIX + (App.PCODE1));
+                byte[] data = Encoding.Default.GetBytes("2C00701" + strUNIX + App.PCODE1);
                 byte[] sha1Data = sha1.ComputeHash(data);
                 StringBuilder sb = new StringBuilder();
                 foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
-                var CodeSHA = sb.ToString();
-                jsonObjPost.Add("Code", CodeSHA);
+                jsonObjPost.Add("Code", sb.ToString());
 
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
@@ -51,9 +49,7 @@ namespace SELDALIA.Views
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
-                    String responseCode = response.Content.ReadAsStringAsync().Result;
-                    string base64String = responseCode;
-                    byte[] base64data = Convert.FromBase64String(@base64String);
+                    byte[] base64data = Convert.FromBase64String(response.Content.ReadAsStringAsync().Result);
                     oResult = JsonConvert.DeserializeObject<C00701result>(Encoding.UTF8.GetString(base64data));
                 }
                 return oResult;
@@ -80,16 +76,14 @@ namespace SELDALIA.Views
                 DateTime time = DateTime.UtcNow;
                 time = time.AddHours(8);
                 TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
-                var UNIX = Convert.ToInt32(span.TotalSeconds);
-                var strUNIX = UNIX.ToString();
+                var strUNIX = Convert.ToInt32(span.TotalSeconds).ToString();
                 jsonObjPost.Add("TimeUtc", strUNIX);
                 SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
-                byte[] data = Encoding.Default.GetBytes(AccessToken + "2S01301" + strUNIX + (App.PCODE1));
+                byte[] data = Encoding.Default.GetBytes(AccessToken + "2S01301" + strUNIX + App.PCODE1);
                 byte[] sha1Data = sha1.ComputeHash(data);
                 StringBuilder sb = new StringBuilder();
                 foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
-                var CodeSHA = sb.ToString();
-                jsonObjPost.Add("Code", CodeSHA);
+                jsonObjPost.Add("Code", sb.ToString());
 
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
@@ -97,9 +91,7 @@ namespace SELDALIA.Views
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
-                    String responseCode = response.Content.ReadAsStringAsync().Result;
-                    string base64String = responseCode;
-                    byte[] base64data = Convert.FromBase64String(@base64String);
+                    byte[] base64data = Convert.FromBase64String(response.Content.ReadAsStringAsync().Result);
                     oResult = JsonConvert.DeserializeObject<S01301>(Encoding.UTF8.GetString(base64data));
                 }
                 return oResult;
@@ -127,16 +119,14 @@ namespace SELDALIA.Views
                 DateTime time = DateTime.UtcNow;
                 time = time.AddHours(8);
                 TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
-                var UNIX = Convert.ToInt32(span.TotalSeconds);
-                var strUNIX = UNIX.ToString();
+                var strUNIX = Convert.ToInt32(span.TotalSeconds).ToString();
                 jsonObjPost.Add("TimeUtc", strUNIX);
                 SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
-                byte[] data = Encoding.Default.GetBytes(AccessToken + "2T01401" + strUNIX + (App.PCODE1));
+                byte[] data = Encoding.Default.GetBytes(AccessToken + "2T01401" + strUNIX + App.PCODE1);
                 byte[] sha1Data = sha1.ComputeHash(data);
                 StringBuilder sb = new StringBuilder();
                 foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
-                var CodeSHA = sb.ToString();
-                jsonObjPost.Add("Code", CodeSHA);
+                jsonObjPost.Add("Code", sb.ToString());
 
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
@@ -144,9 +134,7 @@ namespace SELDALIA.Views
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
-                    String responseCode = response.Content.ReadAsStringAsync().Result;
-                    string base64String = responseCode;
-                    byte[] base64data = Convert.FromBase64String(@base64String);
+                    byte[] base64data = Convert.FromBase64String(response.Content.ReadAsStringAsync().Result);
                     oResult = JsonConvert.DeserializeObject<T01401>(Encoding.UTF8.GetString(base64data));
                 }
                 return oResult;
@@ -173,16 +161,14 @@ namespace SELDALIA.Views
                 DateTime time = DateTime.UtcNow;
                 time = time.AddHours(8);
                 TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
-                var UNIX = Convert.ToInt32(span.TotalSeconds);
-                var strUNIX = UNIX.ToString();
+                var strUNIX = Convert.ToInt32(span.TotalSeconds).ToString();
                 jsonObjPost.Add("TimeUtc", strUNIX);
                 SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
-                byte[] data = Encoding.Default.GetBytes(AccessToken + "2S01001" + strUNIX + (App.PCODE1));
+                byte[] data = Encoding.Default.GetBytes(AccessToken + "2S01001" + strUNIX + App.PCODE1);
                 byte[] sha1Data = sha1.ComputeHash(data);
                 StringBuilder sb = new StringBuilder();
                 foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
-                var CodeSHA = sb.ToString();
-                jsonObjPost.Add("Code", CodeSHA);
+                jsonObjPost.Add("Code", sb.ToString());
 
                 HttpClientHandler handler = new HttpClientHandler();
                 HttpClient client = new HttpClient(handler);
@@ -190,9 +176,7 @@ namespace SELDALIA.Views
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
-                    String responseCode = response.Content.ReadAsStringAsync().Result;
-                    string base64String = responseCode;
-                    byte[] base64data = Convert.FromBase64String(@base64String);
+                    byte[] base64data = Convert.FromBase64String(response.Content.ReadAsStringAsync().Result);
                     oResult = JsonConvert.DeserializeObject<S01001>(Encoding.UTF8.GetString(base64data));
                 }
                 return oResult;
@@ -204,7 +188,7 @@ namespace SELDALIA.Views
 
         }
 
-        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType) // 這是第一個
+        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType)
         {
             APIRESULT APIRESULT = new APIRESULT();
             try
@@ -229,7 +213,7 @@ namespace SELDALIA.Views
             }
             return APIRESULT;
         }
-        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken) // 這是第二個
+        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken)
         {
             APIRESULT APIRESULT = new APIRESULT();
             try
@@ -258,7 +242,7 @@ namespace SELDALIA.Views
         }
         
 
-        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken, string stuSno) //這是第三個
+        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken, string stuSno)
         {
             APIRESULT APIRESULT = new APIRESULT();
             HttpClientHandler handler = new HttpClientHandler();
@@ -291,7 +275,7 @@ namespace SELDALIA.Views
             }
             return APIRESULT;
         }
-        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken, string stuSno, string LoginQR, string PF) // 這是第四個
+        private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken, string stuSno, string LoginQR, string PF)
         {
             APIRESULT APIRESULT = new APIRESULT();
             try
@@ -323,7 +307,7 @@ namespace SELDALIA.Views
             return APIRESULT;
         }
 
-        public APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken, string JRIF_DT_Type, string iosToken) // 這是第五個
+        public APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken, string JRIF_DT_Type, string iosToken)
         {
             APIRESULT APIRESULT = new APIRESULT();
             try
@@ -415,20 +399,18 @@ namespace SELDALIA.Views
             DateTime time = DateTime.UtcNow;
             time = time.AddHours(8);
             TimeSpan span = time.Subtract(new DateTime(1970, 1, 1));
-            var UNIX = Convert.ToInt32(span.TotalSeconds);
-            var strUNIX = UNIX.ToString();
+            var strUNIX = Convert.ToInt32(span.TotalSeconds).ToString();
             jsonObjPost.Add("TimeUtc", strUNIX);
             SHA1CryptoServiceProvider sha1 = new SHA1CryptoServiceProvider();
             if (App.iosToken != "")
             {
                 App.AndroidToken = App.iosToken;
             }
-            byte[] data = Encoding.Default.GetBytes(App.AccessToken + App.AndroidToken + "2P00302" + strUNIX + (App.PCODE1));
+            byte[] data = Encoding.Default.GetBytes(App.AccessToken + App.AndroidToken + "2P00302" + strUNIX + App.PCODE1);
             byte[] sha1Data = sha1.ComputeHash(data);
             StringBuilder sb = new StringBuilder();
             foreach (var b in sha1Data) sb.Append(b.ToString("X2"));
-            var CodeSHA = sb.ToString();
-            jsonObjPost.Add("Code", CodeSHA);
+            jsonObjPost.Add("Code", sb.ToString());
 
             HttpClientHandler handler = new HttpClientHandler();
             HttpClient client = new HttpClient(handler);
@@ -436,9 +418,7 @@ namespace SELDALIA.Views
             var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
             if (response.IsSuccessStatusCode)
             {
-                String responseCode = response.Content.ReadAsStringAsync().Result;
-                string base64String = responseCode;
-                byte[] base64data = Convert.FromBase64String(@base64String);
+                byte[] base64data = Convert.FromBase64String(response.Content.ReadAsStringAsync().Result);
                 oResult = JsonConvert.DeserializeObject<S01001>(Encoding.UTF8.GetString(base64data));
             }
             return oResult;
