@@ -42,26 +42,25 @@ namespace SELDALIA.Views
         }
         private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType)
         {
-            APIRESULT rt = new APIRESULT();
+            APIRESULT apiResult = new APIRESULT();
             try
             {
                 string httpUrl = App.AppWebURL + "/Api/API";
-                string ContentT = "application/json";
+                string contentType = "application/json";
                 JObject jsonput = new JObject();
                 jsonput.Add("AppCallURL", App.AppCallURL);
                 jsonput.Add("AccessToken", App.AccessToken);
                 jsonput.Add("MenuType", MenuType);
 
-                string sPu = jsonput.ToString();
                 var handler = new HttpClientHandler();
                 var client = new HttpClient(handler);
-                var contentput = new StringContent(sPu, Encoding.UTF8, ContentT);
+                var contentput = new StringContent(jsonput.ToString(), Encoding.UTF8, contentType);
 
-                var message = client.PostAsync(httpUrl, contentput).Result;
+                var response = client.PostAsync(httpUrl, contentput).Result;
 
-                if (message.IsSuccessStatusCode)
+                if (response.IsSuccessStatusCode)
                 {
-                    rt = JsonConvert.DeserializeObject<APIRESULT>(message.Content.ReadAsStringAsync().Result);
+                    apiResult = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
                 }
             }
             catch (Exception)
@@ -72,30 +71,29 @@ namespace SELDALIA.Views
                 });
             }
 
-            return rt;
+            return apiResult;
         }
         private APIRESULT GetAPIRESULT(string AppCallURL, string MenuType, string AccessToken)
         {
-            APIRESULT rt = new APIRESULT();
+            APIRESULT apiResult = new APIRESULT();
             try
             {
                 string httpUrl = App.AppWebURL + "/Api/API";
-                string ContentT = "application/json";
+                string contentType = "application/json";
                 JObject jsonput = new JObject();
                 jsonput.Add("AppCallURL", App.AppCallURL);
                 jsonput.Add("AccessToken", AccessToken);
                 jsonput.Add("MenuType", MenuType);
 
-                string sPu = jsonput.ToString();
                 var handler = new HttpClientHandler();
                 var client = new HttpClient(handler);
-                var contentput = new StringContent(sPu, Encoding.UTF8, ContentT);
+                var contentput = new StringContent(jsonput.ToString(), Encoding.UTF8, contentType);
 
-                var message = client.PostAsync(httpUrl, contentput).Result;
+                var response = client.PostAsync(httpUrl, contentput).Result;
 
-                if (message.IsSuccessStatusCode)
+                if (response.IsSuccessStatusCode)
                 {
-                    rt = JsonConvert.DeserializeObject<APIRESULT>(message.Content.ReadAsStringAsync().Result);
+                    apiResult = JsonConvert.DeserializeObject<APIRESULT>(response.Content.ReadAsStringAsync().Result);
                 }
             }
             catch (Exception)
@@ -106,7 +104,7 @@ namespace SELDALIA.Views
                 });
             }
 
-            return rt;
+            return apiResult;
         }
     }
 }

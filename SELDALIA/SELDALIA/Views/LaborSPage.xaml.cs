@@ -49,7 +49,7 @@ namespace SELDALIA.Views
             this.logoutBgGrid.WidthRequest = logoutBgGrid.WidthRequest - 110;//調整寬，要不然手機寬會不等於傳入寬
             this.logoutBgGridRight.Width = 0;//調整寬，要不然手機寬會不等於傳入寬
 
-            this.renderedViews.HeightRequest = (double)(App.ScreenHeight + (0.2 * App.ScreenHeight));//調整高，避免內容物大於長度，無法顯示FOOTER
+            this.renderedViews.HeightRequest = App.ScreenHeight + (0.2 * App.ScreenHeight);//調整高，避免內容物大於長度，無法顯示FOOTER
             this.renderedViews.WidthRequest = App.ScreenWidth;//調整寬，要不然手機寬會不等於傳入寬
 
             this.renderedViews.ItemWidth = App.ScreenWidth * 0.2;
@@ -60,8 +60,8 @@ namespace SELDALIA.Views
             Device.BeginInvokeOnMainThread(async () =>
             {
                 List<renderedViewsitem> renderedViewsitemListT = new List<renderedViewsitem>();
-                SELDALIA.ViewModels.APIRESULT aPIRESULT = await this.GETlaborMenu();
-                foreach (var laborMenu in aPIRESULT.laborMenu)
+                SELDALIA.ViewModels.APIRESULT apiResult = await this.GETlaborMenu();
+                foreach (var laborMenu in apiResult.laborMenu)
                 {
                     if(laborMenu.Menu_URL != null && laborMenu.Menu_URL.IndexOf("FrontPage.aspx") != -1)
                     {                    
@@ -106,8 +106,8 @@ namespace SELDALIA.Views
 
         private void ImageButton_Clicked_2(object sender, EventArgs e)
         {            
-            var service = Preferences.Get("showlogout", "");            
-            if (service != "true")
+            var showlogout = Preferences.Get("showlogout", "");            
+            if (showlogout != "true")
             {
                 Preferences.Set("showlogout", "true");
                 logout.IsVisible = true;
@@ -153,8 +153,8 @@ namespace SELDALIA.Views
             if (!this.VerticalMenu.IsVisible)
             {
                 List<renderedViewsitem> renderedViewsitemListT = new List<renderedViewsitem>();
-                SELDALIA.ViewModels.APIRESULT aPIRESULT = await this.GETlaborMenu();
-                foreach (var laborMenu in aPIRESULT.laborMenu)
+                SELDALIA.ViewModels.APIRESULT apiResult = await this.GETlaborMenu();
+                foreach (var laborMenu in apiResult.laborMenu)
                 {
                     AddFunToMenu(renderedViewsitemListT, laborMenu.Menu_Pic, laborMenu.Menu_Show_Name,laborMenu.UnRead);
                 }
@@ -187,7 +187,7 @@ namespace SELDALIA.Views
         #region 取得menu
         private async Task<SELDALIA.ViewModels.APIRESULT> GETlaborMenu()
         {
-            SELDALIA.ViewModels.APIRESULT aPIRESULT1 = new SELDALIA.ViewModels.APIRESULT();
+            SELDALIA.ViewModels.APIRESULT apiResult = new SELDALIA.ViewModels.APIRESULT();
             var URL = App.AppWebURL + "/Api/API";
             var contentType = "application/json";
 
@@ -200,11 +200,11 @@ namespace SELDALIA.Views
 
             try
             {
-                HttpClient clientT = new HttpClient();
-                HttpResponseMessage resultT = await clientT.PostAsync(URL, new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, contentType));
-                if (resultT.IsSuccessStatusCode)
+                HttpClient client = new HttpClient();
+                HttpResponseMessage response = await client.PostAsync(URL, new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, contentType));
+                if (response.IsSuccessStatusCode)
                 {
-                    aPIRESULT1 = JsonConvert.DeserializeObject<SELDALIA.ViewModels.APIRESULT>(await resultT.Content.ReadAsStringAsync());
+                    apiResult = JsonConvert.DeserializeObject<SELDALIA.ViewModels.APIRESULT>(await response.Content.ReadAsStringAsync());
                 }
             }
             catch (Exception)
@@ -212,14 +212,14 @@ namespace SELDALIA.Views
                 DependencyService.Get<Toast>().Show("偵測不到網路,請檢查網路環境");
             }
 
-            return aPIRESULT1;
+            return apiResult;
         }
         #endregion
 
         #region 刪除Device Token
         private SELDALIA.ViewModels.APIRESULT DeleteDeviceToken()
         {
-            SELDALIA.ViewModels.APIRESULT aPIRESULT1 = new SELDALIA.ViewModels.APIRESULT();
+            SELDALIA.ViewModels.APIRESULT apiResult = new SELDALIA.ViewModels.APIRESULT();
             var URL = App.AppWebURL + "/Api/API";
             var contentType = "application/json";
 
@@ -253,14 +253,14 @@ namespace SELDALIA.Views
             }
                 jsonObject.Add("Unum", App.Unum);
 
-            HttpClient clientT = new HttpClient();
-            HttpResponseMessage resultT = clientT.PostAsync(URL, new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, contentType)).Result;
-            if (resultT.IsSuccessStatusCode)
+            HttpClient client = new HttpClient();
+            HttpResponseMessage response = client.PostAsync(URL, new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, contentType)).Result;
+            if (response.IsSuccessStatusCode)
             {
-                aPIRESULT1 = JsonConvert.DeserializeObject<SELDALIA.ViewModels.APIRESULT>(resultT.Content.ReadAsStringAsync().Result);
+                apiResult = JsonConvert.DeserializeObject<SELDALIA.ViewModels.APIRESULT>(response.Content.ReadAsStringAsync().Result);
             }
 
-            return aPIRESULT1;
+            return apiResult;
         }
         #endregion
 
@@ -334,9 +334,9 @@ namespace SELDALIA.Views
                     }
                 });    
             }
-            catch (Exception UWPException)
+            catch (Exception ex)
             {
-                throw UWPException;
+                throw ex;
             }
         }
 
@@ -377,7 +377,6 @@ namespace SELDALIA.Views
                 {
                     if (Preferences.Get("RoleTypes", "") != "1" && Preferences.Get("RoleTypes", "") != "2")
                     {
-                        Controls.CustomPicker schoolddl = (Controls.CustomPicker)this.FindByName("schoolddl");
                     }
                 }
                 catch (Exception e1)
@@ -409,13 +408,13 @@ namespace SELDALIA.Views
                             && downloadUri.Port == baseUri.Port
                             && string.IsNullOrEmpty(downloadUri.UserInfo))
                         {
-                            WebClient Client = new WebClient();
-                            await Client.DownloadFileTaskAsync(downloadUri, localFilename);
+                            WebClient client = new WebClient();
+                            await client.DownloadFileTaskAsync(downloadUri, localFilename);
 
-                            ReadOnlyFile uri = new ReadOnlyFile(localFilename);
-                            uri.ContentType = "image/jpeg";
-                            uri.FileName = localFilename;
-                            Launcher.OpenAsync(new OpenFileRequest("照片下載", uri));
+                            ReadOnlyFile file = new ReadOnlyFile(localFilename);
+                            file.ContentType = "image/jpeg";
+                            file.FileName = localFilename;
+                            Launcher.OpenAsync(new OpenFileRequest("照片下載", file));
                         }
                     }
                     else
@@ -438,9 +437,9 @@ namespace SELDALIA.Views
                         }
                     }
                 }
-                catch (Exception UWPException)
+                catch (Exception ex)
                 {
-                    DependencyService.Get<Toast>().Show("開啟失敗" + UWPException.Message);
+                    DependencyService.Get<Toast>().Show("開啟失敗" + ex.Message);
                 }
             }
         }
