@@ -14,7 +14,7 @@ namespace SELDALIA.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EvaluationPage_test : ContentPage
     {
-        static public double HeightRequest;
+        static public double ExpandedHeight;
         public EvaluationPage_test()
         {
             InitializeComponent();
@@ -24,14 +24,12 @@ namespace SELDALIA.Views
             switch (Device.RuntimePlatform)
             {
                 case Device.iOS:
-                    var savedToken = App.iosToken;
                     break;
                 case Device.Android:
                     if (App.AndroidToken == "" && Preferences.Get("AndroidToken","") != "")
                     {
                         App.AndroidToken = Preferences.Get("AndroidToken","");
                     }
-                    var savedToken2 = App.AndroidToken;
                     break;
                 case Device.UWP:
                     break;
@@ -76,7 +74,7 @@ namespace SELDALIA.Views
             data.Add(new renderedViewsitem { Source = "Icon.png", Value = "接送通知" });
             renderedViews.ItemsSource = data;
             renderedViews.HeightRequest = 80;
-            HeightRequest = 800;
+            ExpandedHeight = 800;
             ChangeWebViewURL("https://www.google.com/");
         }
         private void ChangeWebViewURL(String URL) {
@@ -90,10 +88,9 @@ namespace SELDALIA.Views
                     {
                         text = reader.ReadToEnd();
                     }
-                    var source = text;
                     new HtmlWebViewSource()
                     {
-                        Html = source
+                        Html = text
                     };
                 });
             }
@@ -104,18 +101,16 @@ namespace SELDALIA.Views
         }
         private async void ImageButton_Clicked(object sender, EventArgs e)
         {
-            var type = ((ImageButton)sender).Source;
-            string output = type.ToString();
             await DisplayAlert("測試點擊按鈕","點到學生點名", "確定");
         }
         private void Button_Clicked(object sender, EventArgs e)
         {
-            if (renderedViews.HeightRequest == 800)
+            if (renderedViews.HeightRequest == ExpandedHeight)
             {
                 renderedViews.HeightRequest = 80;
             }
             else {
-                renderedViews.HeightRequest = HeightRequest;
+                renderedViews.HeightRequest = ExpandedHeight;
             }
         }
     }
