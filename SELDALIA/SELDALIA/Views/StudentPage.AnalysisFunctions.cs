@@ -57,13 +57,13 @@ namespace SELDALIA.Views
 
 				Thirty3BG.IsVisible = true;
 
-				string selectedIndexStr = "";
+				string schSno = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
+					schSno = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChangeWebViewURL(App.AppWebURL + "/Questionnairestatistics/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Questionnairestatistics/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -120,13 +120,13 @@ namespace SELDALIA.Views
 				});
 
 
-				string selectedIndexStr = "";
+				string schSno = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
+					schSno = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChangeWebViewURL(App.AppWebURL + "/ManStudentLeave/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/ManStudentLeave/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -182,13 +182,13 @@ namespace SELDALIA.Views
 
 				Thirty5BG.IsVisible = true;
 
-				string selectedIndexStr = "";
+				string schSno = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
+					schSno = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChangeWebViewURL(App.AppWebURL + "/ManTeacherLeave/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/ManTeacherLeave/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -244,13 +244,13 @@ namespace SELDALIA.Views
 
 				Thirty6BG.IsVisible = true;
 
-				string selectedIndexStr = "";
+				string schSno = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
+					schSno = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChangeWebViewURL(App.AppWebURL + "/Workschedule/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Workschedule/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -307,13 +307,13 @@ namespace SELDALIA.Views
 
 				Thirty8BG.IsVisible = true;
 
-				string selectedIndexStr = "";
+				string schSno = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
+					schSno = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChangeWebViewURL(App.AppWebURL + "/ManClaPaymentSort/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/ManClaPaymentSort/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -374,10 +374,10 @@ namespace SELDALIA.Views
 				schoolddl.Items.Insert(0, "全選");
 				schools.Add("全選", "0");
 				schoolddl.SelectedIndex = 0;
-				string selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
+				string schSno = schools[schoolddl.SelectedItem.ToString()];
 				GetTReadICONNUM(App.AccessToken);
 
-				ChangeWebViewURL(App.AppWebURL + "/Incomeanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Incomeanalysis/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -438,10 +438,10 @@ namespace SELDALIA.Views
 				schoolddl.Items.Insert(0, "全選");
 				schools.Add("全選", "0");
 				schoolddl.SelectedIndex = 0;
-				string selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
+				string schSno = schools[schoolddl.SelectedItem.ToString()];
 				GetTReadICONNUM(App.AccessToken);
 
-				ChangeWebViewURL(App.AppWebURL + "/Expenseanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Expenseanalysis/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -502,10 +502,10 @@ namespace SELDALIA.Views
 				schoolddl.Items.Insert(0, "全選");
 				schools.Add("全選", "0");
 				schoolddl.SelectedIndex = 0;
-				string selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
+				string schSno = schools[schoolddl.SelectedItem.ToString()];
 				GetTReadICONNUM(App.AccessToken);
 
-				ChangeWebViewURL(App.AppWebURL + "/Pettycashanalysis/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Pettycashanalysis/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -564,13 +564,13 @@ namespace SELDALIA.Views
 
 				schoolddl.Items.Remove("全選");
 				schools.Remove("全選");
-				string selectedIndexStr = "";
+				string schSno = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
+					schSno = schools[schoolddl.SelectedItem.ToString()];
 				}
 				GetTReadICONNUM(App.AccessToken);
 
-				ChangeWebViewURL(App.AppWebURL + "/PaymentToJournal/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/PaymentToJournal/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -626,12 +626,12 @@ namespace SELDALIA.Views
 
 				Fifty4BG.IsVisible = true;
 
-				string selectedIndexStr = "";
+				string schSno = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
+					schSno = schools[schoolddl.SelectedItem.ToString()];
 				}
 
-				ChangeWebViewURL(App.AppWebURL + "/Note_My/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/Note_My/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;
@@ -687,12 +687,12 @@ namespace SELDALIA.Views
 
 				Fifty5BG.IsVisible = true;
 
-				string selectedIndexStr = "";
+				string schSno = "";
 				if (schoolddl.SelectedItem != null) {
-					selectedIndexStr = schools[schoolddl.SelectedItem.ToString()];
+					schSno = schools[schoolddl.SelectedItem.ToString()];
 				}
 
-				ChangeWebViewURL(App.AppWebURL + "/StuRewardStock/index?SchSNo=" + selectedIndexStr + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+				ChangeWebViewURL(App.AppWebURL + "/StuRewardStock/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
 			} catch (Exception ex) {
 				throw ex;

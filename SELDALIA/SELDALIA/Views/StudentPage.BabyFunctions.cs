@@ -44,12 +44,12 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Eighty2BG.IsVisible = true;
-                var SchSNo = "";
+                var schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/EmpAuditAuthority/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/EmpAuditAuthority/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -92,12 +92,12 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Eighty3BG.IsVisible = true;
-                var SchSNo = "";
+                var schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/TeacherAContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherAContact/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -140,12 +140,12 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Eighty8BG.IsVisible = true;
-                var SchSNo = "";
+                var schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/TeacherPoint/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherPoint/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -188,12 +188,12 @@ namespace SELDALIA.Views
                     }
                 });
                 this.NinetiethBG.IsVisible = true;
-                var SchSNo = "";
+                var schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/BabyForParent/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyForParent/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -236,12 +236,12 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth1BG.IsVisible = true;
-                var SchSNo = "";
+                var schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/BabyAction/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyAction/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -284,12 +284,12 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth3BG.IsVisible = true;
-                var SchSNo = "";
+                var schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/BabyTmpAndObserve/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyTmpAndObserve/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -332,12 +332,12 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth6BG.IsVisible = true;
-                var SchSNo = "";
+                var schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/BabyContact/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyContact/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -380,12 +380,12 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth8BG.IsVisible = true;
-                var SchSNo = "";
+                var schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/Babycurve/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Babycurve/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -428,12 +428,12 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth9BG.IsVisible = true;
-                var SchSNo = "";
+                var schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/BabyClean/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyClean/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -476,12 +476,12 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Ninetieth2BG.IsVisible = true;
-                var SchSNo = "";
+                var schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/BabyForTeacher/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/BabyForTeacher/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -524,12 +524,12 @@ namespace SELDALIA.Views
                     }
                 });
                 this.Eighty9BG.IsVisible = true;
-                var SchSNo = "";
+                var schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/Babycare/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Babycare/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {

@@ -349,19 +349,19 @@ namespace SELDALIA.Views
                 }
                 else
                 {
-                    string ddd = students[schoolddl.SelectedItem.ToString()];
-                    GetReadICONNUM(ddd);
-                    App.OtherstuActoken = ddd;
+                    string stuactoken = students[schoolddl.SelectedItem.ToString()];
+                    GetReadICONNUM(stuactoken);
+                    App.OtherstuActoken = stuactoken;
                     if (App.IsWoWch == true)
                     {
 
-                        ChangeWebViewURL(App.AppWebURL + "/StudentLeave/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
+                        ChangeWebViewURL(App.AppWebURL + "/StudentLeave/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
 
                     }
                     else
                     {
 
-                        ChangeWebViewURL(App.AppWebURL + "/StudentLeave/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
+                        ChangeWebViewURL(App.AppWebURL + "/StudentLeave/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                     }
 
                 }
@@ -463,18 +463,18 @@ namespace SELDALIA.Views
                     }
                 });
 
-                string ddd = students[schoolddl.SelectedItem.ToString()];
-                GetReadICONNUM(ddd);
-                App.OtherstuActoken = ddd;
+                string stuactoken = students[schoolddl.SelectedItem.ToString()];
+                GetReadICONNUM(stuactoken);
+                App.OtherstuActoken = stuactoken;
                 if (App.IsWoWch == true)
                 {
 
-                    ChangeWebViewURL(App.AppWebURL + "/StudentScore/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentScore/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
 
                 }
                 else
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/StudentScore/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + ddd);
+                    ChangeWebViewURL(App.AppWebURL + "/StudentScore/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
 
                 }
             }

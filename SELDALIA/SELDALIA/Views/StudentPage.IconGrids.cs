@@ -111,25 +111,25 @@ namespace SELDALIA.Views {
         private void CMouseL00Right_Clicked(object sender, EventArgs e)
         {
             CloseAllFUN();
-            string accToken = "";
+            string stuactoken = "";
 
             if(students.Count() != 0)
             {
-                accToken = students[(schoolddl.SelectedItem).ToString()];
+                stuactoken = students[(schoolddl.SelectedItem).ToString()];
             }
 
             if (App.IsWoWch)
-                ChangeWebViewURL(App.AppWebURL + "/HomeNew/index?IsWoWch=1&Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + accToken);
+                ChangeWebViewURL(App.AppWebURL + "/HomeNew/index?IsWoWch=1&Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
             else
-                ChangeWebViewURL(App.AppWebURL + "/HomeNew/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + accToken);
+                ChangeWebViewURL(App.AppWebURL + "/HomeNew/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
             logout.IsVisible = false;
 
         }
         
         private void CMouseL99Right_Clicked(object sender, EventArgs e)
         {
-            string schsno = schools[(schoolddl.SelectedItem).ToString()];
-            ChangeWebViewURL(App.AppWebURL + "/MyWorks/index?SchSNo=" + schsno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+            string schSno = schools[(schoolddl.SelectedItem).ToString()];
+            ChangeWebViewURL(App.AppWebURL + "/MyWorks/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             logout.IsVisible = false;
         }
         

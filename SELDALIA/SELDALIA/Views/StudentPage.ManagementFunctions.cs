@@ -57,12 +57,12 @@ namespace SELDALIA.Views
                         FunScroll.ScrollToAsync(0, 0, true);
                     }
                 });
-                string schoolno = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    schoolno = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/CollectPoints/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/CollectPoints/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -103,12 +103,12 @@ namespace SELDALIA.Views
                         FunScroll3.ScrollToAsync(0, 0, true);
                     }
                 });
-                string schoolno = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    schoolno = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/Dailyleave/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Dailyleave/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -149,12 +149,12 @@ namespace SELDALIA.Views
                         FunScroll3.ScrollToAsync(0, 0, true);
                     }
                 });
-                string schoolno = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    schoolno = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/Agencywork/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Agencywork/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -222,12 +222,12 @@ namespace SELDALIA.Views
                         FunScroll6.ScrollToAsync(0, 0, true);
                     }
                 });
-                string schoolno = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    schoolno = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/LeaveReview/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/LeaveReview/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -268,12 +268,12 @@ namespace SELDALIA.Views
                         FunScroll3.ScrollToAsync(0, 0, true);
                     }
                 });
-                string schoolno = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    schoolno = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/Timetableleave/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Timetableleave/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -319,8 +319,8 @@ namespace SELDALIA.Views
                 schoolddl.Items.Insert(0, "全選");
                 schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
-                string schoolno = schools[schoolddl.SelectedItem.ToString()];
-                ChangeWebViewURL(App.AppWebURL + "/Baddebtlist/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string schSno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/Baddebtlist/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -366,8 +366,8 @@ namespace SELDALIA.Views
                 schoolddl.Items.Insert(0, "全選");
                 schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
-                string schoolno = schools[schoolddl.SelectedItem.ToString()];
-                ChangeWebViewURL(App.AppWebURL + "/DueDateInquiry/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string schSno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/DueDateInquiry/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -413,8 +413,8 @@ namespace SELDALIA.Views
                 schoolddl.Items.Insert(0, "全選");
                 schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
-                string schoolno = schools[schoolddl.SelectedItem.ToString()];
-                ChangeWebViewURL(App.AppWebURL + "/Incomestatement/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string schSno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/Incomestatement/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -460,8 +460,8 @@ namespace SELDALIA.Views
                 schoolddl.Items.Insert(0, "全選");
                 schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
-                string schoolno = schools[schoolddl.SelectedItem.ToString()];
-                ChangeWebViewURL(App.AppWebURL + "/CeoDailyanalysis/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string schSno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/CeoDailyanalysis/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {
@@ -507,8 +507,8 @@ namespace SELDALIA.Views
                 schoolddl.Items.Insert(0, "全選");
                 schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
-                string schoolno = schools[schoolddl.SelectedItem.ToString()];
-                ChangeWebViewURL(App.AppWebURL + "/GoldmedalTeacher/index?SchSNo=" + schoolno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string schSno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/GoldmedalTeacher/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception e1)
             {

@@ -48,8 +48,8 @@ namespace SELDALIA.Views
                 TwentytwoBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
                 schools.Remove("全選");
-                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
-                ChangeWebViewURL(App.AppWebURL + "/Pettycash/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                var schSno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/Pettycash/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -65,9 +65,9 @@ namespace SELDALIA.Views
                 TwentythirdBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
                 schools.Remove("全選");
-                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
+                var schSno = schools[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChangeWebViewURL(App.AppWebURL + "/ManQueryLeave/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/ManQueryLeave/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -114,9 +114,9 @@ namespace SELDALIA.Views
                 schools.Add("全選", "0");
                 schoolddl.SelectedIndex = 0;
 
-                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
+                var schSno = schools[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChangeWebViewURL(App.AppWebURL + "/ClassAnalysis/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/ClassAnalysis/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -159,8 +159,8 @@ namespace SELDALIA.Views
                 });
                 schoolddl.Items.Remove("全選");
                 schools.Remove("全選");
-                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
-                ChangeWebViewURL(App.AppWebURL + "/SchoolGroup/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                var schSno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/SchoolGroup/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -203,9 +203,9 @@ namespace SELDALIA.Views
                 TwentySexthBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
                 schools.Remove("全選");
-                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
+                var schSno = schools[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChangeWebViewURL(App.AppWebURL + "/TeacherACpayment/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherACpayment/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -248,9 +248,9 @@ namespace SELDALIA.Views
                 TwentyseventeenthBG.IsVisible = true;
                 schoolddl.Items.Remove("全選");
                 schools.Remove("全選");
-                var SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
+                var schSno = schools[schoolddl.SelectedItem.ToString()];
                 GetTReadICONNUM(App.AccessToken);
-                ChangeWebViewURL(App.AppWebURL + "/FastPayment/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/FastPayment/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -277,13 +277,13 @@ namespace SELDALIA.Views
                         DependencyService.Get<Toast>().Show("點名成功" + Model.NameStudentMSG);
 
                         GetTReadICONNUM(App.AccessToken);
-                        var SELECTEDVALUE = "";
+                        var schSno = "";
                         if (Model.DefaultSchSNo != null)
                         {
                             schoolddl.SelectedItem = schoolNames[Model.DefaultSchSNo];
                             if (schoolddl.SelectedItem != null)
                             {
-                                SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
+                                schSno = schools[schoolddl.SelectedItem.ToString()];
                             }
                         }
                         else
@@ -291,11 +291,11 @@ namespace SELDALIA.Views
                             schoolddl.SelectedIndex = 0;
                             if (schoolddl.SelectedItem != null)
                             {
-                                SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
+                                schSno = schools[schoolddl.SelectedItem.ToString()];
                             }
                         }
 
-                        ChangeWebViewURL(App.AppWebURL + "/TeacherName/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                        ChangeWebViewURL(App.AppWebURL + "/TeacherName/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                     }
                     else
                     {
@@ -452,18 +452,18 @@ namespace SELDALIA.Views
         
         private void ImageButton_Clicked_7(object sender, EventArgs e)
         {
-            var SELECTEDVALUE = "";
+            var schSno = "";
             if (schoolddl.SelectedItem != null)
             {
-                SELECTEDVALUE = schools[schoolddl.SelectedItem.ToString()];
+                schSno = schools[schoolddl.SelectedItem.ToString()];
             }
             if (App.IsValreVex)
             {
-                ChangeWebViewURL(App.AppWebURL + "/Home/index?IsValreVex=1&SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Home/index?IsValreVex=1&SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             else
             {
-                ChangeWebViewURL(App.AppWebURL + "/Home/index?SchSNo=" + SELECTEDVALUE + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Home/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
 
             logout.IsVisible = false;

@@ -31,17 +31,17 @@ namespace SELDALIA.Views
                 //設置BG
                 Onehundred7BG.IsVisible = true;
 
-                string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
-                GetReadICONNUM(OtherstuActoken);
-                App.OtherstuActoken = OtherstuActoken;
+                string stuactoken = students[schoolddl.SelectedItem.ToString()];
+                GetReadICONNUM(stuactoken);
+                App.OtherstuActoken = stuactoken;
 
                 if (App.IsWoWch)
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/StuHomeWorks/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuHomeWorks/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&IsWoWch=1&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/StuHomeWorks/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuHomeWorks/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
 
                 }
             }
@@ -76,17 +76,17 @@ namespace SELDALIA.Views
                 //設置BG
                 Eighty7BG.IsVisible = true;
 
-                string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
-                GetReadICONNUM(OtherstuActoken);
-                App.OtherstuActoken = OtherstuActoken;
+                string stuactoken = students[schoolddl.SelectedItem.ToString()];
+                GetReadICONNUM(stuactoken);
+                App.OtherstuActoken = stuactoken;
 
                 if (App.IsWoWch)
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/StuMContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuMContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/StuMContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuMContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
 
                 }
             }
@@ -121,17 +121,17 @@ namespace SELDALIA.Views
                 //設置BG
                 Eighty4BG.IsVisible = true;
 
-                string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
-                GetReadICONNUM(OtherstuActoken);
-                App.OtherstuActoken = OtherstuActoken;
+                string stuactoken = students[schoolddl.SelectedItem.ToString()];
+                GetReadICONNUM(stuactoken);
+                App.OtherstuActoken = stuactoken;
 
                 if (App.IsWoWch)
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/StuAContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuAContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/StuAContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuAContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
 
                 }
             }
@@ -166,17 +166,17 @@ namespace SELDALIA.Views
                 //設置BG
                 Seventy8BG.IsVisible = true;
 
-                string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
-                GetReadICONNUM(OtherstuActoken);
-                App.OtherstuActoken = OtherstuActoken;
+                string stuactoken = students[schoolddl.SelectedItem.ToString()];
+                GetReadICONNUM(stuactoken);
+                App.OtherstuActoken = stuactoken;
 
                 if (App.IsWoWch)
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/StuContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/StuContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/StuContact/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
 
                 }
             }
@@ -211,17 +211,17 @@ namespace SELDALIA.Views
                 //設置BG
                 Fifty8BG.IsVisible = true;
 
-                string OtherstuActoken = students[schoolddl.SelectedItem.ToString()];
-                GetReadICONNUM(OtherstuActoken);
-                App.OtherstuActoken = OtherstuActoken;
+                string stuactoken = students[schoolddl.SelectedItem.ToString()];
+                GetReadICONNUM(stuactoken);
+                App.OtherstuActoken = stuactoken;
 
                 if (App.IsWoWch)
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/SPhotoUpload/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/SPhotoUpload/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                 }
                 else
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/SPhotoUpload/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + OtherstuActoken);
+                    ChangeWebViewURL(App.AppWebURL + "/SPhotoUpload/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
 
                 }
             }
@@ -276,14 +276,14 @@ namespace SELDALIA.Views
                 Sixtieth4BG.IsVisible = true;
                 //家長端連結
 
-                string SchSNo = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
 
 
-                ChangeWebViewURL(App.AppWebURL + "/DietSleep1/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/DietSleep1/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -337,13 +337,13 @@ namespace SELDALIA.Views
                 Sixtieth5BG.IsVisible = true;
                 //家長端連結
 
-                string SchSNo = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChangeWebViewURL(App.AppWebURL + "/Physiological1/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Physiological1/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -396,13 +396,13 @@ namespace SELDALIA.Views
                 Sixtieth6BG.IsVisible = true;
                 //家長端連結
 
-                string SchSNo = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChangeWebViewURL(App.AppWebURL + "/LearningAC/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/LearningAC/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -455,13 +455,13 @@ namespace SELDALIA.Views
                 Sixtieth7BG.IsVisible = true;
                 //家長端連結
 
-                string SchSNo = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChangeWebViewURL(App.AppWebURL + "/Contact1/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Contact1/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -515,13 +515,13 @@ namespace SELDALIA.Views
                 Seventy2BG.IsVisible = true;
                 //家長端連結
 
-                string SchSNo = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChangeWebViewURL(App.AppWebURL + "/VaccineRecord/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/VaccineRecord/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -575,13 +575,13 @@ namespace SELDALIA.Views
                 Seventy3BG.IsVisible = true;
                 //家長端連結
 
-                string SchSNo = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChangeWebViewURL(App.AppWebURL + "/Lifeprofile/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Lifeprofile/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -635,13 +635,13 @@ namespace SELDALIA.Views
                 Seventy6BG.IsVisible = true;
                 //家長端連結
 
-                string SchSNo = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChangeWebViewURL(App.AppWebURL + "/TeacherFdRecord/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherFdRecord/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)
@@ -694,13 +694,13 @@ namespace SELDALIA.Views
                 //設置BG
                 EightyBG.IsVisible = true;
                 //家長端連結
-                string SchSNo = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    SchSNo = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
 
-                ChangeWebViewURL(App.AppWebURL + "/ConvStore_Pay/index?SchSNo=" + SchSNo + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/ConvStore_Pay/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
 
             }
             catch (Exception ex)

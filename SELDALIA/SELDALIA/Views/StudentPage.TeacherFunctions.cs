@@ -45,12 +45,12 @@ namespace SELDALIA.Views
                             FunScroll3.ScrollToAsync(0, 0, true);
                         }
                     });
-                    string sch_SNO = "";
+                    string schSno = "";
                     if (schoolddl.SelectedItem != null)
                     {
-                        sch_SNO = schools[schoolddl.SelectedItem.ToString()];
+                        schSno = schools[schoolddl.SelectedItem.ToString()];
                     }
-                    ChangeWebViewURL(App.AppWebURL + "/TeacherQuestionnaire/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                    ChangeWebViewURL(App.AppWebURL + "/TeacherQuestionnaire/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
                 else
                 {
@@ -66,15 +66,15 @@ namespace SELDALIA.Views
                             FunScroll.ScrollToAsync(0, 0, true);
                         }
                     });
-                    string TYPEORG = students[schoolddl.SelectedItem.ToString()];
-                    App.OtherstuActoken = TYPEORG;
+                    string stuactoken = students[schoolddl.SelectedItem.ToString()];
+                    App.OtherstuActoken = stuactoken;
                     if (App.IsWoWch==true)
                     {
-                        ChangeWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + TYPEORG);
+                        ChangeWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                     }
                     else
                     {
-                        ChangeWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + TYPEORG);
+                        ChangeWebViewURL(App.AppWebURL + "/StudentQuestionnaire/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                     }
                 }
             }
@@ -118,12 +118,12 @@ namespace SELDALIA.Views
                      }
                  });
                 Thirty1BG.IsVisible = true;
-                string sch_SNO = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    sch_SNO = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/TeacherAttendance/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherAttendance/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -165,12 +165,12 @@ namespace SELDALIA.Views
                     }
                 });
                 Onehundred3BG.IsVisible = true;
-                string sch_SNO = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    sch_SNO = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/EmployeePaySlip/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/EmployeePaySlip/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -212,12 +212,12 @@ namespace SELDALIA.Views
                     }
                 });
                 Onehundred5BG.IsVisible = true;
-                string sch_SNO = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    sch_SNO = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/TeacherALLFill/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherALLFill/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -259,12 +259,12 @@ namespace SELDALIA.Views
                     }
                 });
                 Onehundred8BG.IsVisible = true;
-                string sch_SNO = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    sch_SNO = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/TeacherALLFill2/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/TeacherALLFill2/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -312,8 +312,8 @@ namespace SELDALIA.Views
                 schools.Add("全選", "0");
 
                 schoolddl.SelectedIndex = 0;
-                string sch_SNO = schools[schoolddl.SelectedItem.ToString()];
-                ChangeWebViewURL(App.AppWebURL + "/Workanalysis/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                string schSno = schools[schoolddl.SelectedItem.ToString()];
+                ChangeWebViewURL(App.AppWebURL + "/Workanalysis/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {
@@ -355,12 +355,12 @@ namespace SELDALIA.Views
                     }
                 });
                 Onehundred6BG.IsVisible = true;
-                string sch_SNO = "";
+                string schSno = "";
                 if (schoolddl.SelectedItem != null)
                 {
-                    sch_SNO = schools[schoolddl.SelectedItem.ToString()];
+                    schSno = schools[schoolddl.SelectedItem.ToString()];
                 }
-                ChangeWebViewURL(App.AppWebURL + "/Homeworks/index?SchSNo=" + sch_SNO + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
+                ChangeWebViewURL(App.AppWebURL + "/Homeworks/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             }
             catch (Exception ex)
             {

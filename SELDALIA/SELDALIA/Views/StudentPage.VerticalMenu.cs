@@ -575,30 +575,30 @@ namespace SELDALIA.Views
                         }
                     });
 
-                    var SelectSchoolData = "";
+                    var schSno = "";
                     if (schoolddl.SelectedItem != null)
                     {
-                        SelectSchoolData = schools[schoolddl.SelectedItem.ToString()];
+                        schSno = schools[schoolddl.SelectedItem.ToString()];
                     }
                     GetTReadICONNUM(App.AccessToken);
 
-                    ChangeWebViewURL(App.AppWebURL + "/Teacherhealth/index?SchSNo=" + SelectSchoolData
+                    ChangeWebViewURL(App.AppWebURL + "/Teacherhealth/index?SchSNo=" + schSno
                         + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
                 else
                 {
                     // 學生
-                    var selectStudent = students[schoolddl.SelectedItem.ToString()];
-                    GetReadICONNUM(selectStudent);
-                    App.OtherstuActoken = selectStudent;
+                    var stuactoken = students[schoolddl.SelectedItem.ToString()];
+                    GetReadICONNUM(stuactoken);
+                    App.OtherstuActoken = stuactoken;
 
                     if (App.IsWoWch)
                     {
-                        ChangeWebViewURL(App.AppWebURL + "/Studenthealth/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + selectStudent);
+                        ChangeWebViewURL(App.AppWebURL + "/Studenthealth/index?Mobile=" + Preferences.Get("Mobile", "") + "&IsWoWch=1&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                     }
                     else
                     {
-                        ChangeWebViewURL(App.AppWebURL + "/Studenthealth/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + selectStudent);
+                        ChangeWebViewURL(App.AppWebURL + "/Studenthealth/index?Mobile=" + Preferences.Get("Mobile", "") + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + stuactoken);
                     }
                 }
             }
@@ -652,16 +652,16 @@ namespace SELDALIA.Views
 
                 schoolddl.Items.Remove("全選");
                 schools.Remove("全選");
-                var SelectSchoolData = schools[schoolddl.SelectedItem.ToString()];
+                var schSno = schools[schoolddl.SelectedItem.ToString()];
 
                 if (App.IsWoWch)
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/StudentData/index?IsWoWch=1&SchSNo=" + SelectSchoolData
+                    ChangeWebViewURL(App.AppWebURL + "/StudentData/index?IsWoWch=1&SchSNo=" + schSno
                         + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
                 else
                 {
-                    ChangeWebViewURL(App.AppWebURL + "/StudentData/index?SchSNo=" + SelectSchoolData
+                    ChangeWebViewURL(App.AppWebURL + "/StudentData/index?SchSNo=" + schSno
                         + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
                 }
             }
