@@ -115,7 +115,7 @@ namespace SELDALIA.Views {
 
             if(students.Count() != 0)
             {
-                stuactoken = students[(schoolddl.SelectedItem).ToString()];
+                stuactoken = students[schoolddl.SelectedItem.ToString()];
             }
 
             if (App.IsWoWch)
@@ -128,157 +128,157 @@ namespace SELDALIA.Views {
         
         private void CMouseL99Right_Clicked(object sender, EventArgs e)
         {
-            string schSno = schools[(schoolddl.SelectedItem).ToString()];
+            string schSno = schools[schoolddl.SelectedItem.ToString()];
             ChangeWebViewURL(App.AppWebURL + "/MyWorks/index?SchSNo=" + schSno + "&AppCallURL=" + App.AppCallURL + "&AccessToken=" + App.AccessToken);
             logout.IsVisible = false;
         }
         
         private void ImageButton_Clicked_8(object sender, EventArgs e)
         {
-            string clickImageisource = ((ImageButton)sender).Source.ToString();
-            if (clickImageisource == "File: P01.png")
+            string clickedSource = ((ImageButton)sender).Source.ToString();
+            if (clickedSource == "File: P01.png")
             {
                 SecondFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: S01.png")
+            if (clickedSource == "File: S01.png")
             {
                 SecondFUNS_Clicked(null, null);
             }
 
-            if (clickImageisource == "File: P02.png" || clickImageisource == "File: S02.png")
+            if (clickedSource == "File: P02.png" || clickedSource == "File: S02.png")
             {
                 FirstFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P03.png" || clickImageisource == "File: S03.png")
+            if (clickedSource == "File: P03.png" || clickedSource == "File: S03.png")
             {
                 ThirdFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P04.png" || clickImageisource == "File: S04.png")
+            if (clickedSource == "File: P04.png" || clickedSource == "File: S04.png")
             {
                 TenthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P05.png" || clickImageisource == "File: S05.png")
+            if (clickedSource == "File: P05.png" || clickedSource == "File: S05.png")
             {
                 EighteenthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P06.png" || clickImageisource == "File: S06.png")
+            if (clickedSource == "File: P06.png" || clickedSource == "File: S06.png")
             {
                 NineteenthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P07.png" || clickImageisource == "File: S07.png")
+            if (clickedSource == "File: P07.png" || clickedSource == "File: S07.png")
             {
                 NinthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P08.png" || clickImageisource == "File: S08.png")
+            if (clickedSource == "File: P08.png" || clickedSource == "File: S08.png")
             {
                 SixteenthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P09.png" || clickImageisource == "File: S09.png")
+            if (clickedSource == "File: P09.png" || clickedSource == "File: S09.png")
             {
                 EleventhFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P10.png" || clickImageisource == "File: S10.png")
+            if (clickedSource == "File: P10.png" || clickedSource == "File: S10.png")
             {
                 Thirty2FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P11.png" || clickImageisource == "File: S11.png")
+            if (clickedSource == "File: P11.png" || clickedSource == "File: S11.png")
             {
                 FifthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P12.png")
+            if (clickedSource == "File: P12.png")
             {
                 TwentyeighthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P13.png")
+            if (clickedSource == "File: P13.png")
             {
                 ThirtyFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P15.png" || clickImageisource == "File: S13.png")
+            if (clickedSource == "File: P15.png" || clickedSource == "File: S13.png")
             {
                 Fifty8FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P16.png" || clickImageisource == "File: S14.png")
+            if (clickedSource == "File: P16.png" || clickedSource == "File: S14.png")
             {
                 Sixtieth3FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P17.png" || clickImageisource == "File: S15.png")
+            if (clickedSource == "File: P17.png" || clickedSource == "File: S15.png")
             {
                 Sixtieth8FUN_Clicked(null, null);
             }
-             if (clickImageisource == "File: P18.png" || clickImageisource == "File: S16.png")
+             if (clickedSource == "File: P18.png" || clickedSource == "File: S16.png")
             {
                 SeventyFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P14.png" || clickImageisource == "File: S12.png")
+            if (clickedSource == "File: P14.png" || clickedSource == "File: S12.png")
             {
                 Seventy1FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P19.png" || clickImageisource == "File: S17.png")
+            if (clickedSource == "File: P19.png" || clickedSource == "File: S17.png")
             {
                 Seventy4FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P20.png" || clickImageisource == "File: S18.png")
+            if (clickedSource == "File: P20.png" || clickedSource == "File: S18.png")
             {
                 Seventy5FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P21.png" || clickImageisource == "File: S19.png")
+            if (clickedSource == "File: P21.png" || clickedSource == "File: S19.png")
             {
                 Seventy7FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P22.png" || clickImageisource == "File: S20.png")
+            if (clickedSource == "File: P22.png" || clickedSource == "File: S20.png")
             {
                 Seventy8FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P23.png" || clickImageisource == "File: S21.png")
+            if (clickedSource == "File: P23.png" || clickedSource == "File: S21.png")
             {
                 Eighty1FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P24.png" || clickImageisource == "File: S22.png")
+            if (clickedSource == "File: P24.png" || clickedSource == "File: S22.png")
             {
                 Eighty4FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P25.png" || clickImageisource == "File: S23.png")
+            if (clickedSource == "File: P25.png" || clickedSource == "File: S23.png")
             {
                 Eighty7FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P26.png" || clickImageisource == "File: S24.png")
+            if (clickedSource == "File: P26.png" || clickedSource == "File: S24.png")
             {
                 Ninetieth4FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P27.png" || clickImageisource == "File: S25.png")
+            if (clickedSource == "File: P27.png" || clickedSource == "File: S25.png")
             {
                 Ninetieth5FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P28.png" || clickImageisource == "File: S26.png")
+            if (clickedSource == "File: P28.png" || clickedSource == "File: S26.png")
             {
                 Ninetieth7FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P29.png" || clickImageisource == "File: S27.png")
+            if (clickedSource == "File: P29.png" || clickedSource == "File: S27.png")
             {
                 OnehundredFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P30.png" || clickImageisource == "File: S28.png")
+            if (clickedSource == "File: P30.png" || clickedSource == "File: S28.png")
             {
                 Onehundred1FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P31.png" || clickImageisource == "File: S29.png")
+            if (clickedSource == "File: P31.png" || clickedSource == "File: S29.png")
             {
                 Onehundred2FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P32.png" || clickImageisource == "File: S30.png")
+            if (clickedSource == "File: P32.png" || clickedSource == "File: S30.png")
             {
                 Onehundred4FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: P33.png" || clickImageisource == "File: S31.png")
+            if (clickedSource == "File: P33.png" || clickedSource == "File: S31.png")
             {
                 Onehundred7FUN_Clicked(null, null);
             }
 
-            List<renderedViewsitem> source1 = (List<renderedViewsitem>)renderedViews.ItemsSource;
+            List<renderedViewsitem> items = (List<renderedViewsitem>)renderedViews.ItemsSource;
             string SourceItem = "";
-            foreach (renderedViewsitem ii in source1)
+            foreach (renderedViewsitem item in items)
             {
-                SourceItem = SourceItem + ii.Source + ",";
+                SourceItem = SourceItem + item.Source + ",";
             }
             //记录排序  Preferences為一個儲存
             Preferences.Set("SPSortStr", SourceItem);
@@ -286,14 +286,14 @@ namespace SELDALIA.Views {
         
         private void ImageButton_Clicked_17(object sender, EventArgs e)
         {
-            string clickImageisource = ((ImageButton)sender).Source.ToString();
+            string clickedSource = ((ImageButton)sender).Source.ToString();
             //English
-            if (clickImageisource == "File: T01_2.png")
+            if (clickedSource == "File: T01_2.png")
             {
                 SecondFUNEN_Clicked(null, null);
             }
             
-            if (clickImageisource == "File: T01_22.png")
+            if (clickedSource == "File: T01_22.png")
             {
                 Seventy9ENFUN_Clicked(null, null);
             }
@@ -301,154 +301,154 @@ namespace SELDALIA.Views {
         
         private void ImageButton_Clicked_9(object sender, EventArgs e)
         {
-            string clickImageisource = ((ImageButton)sender).Source.ToString();
-            if (clickImageisource == "File: T01_1.png")
+            string clickedSource = ((ImageButton)sender).Source.ToString();
+            if (clickedSource == "File: T01_1.png")
             {
                 FirstFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_2.png")
+            if (clickedSource == "File: T01_2.png")
             {
                 SecondFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_3.png")
+            if (clickedSource == "File: T01_3.png")
             {
                 ThirdFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_4.png")
+            if (clickedSource == "File: T01_4.png")
             {
                 EighthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_5.png")
+            if (clickedSource == "File: T01_5.png")
             {
                 Thirty4FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_6.png")
+            if (clickedSource == "File: T01_6.png")
             {
                 SecondFUNS_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_7.png")
+            if (clickedSource == "File: T01_7.png")
             {
                 Fifty1FUN_Clicked(null, null);
             }
 
-            if (clickImageisource == "File: T01_8.png")
+            if (clickedSource == "File: T01_8.png")
             {
                 TwentyeighthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_9.png")
+            if (clickedSource == "File: T01_9.png")
             {
                 Fifty7FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_10.png")
+            if (clickedSource == "File: T01_10.png")
             {
                 Fifty9FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_11.png")
+            if (clickedSource == "File: T01_11.png")
             {
                 SixtiethFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_12.png")
+            if (clickedSource == "File: T01_12.png")
             {
                 Sixtieth1FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_13.png")
+            if (clickedSource == "File: T01_13.png")
             {
                 Sixtieth2FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_14.png")
+            if (clickedSource == "File: T01_14.png")
             {
                 Sixtieth4FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_15.png")
+            if (clickedSource == "File: T01_15.png")
             {
                 Sixtieth5FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_16.png")
+            if (clickedSource == "File: T01_16.png")
             {
                 Sixtieth6FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_17.png")
+            if (clickedSource == "File: T01_17.png")
             {
                 Sixtieth7FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_20.png")
+            if (clickedSource == "File: T01_20.png")
             {
                 Seventy3FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_21.png")
+            if (clickedSource == "File: T01_21.png")
             {
                 Seventy6FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_22.png")
+            if (clickedSource == "File: T01_22.png")
             {
                 Seventy9FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T02_3.png")
+            if (clickedSource == "File: T02_3.png")
             {
                 ThirtyFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_23.png")
+            if (clickedSource == "File: T01_23.png")
             {
                 Eighty3FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_24.png")
+            if (clickedSource == "File: T01_24.png")
             {
                 Eighty6FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_25.png")
+            if (clickedSource == "File: T01_25.png")
             {
                 Eighty8FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_26.png")
+            if (clickedSource == "File: T01_26.png")
             {
                 Eighty9FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_27.png")
+            if (clickedSource == "File: T01_27.png")
             {
                 NinetiethFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_28.png")
+            if (clickedSource == "File: T01_28.png")
             {
                 Ninetieth1FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_29.png")
+            if (clickedSource == "File: T01_29.png")
             {
                 Ninetieth2FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_30.png")
+            if (clickedSource == "File: T01_30.png")
             {
                 Ninetieth3FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_31.png")
+            if (clickedSource == "File: T01_31.png")
             {
                 Ninetieth6FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_32.png")
+            if (clickedSource == "File: T01_32.png")
             {
                 Ninetieth8FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_33.png")
+            if (clickedSource == "File: T01_33.png")
             {
                 Ninetieth9FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_34.png")
+            if (clickedSource == "File: T01_34.png")
             {
                 Onehundred5FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_35.png")
+            if (clickedSource == "File: T01_35.png")
             {
                 Onehundred6FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_36.png")
+            if (clickedSource == "File: T01_36.png")
             {
                 Onehundred8FUN_Clicked(null, null);
             }
 
-            List<renderedViewsitem> source1 = (List<renderedViewsitem>)renderedViewsT_1.ItemsSource;
+            List<renderedViewsitem> items = (List<renderedViewsitem>)renderedViewsT_1.ItemsSource;
             string SourceItem = "";
-            foreach (renderedViewsitem ii in source1)
+            foreach (renderedViewsitem item in items)
             {
-                SourceItem = SourceItem + ii.Source + ",";
+                SourceItem = SourceItem + item.Source + ",";
             }
             //记录排序  Preferences為一個儲存
             Preferences.Set("TSortStr1", SourceItem);
@@ -459,17 +459,16 @@ namespace SELDALIA.Views {
             Device.BeginInvokeOnMainThread(() => {
                 if (renderedViewsT_0.HeightRequest == (App.ScreenWidth * 0.2) + 35)
                 {
-                    List<renderedViewsitem> cc = new List<renderedViewsitem>();
-                    cc = (List<renderedViewsitem>)renderedViewsT_0.ItemsSource;
-                    if (cc.Count % 4 == 0)
+                    List<renderedViewsitem> items = (List<renderedViewsitem>)renderedViewsT_0.ItemsSource;
+                    if (items.Count % 4 == 0)
                     {
-                        renderedViewsT_0.HeightRequest = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_0.Height = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_0.HeightRequest = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_0.Height = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     else
                     {
-                        renderedViewsT_0.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_0.Height = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_0.HeightRequest = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_0.Height = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     LineT0.Source = "LineT1_1.png";
                 }
@@ -487,17 +486,16 @@ namespace SELDALIA.Views {
             Device.BeginInvokeOnMainThread(() => {
                 if (renderedViewsT_1.HeightRequest == (App.ScreenWidth * 0.2) + 35)
                 {
-                    List<renderedViewsitem> cc = new List<renderedViewsitem>();
-                    cc = (List<renderedViewsitem>)renderedViewsT_1.ItemsSource;
-                    if (cc.Count % 4 == 0)
+                    List<renderedViewsitem> items = (List<renderedViewsitem>)renderedViewsT_1.ItemsSource;
+                    if (items.Count % 4 == 0)
                     {
-                        renderedViewsT_1.HeightRequest = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_1.Height = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_1.HeightRequest = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_1.Height = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     else
                     {
-                        renderedViewsT_1.HeightRequest = (((cc.Count / 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_1.Height = (((cc.Count / 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_1.HeightRequest = (((items.Count / 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_1.Height = (((items.Count / 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     LineT1.Source = "LineT1_1.png";
                 }
@@ -512,50 +510,50 @@ namespace SELDALIA.Views {
         
         private void ImageButton_Clicked_10(object sender, EventArgs e)
         {
-            string clickImageisource = ((ImageButton)sender).Source.ToString();
+            string clickedSource = ((ImageButton)sender).Source.ToString();
 
-            if (clickImageisource == "File: T02_1.png")
+            if (clickedSource == "File: T02_1.png")
             {
                 TwentyninthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T02_2.png")
+            if (clickedSource == "File: T02_2.png")
             {
                 SeventeenthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T02_4.png")
+            if (clickedSource == "File: T02_4.png")
             {
                 Thirty3FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T02_5.png")
+            if (clickedSource == "File: T02_5.png")
             {
                 TwentyseventeenthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T02_6.png")
+            if (clickedSource == "File: T02_6.png")
             {
                 TwentySexthFUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T02_7.png")
+            if (clickedSource == "File: T02_7.png")
             {
                 Fifty2FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T02_8.png")
+            if (clickedSource == "File: T02_8.png")
             {
                 Fifty3FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_18.png")
+            if (clickedSource == "File: T01_18.png")
             {
                 Sixtieth9FUN_Clicked(null, null);
             }
-            if (clickImageisource == "File: T01_19.png")
+            if (clickedSource == "File: T01_19.png")
             {
                 Seventy2FUN_Clicked(null, null);
             }
 
-            List<renderedViewsitem> source1 = (List<renderedViewsitem>)renderedViewsT_2.ItemsSource;
+            List<renderedViewsitem> items = (List<renderedViewsitem>)renderedViewsT_2.ItemsSource;
             string SourceItem = "";
-            foreach (renderedViewsitem ii in source1)
+            foreach (renderedViewsitem item in items)
             {
-                SourceItem = SourceItem + ii.Source + ",";
+                SourceItem = SourceItem + item.Source + ",";
             }
             //记录排序  Preferences為一個儲存
             Preferences.Set("TSortStr2", SourceItem);
@@ -564,20 +562,19 @@ namespace SELDALIA.Views {
         
         private void LineT2_Clicked(object sender, EventArgs e)
         {
-            List<renderedViewsitem> cc = new List<renderedViewsitem>();
-            cc = (List<renderedViewsitem>)renderedViewsT_2.ItemsSource;
+            List<renderedViewsitem> items = (List<renderedViewsitem>)renderedViewsT_2.ItemsSource;
             if (renderedViewsT_2.HeightRequest == (App.ScreenWidth * 0.2) + 35)
             {
                 Device.BeginInvokeOnMainThread(() => {
-                    if (cc.Count % 4 == 0)
+                    if (items.Count % 4 == 0)
                     {
-                        renderedViewsT_2.HeightRequest = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_2.Height = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_2.HeightRequest = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_2.Height = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     else
                     {
-                        renderedViewsT_2.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_2.Height = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_2.HeightRequest = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_2.Height = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     LineT2.Source = "LineT1_1.png";
                 });
@@ -594,20 +591,19 @@ namespace SELDALIA.Views {
         
         private void LineT3_Clicked(object sender, EventArgs e)
         {
-            List<renderedViewsitem> cc = new List<renderedViewsitem>();
-            cc = (List<renderedViewsitem>)renderedViewsT_3.ItemsSource;
+            List<renderedViewsitem> items = (List<renderedViewsitem>)renderedViewsT_3.ItemsSource;
             if (renderedViewsT_3.HeightRequest == (App.ScreenWidth * 0.2) + 35)
             {
                 Device.BeginInvokeOnMainThread(() => {
-                    if (cc.Count % 4 == 0)
+                    if (items.Count % 4 == 0)
                     {
-                        renderedViewsT_3.HeightRequest = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_3.Height = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_3.HeightRequest = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_3.Height = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     else
                     {
-                        renderedViewsT_3.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_3.Height = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_3.HeightRequest = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_3.Height = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     LineT3.Source = "LineT1_1.png";
                 });
@@ -624,20 +620,19 @@ namespace SELDALIA.Views {
         
         private void LineT4_Clicked(object sender, EventArgs e)
         {
-            List<renderedViewsitem> cc = new List<renderedViewsitem>();
-            cc = (List<renderedViewsitem>)renderedViewsT_4.ItemsSource;
+            List<renderedViewsitem> items = (List<renderedViewsitem>)renderedViewsT_4.ItemsSource;
             if (renderedViewsT_4.HeightRequest == (App.ScreenWidth * 0.2) + 35)
             {
                 Device.BeginInvokeOnMainThread(() => {
-                    if (cc.Count % 4 == 0)
+                    if (items.Count % 4 == 0)
                     {
-                        renderedViewsT_4.HeightRequest = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_4.Height = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_4.HeightRequest = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_4.Height = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     else
                     {
-                        renderedViewsT_4.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_4.Height = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_4.HeightRequest = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_4.Height = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     LineT4.Source = "LineT1_1.png";
                 });
@@ -654,20 +649,19 @@ namespace SELDALIA.Views {
         
         private void LineT5_Clicked(object sender, EventArgs e)
         {
-            List<renderedViewsitem> cc = new List<renderedViewsitem>();
-            cc = (List<renderedViewsitem>)renderedViewsT_5.ItemsSource;
+            List<renderedViewsitem> items = (List<renderedViewsitem>)renderedViewsT_5.ItemsSource;
             if (renderedViewsT_5.HeightRequest == (App.ScreenWidth * 0.2) + 35)
             {
                 Device.BeginInvokeOnMainThread(() => {
-                    if (cc.Count % 4 == 0)
+                    if (items.Count % 4 == 0)
                     {
-                        renderedViewsT_5.HeightRequest = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_5.Height = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_5.HeightRequest = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_5.Height = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     else
                     {
-                        renderedViewsT_5.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_5.Height = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_5.HeightRequest = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_5.Height = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     LineT5.Source = "LineT1_1.png";
                 });
@@ -684,20 +678,19 @@ namespace SELDALIA.Views {
         }
         private void LineT6_Clicked(object sender, EventArgs e)
         {
-            List<renderedViewsitem> cc = new List<renderedViewsitem>();
-            cc = (List<renderedViewsitem>)renderedViewsT_6.ItemsSource;
+            List<renderedViewsitem> items = (List<renderedViewsitem>)renderedViewsT_6.ItemsSource;
             if (renderedViewsT_6.HeightRequest == (App.ScreenWidth * 0.2) + 35)
             {
                 Device.BeginInvokeOnMainThread(() => {
-                    if (cc.Count % 4 == 0)
+                    if (items.Count % 4 == 0)
                     {
-                        renderedViewsT_6.HeightRequest = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_6.Height = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_6.HeightRequest = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_6.Height = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     else
                     {
-                        renderedViewsT_6.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_6.Height = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_6.HeightRequest = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_6.Height = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                         LineT6.Source = "LineT1_1.png";
                 });
@@ -714,20 +707,19 @@ namespace SELDALIA.Views {
         
         private void LineT7_Clicked(object sender, EventArgs e)
         {
-            List<renderedViewsitem> cc = new List<renderedViewsitem>();
-            cc = (List<renderedViewsitem>)renderedViewsT_7.ItemsSource;
+            List<renderedViewsitem> items = (List<renderedViewsitem>)renderedViewsT_7.ItemsSource;
             if (renderedViewsT_7.HeightRequest == (App.ScreenWidth * 0.2) + 35)
             {
                 Device.BeginInvokeOnMainThread(() => {
-                    if (cc.Count % 4 == 0)
+                    if (items.Count % 4 == 0)
                     {
-                        renderedViewsT_7.HeightRequest = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_7.Height = ((cc.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_7.HeightRequest = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_7.Height = ((items.Count / 4) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     else
                     {
-                        renderedViewsT_7.HeightRequest = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
-                        TGridT_7.Height = (((cc.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        renderedViewsT_7.HeightRequest = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
+                        TGridT_7.Height = (((items.Count/ 4) + 1) * ((App.ScreenWidth * 0.2) + 35)) + 35;
                     }
                     LineT7.Source = "LineT1_1.png";
                 });
