@@ -1,12 +1,9 @@
 using System;
-using System.Data;
 using System.Net.Http;
 using System.Text;
-using System.Transactions;
 using Xamarin.Essentials;
 
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace SELDALIA

@@ -1,13 +1,10 @@
-using Sharpnado.Presentation.Forms.RenderedViews;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace SELDALIA.Views
 {

@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using SELDALIA.ViewModels;
 using Newtonsoft.Json;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace SELDALIA.Views
 {

@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms;
-using System.Net.Http;
 using Xamarin.Forms.Xaml;
 using System.Timers;
 

@@ -1,9 +1,6 @@
-using SELDALIA.Controls;
 using Newtonsoft.Json;
 using System;
-using System.Dynamic;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace SELDALIA.Views

@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Essentials;
-using Xamarin.Forms.Xaml;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
 using System.Net.Security;

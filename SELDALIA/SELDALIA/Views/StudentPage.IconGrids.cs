@@ -4,14 +4,12 @@
 #pragma warning disable 0649
 
 namespace SELDALIA.Views {
-    using SELDALIA.Controls;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading.Tasks;
     using Xamarin.Essentials;
     using Xamarin.Forms;
-    using Xamarin.Forms.Internals;
     using Xamarin.Forms.Xaml;
     
     

@@ -1,4 +1,3 @@
-using Sharpnado.Presentation.Forms.RenderedViews;
 using System;
 using System.Collections.Generic;
 using Xamarin.Essentials;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SELDALIA.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 namespace SELDALIA.Views
 {
     public partial class StudentPage : ContentPage

@@ -1,15 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using SELDALIA.ViewModels;
 using Xamarin.Essentials;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using Xamarin.Forms.Internals;
 using SELDALIA.Controls;
 

@@ -1,8 +1,6 @@
 using System;
 using Xamarin.Essentials;
-using System.Collections.Generic;
 using Xamarin.Forms;
-using SELDALIA.ViewModels;
 using SELDALIA.service;
 using System.Threading.Tasks;
 using SELDALIA.Infrastructure;

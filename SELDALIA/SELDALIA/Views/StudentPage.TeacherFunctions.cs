@@ -1,9 +1,6 @@
-using SELDALIA.Controls;
 using System;
-using System.Collections.Generic;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace SELDALIA.Views
 {

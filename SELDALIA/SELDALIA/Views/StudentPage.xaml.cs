@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using SELDALIA.Controls;
 using SELDALIA.ViewModels;
 using Sharpnado.Presentation.Forms.RenderedViews;
 using Xamarin.Essentials;
