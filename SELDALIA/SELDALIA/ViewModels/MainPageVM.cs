@@ -13,11 +13,4 @@ namespace SELDALIA.ViewModels
 
         public ICommand RefreshCommand { get; }
     }
-
-    public class MainPageVM1 : MainPageVM
-    {
-        public MainPageVM1(WebView webView, Page page) : base(webView, page)
-        {
-        }
-    }
 }

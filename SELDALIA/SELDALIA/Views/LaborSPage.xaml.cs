@@ -23,7 +23,7 @@ namespace SELDALIA.Views
         public LaborSPage()
         {
             InitializeComponent();
-            BindingContext = new MainPageVM1(WebViewContent, this);
+            BindingContext = new MainPageVM(WebViewContent, this);
             WebViewContent.CallAction += WebViewContent_CallAction1;
             WebViewContent.Navigated += WebViewContent_Navigated1;
             WebViewContent.Navigating += WebViewContent_Navigating;
