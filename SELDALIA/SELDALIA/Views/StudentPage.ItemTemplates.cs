@@ -6,6 +6,9 @@ namespace SELDALIA.Views {
     public partial class StudentPage : global::Xamarin.Forms.ContentPage {
 
         private sealed partial class RenderedViewsT1Template {
+            internal object[] parentValues;
+            internal StudentPage root;
+
             internal object LoadDataTemplate() {
                 var cell = new global::Sharpnado.Presentation.Forms.RenderedViews.DraggableViewCell();
                 var nameScope = new global::Xamarin.Forms.Internals.NameScope();

@@ -639,11 +639,5 @@ namespace SELDALIA.Views
                 this.WebViewStackLayout.Children.Add(this.WebViewRefreshView);
             });
         }
-
-        private sealed partial class RenderedViewsT1Template
-        {
-            internal object[] parentValues;
-            internal StudentPage root;
-        }
     }
 }
