@@ -199,8 +199,8 @@ namespace SELDALIA
                 {
                     jsondata.Add("psw", strpwd);
                 }
-                var client = new HttpClient();
-                HttpResponseMessage httpResponseMessage = await client.PostAsync(strurl, new StringContent(jsondata.ToString(), Encoding.UTF8, contentType));
+                using var client = new HttpClient();
+                using HttpResponseMessage httpResponseMessage = await client.PostAsync(strurl, new StringContent(jsondata.ToString(), Encoding.UTF8, contentType));
                 if (httpResponseMessage.IsSuccessStatusCode)
                 {
                     string result = await httpResponseMessage.Content.ReadAsStringAsync();
@@ -266,6 +266,7 @@ namespace SELDALIA
                 {
                     popupLoadingView.IsVisible = false;
                     activityIndicator.IsRunning = false;
+                    await DisplayAlert("Alert", "系統發生錯誤，也許是網路未連線，請稍後再試!!" + httpResponseMessage.ReasonPhrase, "OK");
                 }
 
             }

@@ -28,6 +28,7 @@ namespace SELDALIA.Tests
             Assert.Equal("父親", Preferences.Get("Relatives", ""));
             Assert.Equal(App.AccessToken, Preferences.Get("AccessToken", ""));
             Portal.Shows("[web WebViewContent] " + portal.Url + "/home/MenuPages?PushFun=&RoleTypes=3&BGIMAGE=backgroundpic01.jpg");
+            Assert.Equal(0, portal.OpenConnections());
         }
 
         [Fact]
@@ -46,6 +47,8 @@ namespace SELDALIA.Tests
             Portal.Expect("帳號密碼為空", portal.Login("teacher01", ""));
             Portal.Expect("帳號不存在或是已失效", portal.Login("0922000111", "old"));
             Portal.Expect("帳號或密碼不正確，請重新輸入", portal.Login("teacher01", "wrong"));
+            App.AppCallURL = portal.Url + "/Maintenance";
+            Portal.Expect("請稍後再試!!Method Not Allowed", portal.Login("teacher01", "t1234"));
             App.AppCallURL = "http://127.0.0.1:1/AppCall";
             Portal.Expect("系統發生錯誤，也許是網路未連線，請稍後再試!!", portal.Login("teacher01", "t1234"));
             Assert.False(Application.Current.MainPage.FindByName<ContentView>("popupLoadingView").IsVisible);

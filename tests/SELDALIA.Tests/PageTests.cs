@@ -38,6 +38,13 @@ namespace SELDALIA.Tests
             Portal.Shows("[web WebViewContent] " + portal.Url + "/Score/index?SchSNo=101");
             Screen.Do("pick schoolddl 1");
             Portal.Shows("/Score/index?SchSNo=102");
+            Assert.Equal(0, portal.OpenConnections());
+            var twenty = page.FindByName<Frame>("TwentyBG");
+            twenty.X = App.ScreenWidth;
+            Screen.Do("tap menuButton");
+            Screen.Do("item renderedViewsT_3 0");
+            Screen.Invoke(() => { });
+            Assert.Equal(twenty.X - (App.ScreenWidth - twenty.Width) + 40, page.FindByName<ScrollView>("FunScroll8").ScrollX);
         }
 
         [Fact]
@@ -51,6 +58,14 @@ namespace SELDALIA.Tests
             Screen.Do("item renderedViews 0");
             Portal.Shows("AccessToken=" + App.OtherstuActoken);
             Assert.NotEqual(App.AccessToken, App.OtherstuActoken);
+            Assert.Equal(0, portal.OpenConnections());
+            var thirty = page.FindByName<Frame>("ThirtyBG");
+            thirty.X = App.ScreenWidth;
+            var icons = (List<renderedViewsitem>)page.FindByName<HorizontalListView>("renderedViews").ItemsSource;
+            Screen.Do("tap menuButton");
+            Screen.Do("item renderedViews " + icons.FindIndex(i => i.Source == "P13.png"));
+            Screen.Invoke(() => { });
+            Assert.Equal(thirty.X - (App.ScreenWidth - thirty.Width) + 40, page.FindByName<ScrollView>("FunScroll").ScrollX);
         }
 
         [Fact]
@@ -115,6 +130,7 @@ namespace SELDALIA.Tests
             Screen.Do("tap logOutButton");
             Screen.Do("tap logOutOK");
             Assert.Equal("", Xamarin.Essentials.Preferences.Get("ISLOGIN", ""));
+            Assert.Equal(0, portal.OpenConnections());
             var from = Screen.Shown.Length;
             Screen.Invoke(() => Application.Current.MainPage = new StudentPageWeb());
             Portal.Expect("此帳號無任何功能權限", from);
@@ -166,6 +182,7 @@ namespace SELDALIA.Tests
             Screen.Do("tap logOutOK");
             Assert.Equal("", Xamarin.Essentials.Preferences.Get("ISLOGIN", ""));
             Assert.IsType<MainPage>(Application.Current.MainPage);
+            Assert.Equal(0, portal.OpenConnections());
         }
 
         [Fact]
@@ -214,6 +231,7 @@ namespace SELDALIA.Tests
             Assert.Equal(80, grid.HeightRequest);
             Screen.Do("item renderedViews 0");
             Portal.Expect("[alert] 測試點擊按鈕", from);
+            Portal.Shows("[web WebViewContent] https://www.google.com/");
         }
     }
 }

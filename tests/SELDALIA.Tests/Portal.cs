@@ -127,6 +127,26 @@ namespace SELDALIA.Tests
             return now;
         }
 
+        /// <summary>The connections to the portal still open on this machine (its TCP tables), once the app's calls are done.</summary>
+        public int OpenConnections()
+        {
+            var port = ":" + new Uri(Url).Port.ToString("X4");
+            var open = 0;
+            for (var i = 0; i < 20; i++)
+            {
+                Screen.Invoke(() => { });
+                open = new[] { "/proc/net/tcp", "/proc/net/tcp6" }.Where(File.Exists).SelectMany(File.ReadLines)
+                    .Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                    .Count(f => f[2].EndsWith(port) && f[3] == "01");
+                if (open == 0)
+                {
+                    break;
+                }
+                Thread.Sleep(100);
+            }
+            return open;
+        }
+
         public void Dispose()
         {
             server.Kill(true);

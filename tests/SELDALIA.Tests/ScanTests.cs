@@ -32,6 +32,7 @@ namespace SELDALIA.Tests
             from = Portal.Scan("UNKNOWN", from);
             Portal.Expect("[toast] 點名失敗,此條碼學生本日已完成到離班", from);
             Portal.Scan("", from);
+            Assert.Equal(0, portal.OpenConnections());
         }
 
         [Fact]

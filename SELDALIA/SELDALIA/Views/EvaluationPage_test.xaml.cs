@@ -85,10 +85,11 @@ namespace SELDALIA.Views
                     {
                         text = reader.ReadToEnd();
                     }
-                    new HtmlWebViewSource()
+                    WebViewContent.Source = new HtmlWebViewSource()
                     {
                         Html = text
                     };
+                    WebViewContent.Source = URL;
                 });
             }
             catch (Exception ex)

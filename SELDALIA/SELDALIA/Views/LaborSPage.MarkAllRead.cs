@@ -53,10 +53,10 @@ namespace SELDALIA.Views
                 jsonput.Add("MenuType", MenuType);
 
                 var handler = new HttpClientHandler();
-                var client = new HttpClient(handler);
+                using var client = new HttpClient(handler);
                 var contentput = new StringContent(jsonput.ToString(), Encoding.UTF8, contentType);
 
-                var response = client.PostAsync(httpUrl, contentput).Result;
+                using var response = client.PostAsync(httpUrl, contentput).Result;
 
                 if (response.IsSuccessStatusCode)
                 {
@@ -86,10 +86,10 @@ namespace SELDALIA.Views
                 jsonput.Add("MenuType", MenuType);
 
                 var handler = new HttpClientHandler();
-                var client = new HttpClient(handler);
+                using var client = new HttpClient(handler);
                 var contentput = new StringContent(jsonput.ToString(), Encoding.UTF8, contentType);
 
-                var response = client.PostAsync(httpUrl, contentput).Result;
+                using var response = client.PostAsync(httpUrl, contentput).Result;
 
                 if (response.IsSuccessStatusCode)
                 {

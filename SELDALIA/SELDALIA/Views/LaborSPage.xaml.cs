@@ -198,8 +198,8 @@ namespace SELDALIA.Views
 
             try
             {
-                HttpClient client = new HttpClient();
-                HttpResponseMessage response = await client.PostAsync(URL, new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, contentType));
+                using HttpClient client = new HttpClient();
+                using HttpResponseMessage response = await client.PostAsync(URL, new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, contentType));
                 if (response.IsSuccessStatusCode)
                 {
                     apiResult = JsonConvert.DeserializeObject<SELDALIA.ViewModels.APIRESULT>(await response.Content.ReadAsStringAsync());
@@ -251,8 +251,8 @@ namespace SELDALIA.Views
             }
                 jsonObject.Add("Unum", App.Unum);
 
-            HttpClient client = new HttpClient();
-            HttpResponseMessage response = client.PostAsync(URL, new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, contentType)).Result;
+            using HttpClient client = new HttpClient();
+            using HttpResponseMessage response = client.PostAsync(URL, new StringContent(jsonObject.ToString(), System.Text.Encoding.UTF8, contentType)).Result;
             if (response.IsSuccessStatusCode)
             {
                 apiResult = JsonConvert.DeserializeObject<SELDALIA.ViewModels.APIRESULT>(response.Content.ReadAsStringAsync().Result);
@@ -406,7 +406,7 @@ namespace SELDALIA.Views
                             && downloadUri.Port == baseUri.Port
                             && string.IsNullOrEmpty(downloadUri.UserInfo))
                         {
-                            WebClient client = new WebClient();
+                            using WebClient client = new WebClient();
                             await client.DownloadFileTaskAsync(downloadUri, localFilename);
 
                             ReadOnlyFile file = new ReadOnlyFile(localFilename);

@@ -508,11 +508,11 @@ namespace SELDALIA.Views
                 {
                     if (TwentyBG.X > App.ScreenWidth - TwentyBG.Width - 40)
                     {
-                        FunScroll2.ScrollToAsync(TwentyBG.X - (App.ScreenWidth - TwentyBG.Width) + 40, 0, true);
+                        FunScroll8.ScrollToAsync(TwentyBG.X - (App.ScreenWidth - TwentyBG.Width) + 40, 0, true);
                     }
                     else
                     {
-                        FunScroll2.ScrollToAsync(0, 0, true);
+                        FunScroll8.ScrollToAsync(0, 0, true);
                     }
                 });
                 TwentyBG.IsVisible = true;

@@ -41,7 +41,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("Code", sb.ToString());
 
                 HttpClientHandler handler = new HttpClientHandler();
-                HttpClient client = new HttpClient(handler);
+                using HttpClient client = new HttpClient(handler);
 
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
@@ -83,7 +83,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("Code", sb.ToString());
 
                 HttpClientHandler handler = new HttpClientHandler();
-                HttpClient client = new HttpClient(handler);
+                using HttpClient client = new HttpClient(handler);
 
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
@@ -126,7 +126,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("Code", sb.ToString());
 
                 HttpClientHandler handler = new HttpClientHandler();
-                HttpClient client = new HttpClient(handler);
+                using HttpClient client = new HttpClient(handler);
 
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
@@ -168,7 +168,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("Code", sb.ToString());
 
                 HttpClientHandler handler = new HttpClientHandler();
-                HttpClient client = new HttpClient(handler);
+                using HttpClient client = new HttpClient(handler);
 
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
@@ -197,7 +197,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("AccessToken", App.AccessToken);
                 jsonObjPost.Add("MenuType", MenuType);
                 HttpClientHandler handler = new HttpClientHandler();
-                HttpClient client = new HttpClient(handler);
+                using HttpClient client = new HttpClient(handler);
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
@@ -223,7 +223,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("MenuType", MenuType);
 
                 HttpClientHandler handler = new HttpClientHandler();
-                HttpClient client = new HttpClient(handler);
+                using HttpClient client = new HttpClient(handler);
 
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
@@ -289,7 +289,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("LoginQR", LoginQR);
 
                 HttpClientHandler handler = new HttpClientHandler();
-                HttpClient client = new HttpClient(handler);
+                using HttpClient client = new HttpClient(handler);
 
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
@@ -319,7 +319,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("JRIF_DT_Type", JRIF_DT_Type);
                 jsonObjPost.Add("iosToken", iosToken);
                 HttpClientHandler handler = new HttpClientHandler();
-                HttpClient client = new HttpClient(handler);
+                using HttpClient client = new HttpClient(handler);
                 var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
                 if (response.IsSuccessStatusCode)
                 {
@@ -410,7 +410,7 @@ namespace SELDALIA.Views
             jsonObjPost.Add("Code", sb.ToString());
 
             HttpClientHandler handler = new HttpClientHandler();
-            HttpClient client = new HttpClient(handler);
+            using HttpClient client = new HttpClient(handler);
 
             var response = client.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, contentType)).Result;
             if (response.IsSuccessStatusCode)

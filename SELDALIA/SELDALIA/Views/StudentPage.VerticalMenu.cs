@@ -527,7 +527,7 @@ namespace SELDALIA.Views
                 ThirtyBG.IsVisible = true;
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    if (ThirtyBG.X - (App.ScreenWidth - ThirtyBG.Width) + 40 > App.ScreenWidth)
+                    if (ThirtyBG.X > App.ScreenWidth - ThirtyBG.Width - 40)
                     {
                         FunScroll.ScrollToAsync(ThirtyBG.X - (App.ScreenWidth - ThirtyBG.Width) + 40, 0, true);
                     }

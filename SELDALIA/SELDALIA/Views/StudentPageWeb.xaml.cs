@@ -40,7 +40,7 @@ namespace SELDALIA.Views
                         DependencyService.Get<Toast>().Show("偵測不到網路,請檢查網路環境");
                     }
 
-                    return true; // runs again, or false to stop
+                    return Application.Current.MainPage == this; // runs again while this page is shown, or false to stop
                 });
             });
 
@@ -223,7 +223,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("AccessToken", App.AccessToken);
                 jsonObjPost.Add("MenuType", MenuType);
 
-                HttpClient websrv = new HttpClient();
+                using HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
 
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -256,7 +256,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("AccessToken", AccessToken);
                 jsonObjPost.Add("MenuType", MenuType);
 
-                HttpClient websrv = new HttpClient();
+                using HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
 
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -288,7 +288,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("stuSno", stuSno);
                 jsonObjPost.Add("SchSNo", SchSNo);
 
-                HttpClient websrv = new HttpClient();
+                using HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
 
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -415,7 +415,7 @@ namespace SELDALIA.Views
                     {
                         string stringPath = e.KeyChar.Replace("#downOGFILE#", "").Split('/')[e.KeyChar.Replace("#downOGFILE#", "").Split('/').Length - 1];
 
-                        WebClient wc = new WebClient();
+                        using WebClient wc = new WebClient();
 
                         var filename = System.IO.Path.Combine(FileSystem.CacheDirectory, stringPath);
 
@@ -557,7 +557,7 @@ namespace SELDALIA.Views
                 jsonObjPost.Add("SchSNo", SchSNo);
                 jsonObjPost.Add("LoginQR", LoginQR);
 
-                HttpClient websrv = new HttpClient();
+                using HttpClient websrv = new HttpClient();
                 HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
 
                 if (httpResponseMessage.IsSuccessStatusCode)
@@ -708,7 +708,7 @@ namespace SELDALIA.Views
 
             jsonObjPost.Add("Code", _result.ToString());
 
-            HttpClient websrv = new HttpClient();
+            using HttpClient websrv = new HttpClient();
             HttpResponseMessage httpResponseMessage = websrv.PostAsync(url, new StringContent(jsonObjPost.ToString(), Encoding.UTF8, mt)).Result;
 
             if (httpResponseMessage.IsSuccessStatusCode)
